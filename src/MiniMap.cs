@@ -1,0 +1,15 @@
+using UnityEngine;
+
+/// <summary>
+/// Start and Update are empty, so this component does nothing at runtime.
+/// </summary>
+public class MiniMap : MonoBehaviour
+{
+    // Start is called before the first frame update
+    void Start()
+    {
+    }
+    void Update()
+    {
+    }
+}

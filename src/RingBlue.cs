@@ -1,0 +1,96 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Ring pickup that shows up one second after spawning. When the player touches it, it grants and
+/// saves blue magic _selectionMagic, shows menuPower for three seconds, then destroys itself.
+/// </summary>
+public class RingBlue : MonoBehaviour
+{
+
+    [SerializeField] private int _selectionMagic;
+    private AudioSource _audio;
+    private SpriteRenderer _renderer;
+    private Collider2D _collider;
+
+    private bool _canCatch;
+
+    public GameObject menuPower;
+    public AudioClip audioStart;
+    public AudioClip audioPick;
+    public GameObject itemEffect;
+
+    private void Awake()
+    {
+        _renderer = GetComponent<SpriteRenderer>();
+        _collider = GetComponent<Collider2D>();
+        _audio = GetComponent<AudioSource>();
+    }
+    // Start is called before the first frame update
+    void Start()
+    {
+        // The effect is parented to the ring, so it goes away with it.
+        Instantiate(itemEffect, new Vector2(this.gameObject.transform.position.x, this.gameObject.transform.position.y), Quaternion.identity, this.transform);
+
+        StartCoroutine("WaitingTime");
+        _renderer.enabled = false;
+        _canCatch = false;
+
+        SoundMaster(1);
+    }
+    private void OnTriggerEnter2D(Collider2D collision)
+    {
+       
+            if (collision.CompareTag("Player"))
+            {
+                // Turning the collider off stops further trigger calls while the object waits to
+                // be destroyed.
+                _collider.enabled = false;
+                _renderer.enabled = false;
+                SoundMaster(2);
+                StartCoroutine("DeactiveObject");
+
+                collision.SendMessageUpwards("ObjectCapturing");
+                // The same _selectionMagic value goes to both the grant and the save message.
+                collision.SendMessageUpwards("MagicMasterBlue", _selectionMagic);
+                collision.SendMessageUpwards("BlueMagicMasterSave", _selectionMagic);
+
+            }
+        
+    }
+    /// <summary>
+    /// 1 loops the start clip, 2 plays the pick clip once, and any other value does nothing.
+    /// </summary>
+    void SoundMaster(int amount)
+    {
+        if (amount == 1)
+        {
+            _audio.clip = audioStart;
+            _audio.Play();
+            _audio.loop = true;
+        }
+        if (amount == 2)
+        {
+            _audio.clip = audioPick;
+            _audio.Play();
+            _audio.loop = false;
+        }
+    }
+
+    IEnumerator DeactiveObject()
+    {
+        menuPower.SetActive(true);
+        yield return new WaitForSeconds(3.0f);
+        menuPower.SetActive(false);
+
+        Destroy(this.gameObject);
+    }
+
+    IEnumerator WaitingTime()
+    {
+        yield return new WaitForSeconds(1.0f);
+        _renderer.enabled = true;
+        _canCatch = true;
+    }
+}

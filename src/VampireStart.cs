@@ -1,0 +1,43 @@
+using UnityEngine;
+
+/// <summary>
+/// Keeps the vampire facing the player and sets Attack once the player is within attackRange.
+/// </summary>
+public class VampireStart : StateMachineBehaviour
+{
+    Transform _player;
+    Rigidbody2D _rigidBody;
+    VampireMove _vampireMove;
+    public float attackRange;
+
+    override public void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
+    {
+        // Looks up the player only when one exists, since FindGameObjectWithTag returns null
+        // otherwise.
+        if (GameObject.FindGameObjectsWithTag("Player").Length != 0)
+        {
+            _player = GameObject.FindGameObjectWithTag("Player").transform;
+        }
+        _rigidBody = animator.GetComponent<Rigidbody2D>();
+        _vampireMove = animator.GetComponent<VampireMove>();
+    }
+
+    override public void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
+    {
+        // The tag check repeats every frame, but the transform used is the one cached on enter.
+        if (GameObject.FindGameObjectsWithTag("Player").Length != 0)
+        {
+            animator.GetComponent<VampireMove>().LookAtPlayer(_player.position);
+            if (Vector2.Distance(_player.position, _rigidBody.position) <= attackRange)
+            {
+                _vampireMove.LookAtPlayer(_player.position);
+                animator.SetBool("Attack", true);
+            }
+
+        }
+    }
+
+    override public void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
+    {
+    }
+}
