@@ -91,7 +91,7 @@ public class BearMove : MonoBehaviour
         _animator.SetBool("Walk", _rigidbody.velocity == Vector2.zero);
         
     }
-    public System.Collections.IEnumerable Stoping()
+    public System.Collections.IEnumerator Stoping()
     {
         _isStop = true;
         yield return new WaitForSeconds(2f);

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Knight hitbox: damages and knocks back the player by message, and stuns on a guard hit.
+/// Knight hitbox: damages and knocks back the player, and stuns on a guard hit.
 /// </summary>
 public class BigKnightAttack : MonoBehaviour
 {
@@ -26,9 +26,8 @@ public class BigKnightAttack : MonoBehaviour
         {
             if (collision.CompareTag("Player") && gameObject.activeSelf)
         {
-            // Sent upwards from the collider, so the receiver must sit on it or a parent.
-            collision.SendMessageUpwards("AddDamage", attackDamage);
-            collision.SendMessageUpwards("KnockBack", knockBack);
+            FindObjectOfType<Player>().GetComponent<PlayerHealth>().AddDamage(attackDamage, false);
+            FindObjectOfType<Player>().GetComponent<Player>().KnockBack(knockBack, gameObject.transform.position);
         }
         if (collision.CompareTag("Guard") && gameObject.activeSelf)
          {

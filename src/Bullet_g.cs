@@ -47,7 +47,7 @@ public class Bullet_g : MonoBehaviour
             
             if (collision.CompareTag("Player") && gameObject.activeSelf )
             {
-             collision.SendMessageUpwards("AddDamage", damage);
+             FindObjectOfType<Player>().GetComponent<PlayerHealth>().AddDamage(damage, false);
              Destroy(gameObject);
             }
 

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Energy pickup. It sends healthRecovery as AddEnergyItem and stays 2 s hidden so its sound can
+/// Energy pickup. It sends healthRecovery as AddEnergy and stays 2 s hidden so its sound can
 /// play.
 /// </summary>
 public class CollectibleEnergy : MonoBehaviour {
@@ -35,7 +35,7 @@ public class CollectibleEnergy : MonoBehaviour {
             _audio.Play();
 
             // Needs a receiver on the player or its parents, or the message logs an error.
-            collision.SendMessageUpwards("AddEnergyItem", healthRecovery);
+            collision.SendMessageUpwards("AddEnergy", healthRecovery);
 
             // Destroy after 2 seconds
             Destroy(gameObject, 2f);

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Mana pickup. It sends healthRecovery as AddManaItem and stays 2 s hidden so its sound can play.
+/// Mana pickup. It sends healthRecovery as AddMana and stays 2 s hidden so its sound can play.
 /// </summary>
 public class CollectibleMana : MonoBehaviour {
     // Variables 
@@ -34,7 +34,7 @@ public class CollectibleMana : MonoBehaviour {
             _audio.Play();
 
             // Needs a receiver on the player or its parents, or the message logs an error.
-            collision.SendMessageUpwards("AddManaItem", healthRecovery);
+            collision.SendMessageUpwards("AddMana", healthRecovery);
 
             // Destroy after 2 seconds
             Destroy(gameObject, 2f);

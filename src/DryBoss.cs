@@ -83,6 +83,7 @@ public class DryBoss : MonoBehaviour
 
     void Awake()
     {
+        _renderer = GetComponent<SpriteRenderer>();
         _animator = GetComponent<Animator>();
         _rigidbody = GetComponent<Rigidbody2D>();
         _audioSource = GetComponent<AudioSource>();
@@ -317,7 +318,7 @@ public class DryBoss : MonoBehaviour
     {
         _animator.SetBool("Walk", _canMove);
         _animator.SetBool("Attack", _isAttacking);
-        _animator.SetBool("Stun", _isStunning);
+        _animator.SetBool("Stun", _isStun);
         _animator.SetBool("Power", _isPower);
     }
 

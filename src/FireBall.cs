@@ -62,11 +62,11 @@ public class FireBall : MonoBehaviour
     {
         if (gameObject.activeSelf)
         {
-            // All player and guard hits require more than one Player-tagged object. power 0 sends
-            // AddDamage with knockback; power 1 calls PlayerHealth directly with no knockback.
+            // All player and guard hits require more than one Player-tagged object. power 0 deals
+            // damage with knockback; power 1 with no knockback.
             if (collision.CompareTag("Player") && gameObject.activeSelf && power == 0 && GameObject.FindGameObjectsWithTag("Player").Length > 1)
             {
-                collision.SendMessageUpwards("AddDamage", damage);
+                FindObjectOfType<Player>().GetComponent<PlayerHealth>().AddDamage(damage, false);
                 FindObjectOfType<Player>().GetComponent<Player>().KnockBack(knockBack, gameObject.transform.position);
                 _animator.SetTrigger("Impact");
                 gameObject.SetActive(false);

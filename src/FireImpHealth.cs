@@ -57,7 +57,7 @@ public class FireImpHealth : MonoBehaviour
             // The popup shows damage as a percent of total health; 25 damage out of 200 shows 12
             // (12.5 truncated).
             _scaleHealth = (100 / _totalHealth) * amount;
-            DamagePopUp.Create(gameObject.transform.position, (int)_scaleHealth);
+            DamagePopUp.Create(gameObject.transform.position, (int)_scaleHealth, 5, false);
             // Codes match FireImpMove.SoundDemon: 2 is damage, 4 is death.
             gameObject.SendMessageUpwards("SoundDemon", 2);
             StartCoroutine("DeactiveHurt");

@@ -46,9 +46,7 @@ public class ForestBossAttack : MonoBehaviour
         }
         if (collision.CompareTag("Guard") && gameObject.activeSelf && GameObject.FindGameObjectsWithTag("Player").Length > 1)
         {
-            // A guard hit sends _takeEnergy to AddDamage on the guard's hierarchy instead of
-            // calling EnergyBar.
-            collision.SendMessageUpwards("AddDamage",_takeEnergy);
+            collision.SendMessageUpwards("TakeEnergy",_takeEnergy);
             player.KnockBack(knockBack, gameObject.transform.position);
         }
     }

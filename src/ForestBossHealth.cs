@@ -71,7 +71,7 @@ public class ForestBossHealth : MonoBehaviour
             _health -= amount;
             // The popup shows a percent of total; 30 damage out of 600 shows 5.
             _scaleHealth =(100/ totalHealth) * amount;
-            DamagePopUp.Create(gameObject.transform.position, (int)_scaleHealth);
+            DamagePopUp.Create(gameObject.transform.position, (int)_scaleHealth, 5, false);
             _animator.SetBool("Hurt", true);
             gameObject.SendMessageUpwards("Hurting");
             // The string form passes hurt as the argument and lets StopCoroutine("DeactiveHurt")

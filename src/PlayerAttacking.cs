@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Animator state behaviour that clears the IsAttacking flag when the attached state ends.
+/// Animator state behaviour that clears the isAttacking flag when the attached state ends.
 /// </summary>
 public class PlayerAttacking : StateMachineBehaviour
 {
@@ -15,6 +15,6 @@ public class PlayerAttacking : StateMachineBehaviour
     public override void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
     {
         // Without this reset the flag would stay true and the attack state would be re-entered.
-        animator.SetBool("IsAttacking", false);
+        animator.SetBool("isAttacking", false);
     }
 }

@@ -29,8 +29,8 @@ public class SkeletonAttack : MonoBehaviour
         {
             if (collision.CompareTag("Player")&&gameObject.activeSelf)
             {
-                collision.SendMessageUpwards("AddDamage", attackDamage);
-                collision.SendMessageUpwards("KnockBack",knockBack);
+                FindObjectOfType<Player>().GetComponent<PlayerHealth>().AddDamage(attackDamage, false);
+                FindObjectOfType<Player>().GetComponent<Player>().KnockBack(knockBack, gameObject.transform.position);
             }
 
             if (collision.CompareTag("Guard")&&gameObject.activeSelf)

@@ -101,6 +101,33 @@ public class SkeletonMove : MonoBehaviour
     }
 
     /// <summary>
+    /// Sent up by the SkeletonWalkPlayer trigger child while the player is inside, and on leaving.
+    /// </summary>
+    public void WalkSkeleton()
+    {
+        _animator.SetBool("WalkSkeleton", true);
+    }
+
+    public void StopSkeleton()
+    {
+        _animator.SetBool("WalkSkeleton", false);
+    }
+
+    /// <summary>
+    /// Sent up by the SkeletonAttackPlayer trigger child while the player is inside, and on
+    /// leaving.
+    /// </summary>
+    public void AttackSkeleton()
+    {
+        _animator.SetBool("Attack", true);
+    }
+
+    public void DontAttackSkeleton()
+    {
+        _animator.SetBool("Attack", false);
+    }
+
+    /// <summary>
     /// Sound codes: 1 plays damage, 2 plays attack, 3 plays dying; any other value plays nothing.
     /// </summary>
     public void SoundDemon(int amount)
