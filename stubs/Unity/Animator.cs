@@ -129,6 +129,12 @@ namespace UnityEngine
         // An animation event goes to this object only, as SendMessage does; no receiver is an error.
         void Fire(string method, object arg)
         {
+            if (method == null)
+            {
+                var (path, active) = ((string, bool))arg;
+                transform.Find(path)?.gameObject.SetActive(active);
+                return;
+            }
             if (!Host.Deliver(gameObject, method, arg, true))
                 Debug.LogError("'" + gameObject.name + "' AnimationEvent '" + method + "' on animation '" + current.name
                     + "' has no receiver! Are you missing a component?");
@@ -201,6 +207,13 @@ namespace UnityEngine
         public AnimatorState AddEvent(float normalizedTime, string method, object arg = null)
         {
             events.Add((normalizedTime, method, arg));
+            return this;
+        }
+        /// <summary>A key on the clip's IsActive curve: the child at childPath turns on or off when
+        /// normalizedTime passes, as an animation that keys a child's active state does.</summary>
+        public AnimatorState AddActiveKey(float normalizedTime, string childPath, bool active)
+        {
+            events.Add((normalizedTime, null, (childPath, active)));
             return this;
         }
     }

@@ -70,6 +70,7 @@ namespace UnityEngine
             this.name = name;
             transform = new Transform();
             transform.Attach(this);
+            components.Add(transform);
             Host.Register(this);
             foreach (Type t in types) AddComponent(t);
         }

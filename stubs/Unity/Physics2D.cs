@@ -107,8 +107,8 @@ namespace UnityEngine
         public Collider2D otherCollider { get; internal set; }
         public Rigidbody2D rigidbody => collider.attachedRigidbody;
         public Rigidbody2D otherRigidbody => otherCollider.attachedRigidbody;
-        public GameObject gameObject => collider.gameObject;
-        public Transform transform => collider.transform;
+        public GameObject gameObject => rigidbody != null ? rigidbody.gameObject : collider.gameObject;
+        public Transform transform => gameObject.transform;
         public Vector2 relativeVelocity { get; internal set; }
     }
 
@@ -198,7 +198,7 @@ namespace UnityEngine
                     if (!trigger && !Dynamic(ra) && !Dynamic(rb)) continue;
                     if (Penetration(a, b, trigger ? 0f : Skin).HasValue) now.Add((a, b));
                 }
-            foreach (var pair in now) Notify(pair, contacts.Contains(pair) ? "Stay" : "Enter");
+            foreach (var pair in now) if (pair.Item1.Live && pair.Item2.Live) Notify(pair, contacts.Contains(pair) ? "Stay" : "Enter");
             foreach (var pair in contacts) if (!now.Contains(pair)) Notify(pair, "Exit");
             contacts = now;
         }
@@ -211,14 +211,14 @@ namespace UnityEngine
         }
         static void Send(Collider2D self, Collider2D other, string phase, bool trigger)
         {
-            if (self.destroyed || !self.gameObject.activeInHierarchy) return;
+            if (self.destroyed) return;
             object arg = trigger ? (object)other : new Collision2D
             {
                 collider = other, otherCollider = self,
                 relativeVelocity = (other.attachedRigidbody?.velocity ?? Vector2.zero) - (self.attachedRigidbody?.velocity ?? Vector2.zero)
             };
             string method = (trigger ? "OnTrigger" : "OnCollision") + phase + "2D";
-            Host.Deliver(self.gameObject, method, arg, true);
+            if (self.gameObject.activeInHierarchy) Host.Deliver(self.gameObject, method, arg, true);
             var body = self.attachedRigidbody;
             if (body != null && body.gameObject != self.gameObject && body.gameObject.activeInHierarchy)
                 Host.Deliver(body.gameObject, method, arg, true);
