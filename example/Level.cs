@@ -100,7 +100,7 @@ public static class Level
         var shield = Inactive(p, "Shield");
         shield.tag = "Guard"; shield.layer = ShieldLayer;
         Box(shield, 0.2f, 1f, true, 0.25f);
-        // Shown by the attack animations (DeactiveHit); the collider reaches forward of the player.
+        // Shown by the attack animations (keyed active); the collider reaches forward of the player.
         var hitBox = Inactive(p, "HitBox");
         Box(hitBox, 0.6f, 0.6f, true, 0.45f);
 
@@ -156,11 +156,11 @@ public static class Level
             "soulCapturing", Blank("SoulCapturing"));
         Clips(sound);
         p.AddComponent<PlayerPosition>();
-        animator.runtimeAnimatorController = PlayerController(hitBox);
+        animator.runtimeAnimatorController = PlayerController();
         return p;
     }
 
-    static AnimatorController PlayerController(GameObject hitBox)
+    static AnimatorController PlayerController()
     {
         var c = new AnimatorController();
         var idle = c.AddState("Idle", 1f, true, "Idle");
@@ -171,9 +171,9 @@ public static class Level
         var lookUp = c.AddState("LookUp", 1f, true);
         var jump = c.AddState("Jump", 0.5f, true);
         var attack = c.AddState("Attack", 0.5f, false, "Attack", new PlayerAttacking())
-            .AddEvent(0f, "SoundDamage", 2).AddEvent(0.1f, "AttackEfffect").AddEvent(0.1f, "DeactiveHit", hitBox);
+            .AddEvent(0f, "SoundDamage", 2).AddEvent(0.1f, "AttackEfffect").AddActiveKey(0.1f, "HitBox", true).AddActiveKey(0.65f, "HitBox", false);
         var strong = c.AddState("AttackStrong", 0.6f, false, "AttackStrong", new PlayerAttacking())
-            .AddEvent(0f, "SoundDamage", 3).AddEvent(0.1f, "AttackStrongEfffect").AddEvent(0.1f, "DeactiveHit", hitBox);
+            .AddEvent(0f, "SoundDamage", 3).AddEvent(0.1f, "AttackStrongEfffect").AddActiveKey(0.1f, "HitBox", true).AddActiveKey(0.6f, "HitBox", false);
         var tackle = c.AddState("Tackle", 0.5f, false, "Tackle").AddEvent(0f, "TackleAction").AddEvent(0f, "DustParticle");
         var guard = c.AddState("OnGuard", 0.5f, true, "OnGuard");
         var magic = c.AddState("Magic", 0.5f, false, "Magic");
