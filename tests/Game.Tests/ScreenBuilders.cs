@@ -1,8 +1,45 @@
+using Cinemachine;
 using UnityEngine;
-using UnityEngine.EventSystems;
+using UnityEngine.InputSystem;
 
 public static class Screens
 {
+    public const string Start = "<Keyboard>/escape", Select = "<Keyboard>/tab", Stick = "<Gamepad>/leftStick";
+
+    /// <summary>Ground from x = -20 to 20 (top at y = 0), the player at x, the pause menus, camera and assets.</summary>
+    public static Player Stage(float x = 0)
+    {
+        Level.Layers();
+        Level.Ground(0, -0.5f, 40);
+        var p = Level.Player(x, 0.5f);
+        Level.GameMaster();
+        Level.Pause();
+        Level.MainCamera();
+        Level.Assets();
+        return p.GetComponent<Player>();
+    }
+
+    public static void Tap(string key)
+    {
+        InputSystem.Press(key);
+        Host.Step();
+        InputSystem.Release(key);
+    }
+
+    public static GameObject MinimapItem(float x, float y)
+    {
+        var go = new GameObject("MinimapItem");
+        go.transform.position = new Vector3(x, y, 0);
+        go.AddComponent<BoxCollider2D>().isTrigger = true;
+        go.AddComponent<SpriteRenderer>();
+        go.AddComponent<AudioSource>();
+        var power = Level.Child(go, "MenuPower");
+        power.SetActive(false);
+        go.AddComponent<MinimapItem>().Set("menuPower", power, "itemEffect", Level.Blank("ItemEffect"),
+            "audioStart", new AudioClip(), "audioPick", new AudioClip());
+        return go;
+    }
+
     public static GameObject BadObject(float x, float y)
     {
         var go = new GameObject("badObject");
@@ -11,21 +48,54 @@ public static class Screens
         return go;
     }
 
-    /// <summary>The menu canvas: every MenuScript panel (off) and first button, and the EventSystem.</summary>
-    public static MenuScript Menu()
+    /// <summary>Walks the player with the stick until it passes x (or done), then lets go.</summary>
+    public static void WalkTo(Player p, float x, System.Func<bool> done = null)
     {
-        new GameObject("EventSystem").AddComponent<EventSystem>();
-        var canvas = new GameObject("Canvas");
-        canvas.AddComponent<AudioSource>();
-        var menu = canvas.AddComponent<MenuScript>();
-        foreach (var f in typeof(MenuScript).GetFields())
-            if (f.FieldType == typeof(GameObject))
-            {
-                var go = new GameObject(f.Name);
-                go.transform.SetParent(canvas.transform);
-                go.SetActive(f.Name.EndsWith("Selection") || f.Name == "textSpeedSlection");
-                f.SetValue(menu, go);
-            }
-        return menu;
+        float side = Mathf.Sign(x - p.transform.position.x);
+        InputSystem.Move(Stick, new Vector2(side, 0));
+        for (int i = 0; i < 500 && side * (x - p.transform.position.x) > 0 && !(done?.Invoke() ?? false); i++) Host.Step();
+        InputSystem.Move(Stick, Vector2.zero);
+    }
+
+    /// <summary>A trigger zone 1 wide and 2 high standing on the ground at x.</summary>
+    public static T Zone<T>(float x, GameObject parent = null) where T : Component
+    {
+        var go = parent != null ? Level.Child(parent, typeof(T).Name) : new GameObject(typeof(T).Name);
+        go.transform.position = new Vector3(x, 1, 0);
+        var box = go.AddComponent<BoxCollider2D>();
+        box.size = new Vector2(1, 2); box.isTrigger = true;
+        return go.AddComponent<T>();
+    }
+
+    public static GameObject VirtualCamera(string name, bool active = true)
+    {
+        var go = new GameObject(name);
+        go.AddComponent<CinemachineVirtualCamera>();
+        go.SetActive(active);
+        return go;
+    }
+
+    /// <summary>The crossfade: LevelLoader over an Animator whose Start and End triggers run the fade.</summary>
+    public static Animator Crossfade()
+    {
+        var go = new GameObject("Crossfade");
+        var animator = go.AddComponent<Animator>();
+        go.AddComponent<LevelLoader>();
+        return animator;
+    }
+
+    public static DialogueTrigger Talk()
+    {
+        return new GameObject("History").AddComponent<DialogueTrigger>().Set(
+            "dialogueEnglish", new Dialogue { name = "Guide", sentences = new[] { "Hello there", "Farewell" } },
+            "dialogueSpanish", new Dialogue { name = "Guia", sentences = new[] { "Hola amigo", "Adios" } });
+    }
+
+    public static HistoryScript History(int history, int powerUp)
+    {
+        var go = new GameObject("History" + history);
+        var time = GameObject.Find("HUD").transform.Find("TimeController").gameObject;
+        return go.AddComponent<HistoryScript>().Set("_history", history, "_powerUp", powerUp, "timeController", time,
+            "history", Level.Child(go, "Sign"), "gamePad", Level.Child(go, "GamePad"), "keyBoard", Level.Child(go, "KeyBoard"));
     }
 }
