@@ -101,11 +101,8 @@ public class Guillotine : MonoBehaviour
     }
     IEnumerator OpenAgain()
     {
-        // OpenAgain runs up to its first yield right away, so this disables the collider in the
-        // same call that Falling enabled it. Hits can then only register if the collider is
-        // re-enabled in between.
-        _collider.enabled = false;
         yield return new WaitForSeconds(timeOpen);
+        _collider.enabled = false;
         _isFalling = false;
         _animator.SetBool("Impact", false);
     }
