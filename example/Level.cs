@@ -174,7 +174,8 @@ public static class Level
             .AddEvent(0f, "SoundDamage", 2).AddEvent(0.1f, "AttackEfffect").AddEvent(0.1f, "DeactiveHit", hitBox);
         var strong = c.AddState("AttackStrong", 0.6f, false, "AttackStrong", new PlayerAttacking())
             .AddEvent(0f, "SoundDamage", 3).AddEvent(0.1f, "AttackStrongEfffect").AddEvent(0.1f, "DeactiveHit", hitBox);
-        var tackle = c.AddState("Tackle", 0.5f, false, "Tackle").AddEvent(0f, "TackleAction").AddEvent(0f, "DustParticle");
+        var tackle = c.AddState("Tackle", 0.5f, false, "Tackle").AddEvent(0f, "TackleAction").AddEvent(0f, "DustParticle")
+            .AddEvent(0.1f, "DeactiveHit", hitBox);
         var guard = c.AddState("OnGuard", 0.5f, true, "OnGuard");
         var magic = c.AddState("Magic", 0.5f, false, "Magic");
         var recovery = c.AddState("Recovery", 1f, false, "Recovery");
@@ -220,7 +221,7 @@ public static class Level
     }
 
     // Soul pickups and the soul pile: grow (SoulReceiver) before they can be taken, then wait.
-    static AnimatorController SoulController()
+    public static AnimatorController SoulController()
     {
         var c = new AnimatorController();
         var grow = c.AddState("Grow", 1f, false, "SoulReceiver");
