@@ -314,7 +314,7 @@ public static class Level
 
     public static GameObject Pause()
     {
-        var go = new GameObject("PauseGame");
+        var go = new GameObject("PauseGame") { tag = "Pause" };
         go.AddComponent<AudioSource>();
         var hud = GameObject.Find("HUD");
         Transform time = hud != null ? hud.transform.Find("TimeController") : null;

@@ -17,7 +17,7 @@ public static class Bosses
         Level.Ground(6.5f, 2f, 1f, 5f);
         var player = Level.Player(playerX, 0.5f);
         Level.GameMaster();
-        Level.Pause().tag = "Pause";
+        Level.Pause();
         Level.MainCamera();
         Level.Assets();
         return player;
