@@ -53,7 +53,7 @@ public static class Enemies2
         var soul = Host.Prefab("Soul");
         soul.AddComponent<CircleCollider2D>().Set("isTrigger", true, "radius", 0.3f);
         soul.AddComponent<SpriteRenderer>();
-        soul.AddComponent<Animator>();
+        soul.AddComponent<Animator>().runtimeAnimatorController = Level.SoulController();
         soul.AddComponent<SoulAbsorb>()._soulsExp = 50;
         return soul;
     }
@@ -64,8 +64,8 @@ public static class Enemies2
             "_hitRadius", 0.4f, "_knockBack", 1f, "_criticalHit", 2f, "_criticalAttackRange", 0f, "hitCheck", Point(go, "HitCheck", reach));
 
     // The health scripts with hurtBox, soul, soulRelease and soulPoint.
-    static void Health<T>(GameObject go, GameObject hurtBox, float total = 20f) where T : MonoBehaviour
-        => go.AddComponent<T>().Set("_totalHealth", total, "hurtBox", hurtBox, "soul", Soul(), "soulRelease", Level.Blank("SoulRelease"),
+    static void Health<T>(GameObject go, GameObject hurtBox) where T : MonoBehaviour
+        => go.AddComponent<T>().Set("_totalHealth", 20f, "hurtBox", hurtBox, "soul", Soul(), "soulRelease", Level.Blank("SoulRelease"),
             "soulPoint", Point(go, "SoulPoint", 0));
 
     /// <summary>Idle first; each named state plays while the bool of its name is set (earlier names win)
@@ -173,7 +173,7 @@ public static class Enemies2
         Melee<HumanArcherAttack>(go, 0.5f);
         Health<HumanArcherHealth>(go, HurtBox(go));
         Clips(go.AddComponent<SoundMaster>());
-        Caster(go).arrow = Projectile("Arrow").AddComponent<ArrowEnemie>().Set("damage", 10f, "speed", 3f, "knockBack", 1f, "_takeEnergy", 20f).gameObject;
+        Magic(go).arrow = Projectile("Arrow").AddComponent<ArrowEnemie>().Set("damage", 10f, "speed", 3f, "knockBack", 1f, "_takeEnergy", 20f).gameObject;
         return go;
     }
 
@@ -246,7 +246,7 @@ public static class Enemies2
         go.transform.Find("Hurt").gameObject.SetActive(false);
         var fire = Projectile("VampireFire");
         fire.AddComponent<VampireFire>().Set("damage", 5f, "speed", 3f, "knockBack", 1f, "_takeEnergy", 20f);
-        Caster(go).vampireFire = fire;
+        Magic(go).vampireFire = fire;
         return go;
     }
 
@@ -292,7 +292,7 @@ public static class Enemies2
     }
 
     // ---- E22 CreateMagic and its projectiles -------------------------------------------------------
-    static CreateMagic Caster(GameObject go)
+    static CreateMagic Magic(GameObject go)
     {
         Level.Child(go, "FirePoint", 0.4f, 0.1f);
         Level.Child(go, "FloorPoint", 0, -0.5f);
@@ -300,7 +300,7 @@ public static class Enemies2
     }
 
     // Flies on a kinematic body until Impact, whose state (tagged FireBall3 and VampireFire2) stops it.
-    static GameObject Projectile(string name, float radius = 0.15f)
+    static GameObject Projectile(string name, float w = 0.3f, float h = 0.3f)
     {
         var c = new AnimatorController();
         c.AddState("Fly", 0.5f, true);
@@ -308,7 +308,7 @@ public static class Enemies2
         var go = Host.Prefab(name);
         go.layer = Level.EnemyLayer;
         go.AddComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Kinematic;
-        go.AddComponent<CircleCollider2D>().Set("isTrigger", true, "radius", radius);
+        go.AddComponent<BoxCollider2D>().Set("size", new Vector2(w, h), "isTrigger", true);
         go.AddComponent<SpriteRenderer>();
         go.AddComponent<AudioSource>();
         go.AddComponent<Animator>().runtimeAnimatorController = c;
@@ -322,13 +322,11 @@ public static class Enemies2
         var go = new GameObject("Caster") { layer = Level.EnemyLayer };
         go.transform.position = new Vector3(x, 0.5f, 0);
         go.transform.localScale = new Vector3(-1, 1, 1);
-        var m = Caster(go);
+        var m = Magic(go);
         var ball = Projectile("FireBall");
         ball.AddComponent<FireEnemy>().Set("speed", 3f, "livingTime", 3f, "damage", 10f, "knockBack", 1f, "power", 0,
             "_destroyTime", 0.3f, "_takeEnergy", 20f);
-        var lava = Projectile("LavaRising");
-        UnityEngine.Object.Destroy(lava.GetComponent<CircleCollider2D>());
-        lava.AddComponent<BoxCollider2D>().Set("size", new Vector2(2f, 1f), "isTrigger", true);
+        var lava = Projectile("LavaRising", 2f, 1f);
         lava.AddComponent<LavaRising>().Set("speed", 1.5f, "livingTime", 4f, "damage", 10f, "knockBack", 1f, "direction", Vector2.up);
         var stone = Projectile("Stone");
         stone.AddComponent<Bullet>().Set("speed", 3f, "direction", Vector2.down);
@@ -407,22 +405,24 @@ public static class Fight
         Host.Step();
     }
 
-    /// <summary>The player's strikes take health off, with a damage popup at the enemy, until dead.</summary>
+    /// <summary>The player's strikes take health off, with a damage popup at the enemy and a flash of its
+    /// sprite, until it is dead.</summary>
     public static void Strikes(GameObject enemy, Func<float> health, Func<bool> dead = null)
     {
         dead ??= () => health() <= 0;
-        bool popup = false;
+        bool shown = false;
         for (int i = 0; i < 10 && !dead(); i++)
         {
             float before = health();
             Approach(enemy);
             Tap(Attack);
-            Until(() => health() < before || dead(), 0.6f);
-            popup |= UnityEngine.Object.FindObjectsOfType<DamagePopUp>().Any(p => Vector2.Distance(p.transform.position, enemy.transform.position) < 0.5f);
+            if (Until(() => health() < before || dead(), 0.6f))
+                shown |= enemy.GetComponent<SpriteRenderer>().color != Color.white && UnityEngine.Object.FindObjectsOfType<DamagePopUp>()
+                    .Any(p => Vector2.Distance(p.transform.position, enemy.transform.position) < 0.5f);
             if (!dead()) Host.Run(0.7f);
         }
         Assert.True(dead(), "the player's strikes did not kill it");
-        Assert.True(popup, "no damage popup at the enemy");
+        Assert.True(shown, "no damage popup and flash at the enemy");
     }
 
     /// <summary>Dead: the Death state plays, its soul prefab(s) lie there, the death sound played, and it is destroyed.</summary>
