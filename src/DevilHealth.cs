@@ -50,9 +50,8 @@ public class DevilHealth : MonoBehaviour
 
     private void Update()
     {
-        // When the player has died, destroy all enemies of the scene (read from the player, as the
-        // shield knight shares this script without a DevilMove)
-        if (FindObjectOfType<Player>().GetIsDying())
+        // When the player has died, destroy all enemies of the scene
+        if (gameObject.GetComponent<DevilMove>().GetPlayerDying())
         {
             // Scheduled every frame while the player is dying; the first call fixes the five
             // second delay.

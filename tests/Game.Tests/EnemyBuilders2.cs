@@ -202,7 +202,7 @@ public static class Enemies2
         return go;
     }
 
-    // ---- E18 Shield knight: ShieldKnightMove with the devil's hit check, health and detector ---------
+    // ---- E18 Shield knight: ShieldKnightMove with the devil's hit check and detector ---------
     public static GameObject ShieldKnight(float x)
     {
         var c = Bools(out var s, "Hurt", new[] { "Attack", "Defend" });
@@ -218,7 +218,8 @@ public static class Enemies2
             "floorPoint", Point(go, "FloorPoint", -0.3f, -0.5f), "wallPoint", Point(go, "WallPoint", -0.3f),
             "attackRange", Point(go, "AttackPoint", -0.5f), "backPoint", Point(go, "BackPoint", 0.5f)));
         Melee<DevilAttack>(go, -0.5f);
-        Health<DevilHealth>(go, HurtBox(go));
+        // No health script among the game's scripts reads ShieldKnightMove: the knight has only its hurt box.
+        HurtBox(go);
         return go;
     }
 

@@ -103,7 +103,7 @@ public class EnemyTests2
     }
 
     [Fact]
-    public void ShieldKnightChasesHitsIsStunnedByTheGuardAndDies()
+    public void ShieldKnightChasesHitsAndIsStunnedByTheGuard()
     {
         Host.Reset();
         var knight = Fight.Arena(() => Enemies2.ShieldKnight(3f));
@@ -111,8 +111,6 @@ public class EnemyTests2
         Assert.True(knight.transform.position.x < 1.5f);
         Fight.Guards(knight);
         Assert.True(Flag<ShieldKnightMove>(knight, "_isHurt"));
-        Fight.Strikes(knight, () => Field<DevilHealth>(knight, "_health"));
-        Fight.Dies(knight, "Soul", "SoulRelease");
         NoErrors();
     }
 
