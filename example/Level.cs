@@ -34,14 +34,14 @@ public static class Level
         return go;
     }
 
-    static GameObject Inactive(GameObject parent, string name, float x = 0, float y = 0)
+    public static GameObject Inactive(GameObject parent, string name, float x = 0, float y = 0)
     {
         var go = Child(parent, name, x, y);
         go.SetActive(false);
         return go;
     }
 
-    static BoxCollider2D Box(GameObject go, float w, float h, bool trigger, float ox = 0)
+    public static BoxCollider2D Box(GameObject go, float w, float h, bool trigger, float ox = 0)
     {
         var box = go.AddComponent<BoxCollider2D>();
         box.size = new Vector2(w, h);
@@ -50,18 +50,18 @@ public static class Level
         return box;
     }
 
-    static RectTransform Bar(GameObject hud, string name) => Child(hud, name).AddComponent<RectTransform>();
+    public static RectTransform Bar(GameObject hud, string name) => Child(hud, name).AddComponent<RectTransform>();
     static TextMeshProUGUI Text(GameObject hud, string name) => Child(hud, name).AddComponent<TextMeshProUGUI>();
 
     // Every AudioClip field the script leaves empty gets a clip named after it.
-    static void Clips(MonoBehaviour c)
+    public static void Clips(MonoBehaviour c)
     {
         foreach (var f in Fields(c))
             if (f.FieldType == typeof(AudioClip) && f.GetValue(c) == null) f.SetValue(c, new AudioClip { name = f.Name });
     }
 
     // Menu panels, icons and buttons: every GameObject field left empty gets an inactive child.
-    static void Panels(MonoBehaviour c, GameObject parent)
+    public static void Panels(MonoBehaviour c, GameObject parent)
     {
         foreach (var f in Fields(c))
             if (f.FieldType == typeof(GameObject) && f.GetValue(c) == null) f.SetValue(c, Inactive(parent, f.Name));

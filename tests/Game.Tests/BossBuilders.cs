@@ -1,5 +1,6 @@
 using UnityEngine;
 using static UnityEngine.AnimatorCondition;
+using static Kit;
 
 /// <summary>
 /// The boss arenas, built as their scenes hold them: ground with walls at x = ±6, Level's player,
@@ -7,8 +8,6 @@ using static UnityEngine.AnimatorCondition;
 /// </summary>
 public static class Bosses
 {
-    static LayerMask Mask(int layer) => 1 << layer;
-
     public static GameObject Arena(float playerX)
     {
         Level.Layers();
@@ -30,24 +29,11 @@ public static class Bosses
         return go;
     }
 
-    static GameObject Off(string name)
-    {
-        var go = new GameObject(name);
-        go.SetActive(false);
-        return go;
-    }
-
-    static GameObject Box(GameObject go, float w, float h, float ox = 0f)
-    {
-        go.AddComponent<BoxCollider2D>().Set("isTrigger", true, "size", new Vector2(w, h), "offset", new Vector2(ox, 0));
-        return go;
-    }
-
     // The boss's health bar panel in the HUD, hidden until the fight starts.
     static RectTransform Hud(out GameObject hud)
     {
         hud = Off("BossHUD");
-        return Level.Child(hud, "Heart").AddComponent<RectTransform>();
+        return Level.Bar(hud, "Heart");
     }
 
     static GameObject History(string name)
@@ -68,14 +54,14 @@ public static class Bosses
         go.AddComponent<SpriteRenderer>();
         go.AddComponent<AudioSource>();
         go.AddComponent<Animator>().runtimeAnimatorController = c;
-        hurtBox = Box(Level.Child(go, "HurtBox"), 0.8f, 0.9f);
+        hurtBox = Level.Box(Level.Child(go, "HurtBox"), 0.8f, 0.9f, true).gameObject;
         hurtBox.tag = "Enemy"; hurtBox.layer = Level.EnemyLayer;
         return go;
     }
 
     static GameObject HitBox(GameObject boss)
     {
-        var hit = Box(Level.Child(boss, "HitBox"), 0.6f, 0.6f, 0.4f);
+        var hit = Level.Box(Level.Child(boss, "HitBox"), 0.6f, 0.6f, true, 0.4f).gameObject;
         hit.layer = Level.EnemyLayer;
         return hit;
     }
@@ -272,7 +258,7 @@ public static class Bosses
         var hud = Hud(out var panel);
         var spider = Level.Blank("Spider"); spider.tag = "Spider";
         var shadow = Level.Blank("Shadow"); shadow.tag = "Shadow";
-        var spawn = Box(Point("BossSpawner", -5f, 3f), 1f, 1f);
+        var spawn = Level.Box(Point("BossSpawner", -5f, 3f), 1f, 1f, true).gameObject;
         spawn.AddComponent<Spwan>().spawnPoint = spawn.transform;
         var move = go.AddComponent<ForestBossMove>().Set("teleportEffect", Level.Child(go, "TeleportEffect"), "hurtBox", hurtBox, "hitBox", hitBox,
             "snake", Level.Blank("Snake"), "spider", spider, "shadow", shadow, "lightning", Level.Blank("Lightning"),

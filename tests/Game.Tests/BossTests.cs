@@ -2,15 +2,10 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.InputSystem;
 using Xunit;
+using static Kit;
 
 public class BossTests
 {
-    static bool Until(System.Func<bool> done, float seconds)
-    {
-        for (float t = 0; t < seconds && !done(); t += 0.02f) Host.Step();
-        return done();
-    }
-
     static int Count(string name) => Object.FindObjectsOfType<Transform>().Count(t => t.name == name + "(Clone)");
     static string Said() => Object.FindObjectOfType<DialogueManager>().nameText.text;
     static bool NextLevel() => Object.FindObjectOfType<PauseGame>().nextLevel.activeSelf;
@@ -20,9 +15,7 @@ public class BossTests
     static void Swing(GameObject player, GameObject boss)
     {
         player.transform.position = boss.transform.position + new Vector3(-1f, 0f);
-        InputSystem.Press("<Keyboard>/j");
-        Host.Step();
-        InputSystem.Release("<Keyboard>/j");
+        Tap("<Keyboard>/j");
         Host.Run(1.2f);
     }
 
@@ -96,9 +89,7 @@ public class BossTests
     {
         var boss = Scene(() => { Bosses.FallingRocks(); return Bosses.DryBoss(0f); }, out var player, 1.2f);
         var energy = player.GetComponent<EnergyBar>();
-        InputSystem.Press("<Keyboard>/a");
-        Host.Step();
-        InputSystem.Release("<Keyboard>/a");
+        Tap("<Keyboard>/a");
         InputSystem.Press("<Keyboard>/l");
         Host.Step();
         boss.SendMessage("Attack");

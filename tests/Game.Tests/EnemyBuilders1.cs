@@ -3,6 +3,7 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.InputSystem;
 using Xunit;
+using static Kit;
 
 /// <summary>
 /// Enemies E1–E11 built as their prefabs would hold them (ground top at y = 0; a position is the
@@ -10,22 +11,7 @@ using Xunit;
 /// </summary>
 public static class Enemies1
 {
-    static LayerMask Mask(int layer) => 1 << layer;
     static readonly LayerMask GroundMask = Mask(Level.GroundLayer), HurtMask = Mask(Level.HurtPlayerLayer), ShieldMask = Mask(Level.ShieldLayer);
-
-    static void Box(GameObject go, float w, float h, bool trigger, float ox = 0)
-    {
-        var box = go.AddComponent<BoxCollider2D>();
-        box.size = new Vector2(w, h);
-        box.isTrigger = trigger;
-        box.offset = new Vector2(ox, 0);
-    }
-
-    static void Clips(MonoBehaviour c)
-    {
-        foreach (var f in c.GetType().GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public))
-            if (f.FieldType == typeof(AudioClip)) f.SetValue(c, new AudioClip { name = f.Name });
-    }
 
     /// <summary>The enemy root (body, sprite, audio, animator) and its hurt box tagged Enemy.</summary>
     static GameObject Body(string name, float x, float y, float scaleX, out GameObject hurtBox, bool gravity = true)
@@ -36,30 +22,20 @@ public static class Enemies1
         var body = go.AddComponent<Rigidbody2D>();
         body.freezeRotation = true;
         if (!gravity) body.gravityScale = 0;
-        Box(go, 0.4f, 1f, false);
+        Level.Box(go, 0.4f, 1f, false);
         go.AddComponent<SpriteRenderer>();
         go.AddComponent<AudioSource>();
         go.AddComponent<Animator>();
         hurtBox = Level.Child(go, "HurtBox");
         hurtBox.tag = "Enemy"; hurtBox.layer = Level.EnemyLayer;
-        Box(hurtBox, 0.4f, 0.9f, true);
+        Level.Box(hurtBox, 0.4f, 0.9f, true);
         return go;
-    }
-
-    static GameObject Soul()
-    {
-        var soul = Host.Prefab("Soul");
-        soul.AddComponent<CircleCollider2D>().Set("isTrigger", true, "radius", 0.3f);
-        soul.AddComponent<SpriteRenderer>();
-        soul.AddComponent<Animator>();
-        soul.AddComponent<SoulAbsorb>()._soulsExp = 50;
-        return soul;
     }
 
     static void Detector<T>(GameObject go, float w) where T : MonoBehaviour
     {
         var d = Level.Child(go, "Detector");
-        Box(d, w, 1.5f, true);
+        Level.Box(d, w, 1.5f, true);
         d.AddComponent<T>();
     }
 
@@ -104,7 +80,7 @@ public static class Enemies1
     {
         var go = Host.Prefab(name);
         go.AddComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Kinematic;
-        Box(go, 0.2f, 0.2f, true);
+        Level.Box(go, 0.2f, 0.2f, true);
         go.AddComponent<SpriteRenderer>();
         go.AddComponent<AudioSource>();
         return go;
@@ -134,8 +110,8 @@ public static class Enemies1
         var groundCheck = Level.Child(go, "GroundCheck", 0, -0.5f);
         Level.Child(go, "FirePoint", 0.3f, 0.2f);
         go.AddComponent<CreateMagic>().Set("arrow", ArrowShot(), "shooter", go);
-        go.AddComponent<ArcherHealth>().Set("totalHealth", 40f, "soul", Level.Child(go, "SoulPoint"), "prefab", Soul(), "hurtBox", hurtBox);
-        Clips(go.AddComponent<ArcherMove>().Set("groundCheck", groundCheck.transform, "rangeOfView", 6f,
+        go.AddComponent<ArcherHealth>().Set("totalHealth", 40f, "soul", Level.Child(go, "SoulPoint"), "prefab", Soul(false), "hurtBox", hurtBox);
+        Level.Clips(go.AddComponent<ArcherMove>().Set("groundCheck", groundCheck.transform, "rangeOfView", 6f,
             "groundCheckRadius", 0.1f, "wallAware", 0.5f, "groundLayer", GroundMask));
         var (c, start) = Controller(go, "Start", new ArcherStart { attackRange = 2.5f });
         var walk = c.AddState("Walk", 0.8f, true, "", new ArcherWalk { speed = 1f, attackRange = 2.5f });
@@ -158,11 +134,11 @@ public static class Enemies1
         var item = new GameObject("Weapon");
         item.transform.position = new Vector3(itemX, 0.2f, 0);
         var hitBox = Level.Child(go, "HitBox", -0.4f, 0);
-        Clips(go.AddComponent<BanditMove>().Set("_speed", 1.5f, "_groundGradius", 0.1f, "_wallRadius", 0.1f, "_attackRange", 0.3f,
+        Level.Clips(go.AddComponent<BanditMove>().Set("_speed", 1.5f, "_groundGradius", 0.1f, "_wallRadius", 0.1f, "_attackRange", 0.3f,
             "_timeStunnig", 1f, "_canStun", true, "_groundMask", GroundMask, "_playerMask", Mask(Level.PlayerLayer),
             "groundPoint", Level.Child(go, "GroundPoint", 0, -0.5f).transform, "wallPoint", Level.Child(go, "WallPoint", -0.3f, 0).transform,
             "hitBox", hitBox.transform, "itemToCatch", item));
-        go.AddComponent<BanditHealth>().Set("_totalHealth", 20f, "soul", Soul(), "hurtBox", hurtBox,
+        go.AddComponent<BanditHealth>().Set("_totalHealth", 20f, "soul", Soul(false), "hurtBox", hurtBox,
             "soulRelease", Level.Blank("SoulRelease"), "soulPoint", Level.Child(go, "SoulPoint").transform);
         go.AddComponent<BanditAttack>().Set("hitCheck", hitBox.transform, "_hurtPlayerLayer", HurtMask, "_shieldPlayer", ShieldMask,
             "_damage", 10f, "_takeEnergy", 20f, "_hitRadius", 0.4f, "_knockBack", 2f, "_criticalHit", 2f, "_criticalAttackRange", 0f);
@@ -179,12 +155,12 @@ public static class Enemies1
     {
         var go = Body("Barbarian", x, y, 1, out var hurtBox);
         var attackCheck = Level.Child(go, "AttackCheck", -0.4f, 0);
-        Clips(go.AddComponent<BarbarianMove>().Set("_groundCheckRadius", 0.1f, "_wallCheckRadius", 0.1f, "_attackCheckRadius", 0.3f,
+        Level.Clips(go.AddComponent<BarbarianMove>().Set("_groundCheckRadius", 0.1f, "_wallCheckRadius", 0.1f, "_attackCheckRadius", 0.3f,
             "_speed", 1.5f, "_rangeOfView", 6f, "_coldDownTime", 1f, "_attackTime", 0.8f, "_timeStunnig", 1f, "_canStun", true,
             "_groundLayer", GroundMask, "_playerLayer", Mask(Level.PlayerLayer),
             "groundCheck", Level.Child(go, "GroundCheck", 0, -0.5f).transform, "wallCheck", Level.Child(go, "WallCheck", -0.3f, 0).transform,
             "attackCheck", attackCheck.transform));
-        go.AddComponent<BarbarianHealth>().Set("_totalHealth", 20f, "soul", Soul(), "hurtBox", hurtBox,
+        go.AddComponent<BarbarianHealth>().Set("_totalHealth", 20f, "soul", Soul(false), "hurtBox", hurtBox,
             "soulRelease", Level.Blank("SoulRelease"), "soulPoint", Level.Child(go, "SoulPoint").transform);
         go.AddComponent<BarbarianAttack>().Set("hitCheck", attackCheck.transform, "floorPoint", Level.Child(go, "FloorPoint", -0.4f, -0.5f).transform,
             "hammerDust", Level.Blank("HammerDust"), "_hurtPlayerLayer", HurtMask, "_shieldPlayer", ShieldMask,
@@ -203,9 +179,9 @@ public static class Enemies1
     {
         var go = Body("Bat", x, y, 1, out var hurtBox, false);
         var hitCheck = Level.Child(go, "HitCheck");
-        Clips(go.AddComponent<BatMove>().Set("_straight", true, "_angularSpeed", 0.5f, "_groundRadius", 0.1f, "_direction", new Vector2(dirX, 0),
+        Level.Clips(go.AddComponent<BatMove>().Set("_straight", true, "_angularSpeed", 0.5f, "_groundRadius", 0.1f, "_direction", new Vector2(dirX, 0),
             "_groundMask", GroundMask, "groundPoint", Level.Child(go, "GroundPoint", 0, -0.5f).transform));
-        go.AddComponent<BatHealth>().Set("_totalHealth", 10f, "soul", Soul(), "hurtBox", hurtBox,
+        go.AddComponent<BatHealth>().Set("_totalHealth", 10f, "soul", Soul(false), "hurtBox", hurtBox,
             "soulRelease", Level.Blank("SoulRelease"), "soulPoint", Level.Child(go, "SoulPoint").transform);
         go.AddComponent<BatAttack>().Set("hitCheck", hitCheck.transform, "_hurtPlayerLayer", HurtMask, "_shieldPlayer", ShieldMask,
             "_damage", 10f, "_takeEnergy", 20f, "_hitRadius", 0.35f, "_knockBack", 2f, "_criticalHit", 2f, "_criticalAttackRange", 0f);
@@ -220,11 +196,11 @@ public static class Enemies1
     {
         var go = Body("Bird", x, y, -dirX, out var hurtBox, false);
         var hitBox = Level.Child(go, "HitBox");
-        Box(hitBox, 0.4f, 0.4f, true);
+        Level.Box(hitBox, 0.4f, 0.4f, true);
         hitBox.AddComponent<BirdAttack>().Set("attackDamage", 10f, "knockBack", 2f, "_takeEnergy", 20f, "_criticalHit", 2f, "_criticalAttackRange", 0f);
-        Clips(go.AddComponent<BirdMove>().Set("direction", new Vector2(dirX, 0), "_shoutingTime", 3f, "_speed", 0.5f,
+        Level.Clips(go.AddComponent<BirdMove>().Set("direction", new Vector2(dirX, 0), "_shoutingTime", 3f, "_speed", 0.5f,
             "_wingTime", 0.5f, "_wingRepeat", 0.5f, "_destroyTime", 3f));
-        go.AddComponent<BirdHealth>().Set("_totalHealth", 10f, "soul", Soul(), "hurtBox", hurtBox, "soulRelease", Level.Blank("SoulRelease"),
+        go.AddComponent<BirdHealth>().Set("_totalHealth", 10f, "soul", Soul(false), "hurtBox", hurtBox, "soulRelease", Level.Blank("SoulRelease"),
             "lighting", Level.Child(go, "Lighting"), "soulPoint", Level.Child(go, "SoulPoint").transform);
         Controller(go, "Fly");
         return go;
@@ -237,13 +213,13 @@ public static class Enemies1
         var go = Body("Bear", x, y, scaleX, out var hurtBox);
         var hitBox = Level.Child(go, "HitBox");
         hitBox.layer = Level.EnemyLayer;
-        Box(hitBox, 0.5f, 0.6f, true, 0.45f);
+        Level.Box(hitBox, 0.5f, 0.6f, true, 0.45f);
         hitBox.SetActive(false);
         go.AddComponent<BearAttack>().Set("attackDamage", 10f, "knockBack", 2f, "attackRange", 0.9f, "hitbox", hitBox,
             "_takeEnergy", 20f, "_criticalHit", 2f, "_criticalAttackRange", 0f);
-        Clips(go.AddComponent<BearMove>().Set("speed", 1f, "wallAware", 0.4f, "groundCheckRadius", 0.1f, "groundLayer", GroundMask,
+        Level.Clips(go.AddComponent<BearMove>().Set("speed", 1f, "wallAware", 0.4f, "groundCheckRadius", 0.1f, "groundLayer", GroundMask,
             "groundCheck", Level.Child(go, "GroundCheck", 0.3f, -0.5f).transform));
-        go.AddComponent<BearHealth>().Set("totalHealth", 20f, "soul", Level.Child(go, "SoulPoint"), "prefab", Soul(),
+        go.AddComponent<BearHealth>().Set("totalHealth", 20f, "soul", Level.Child(go, "SoulPoint"), "prefab", Soul(false),
             "lighting", Level.Child(go, "Lighting"), "hurtBox", hurtBox);
         var (c, start) = Controller(go, "Start", new BearStart(), new BearDeath());
         var walk = c.AddState("Walk", 0.8f, true, "", new BearWalk()).AddActiveKey(0f, "HitBox", false);
@@ -260,12 +236,12 @@ public static class Enemies1
         var go = Body("BigKnight", x, y, 1, out var hurtBox);
         var hitBox = Level.Child(go, "HitBox");
         hitBox.layer = Level.EnemyLayer;
-        Box(hitBox, 0.6f, 0.6f, true, 0.5f);
+        Level.Box(hitBox, 0.6f, 0.6f, true, 0.5f);
         hitBox.SetActive(false);
         hitBox.AddComponent<BigKnightAttack>().Set("attackDamage", 10f, "knockBack", 1f, "attackRange", 1f, "hitbox", hitBox, "_takeEnergy", 30f);
-        go.AddComponent<BigKnightHealth>().Set("totalHealth", 20f, "soul", Level.Child(go, "SoulPoint"), "prefab", Soul(), "elevator", elevator,
+        go.AddComponent<BigKnightHealth>().Set("totalHealth", 20f, "soul", Level.Child(go, "SoulPoint"), "prefab", Soul(false), "elevator", elevator,
             "hurt", Level.Child(go, "Hurt"), "hurtBox", hurtBox, "_timeStunnig", 1f);
-        Clips(go.AddComponent<BigKnightMove>().Set("player", GameObject.FindGameObjectWithTag("Player").transform,
+        Level.Clips(go.AddComponent<BigKnightMove>().Set("player", GameObject.FindGameObjectWithTag("Player").transform,
             "groundCheck", Level.Child(go, "GroundCheck", 0, -0.5f).transform, "rangeOfView", 6f, "groundCheckRadius", 0.1f,
             "wallAware", 0.5f, "groundLayer", GroundMask));
         var (c, start) = Controller(go, "Start", new BigKnightStart(), new BigKnightDeath());
@@ -288,7 +264,7 @@ public static class Enemies1
     public static GameObject Turret(float x, float y, float scaleX)
     {
         var go = Body("BasicEnemy", x, y, scaleX, out _);
-        Box(go, 3f, 1.5f, true, 1.5f);
+        Level.Box(go, 3f, 1.5f, true, 1.5f);
         var weapon = Level.Child(go, "Weapon", 0.2f, 0.1f);
         weapon.AddComponent<Weapon_b>().Set("bulletPrefab", TurretShot(), "firePoint", Level.Child(weapon, "FirePoint", 0.2f, 0).transform);
         go.AddComponent<BasicEnemy>().Set("speed", 0.5f, "wallAware", 0.4f, "playerAware", 5f, "aimingTime", 0.5f, "shootingTime", 0.5f,
@@ -307,7 +283,7 @@ public static class Enemies1
     {
         var go = new GameObject("BlackHole") { layer = Level.EnemyLayer };
         go.transform.position = new Vector3(x, y, 0);
-        Box(go, 0.8f, 0.8f, true);
+        Level.Box(go, 0.8f, 0.8f, true);
         go.AddComponent<SpriteRenderer>();
         go.AddComponent<BlakcHoleEnemy>().Set("_damage", 10f, "_invokingTime", 0.5f, "_repeatingTime", 2f, "_takeEnergy", 20f,
             "fireBall", FireballShot(), "firePoint", Level.Child(go, "FirePoint", 0, -0.5f));
@@ -322,8 +298,8 @@ public static class Enemies1
     {
         var go = Body("DarkGoblin", x, y, -1, out var hurtBox);
         var hitCheck = Level.Child(go, "HitCheck", -0.4f, 0);
-        Clips(go.AddComponent<DarkGoblinMove>().Set("_canStun", true, "_coldDown", 1f, "_timeCharging", 0.5f, "_timeAttacking", 0.5f, "_timeStunnig", 1f));
-        go.AddComponent<DarkGoblinHealth>().Set("_totalHealth", 20f, "soul", Soul(), "hurtBox", hurtBox,
+        Level.Clips(go.AddComponent<DarkGoblinMove>().Set("_canStun", true, "_coldDown", 1f, "_timeCharging", 0.5f, "_timeAttacking", 0.5f, "_timeStunnig", 1f));
+        go.AddComponent<DarkGoblinHealth>().Set("_totalHealth", 20f, "soul", Soul(false), "hurtBox", hurtBox,
             "soulRelease", Level.Blank("SoulRelease"), "soulPoint", Level.Child(go, "SoulPoint").transform);
         go.AddComponent<DevilAttack>().Set("hitCheck", hitCheck.transform, "_hurtPlayerLayer", HurtMask, "_shieldPlayer", ShieldMask,
             "_damage", 10f, "_takeEnergy", 20f, "_hitRadius", 0.4f, "_knockBack", 2f, "_criticalHit", 2f, "_criticalAttackRange", 0f);
@@ -344,29 +320,14 @@ public static class Enemies1
         GameObject p = null;
         Host.Scene(() =>
         {
-            Level.Layers();
-            Level.Ground((floorFrom + 15f) / 2, -0.5f, 15f - floorFrom);
-            p = Level.Player(px, 0.5f);
-            Level.GameMaster();
-            Level.Pause();
-            Level.MainCamera();
-            Level.Assets();
+            p = Stage((floorFrom + 15f) / 2, 15f - floorFrom, px);
             build();
         });
         Host.Step();
         return p;
     }
 
-    public static float Health(GameObject player) => player.GetComponent<PlayerHealth>().Get<float>("_health");
-    public static float Energy(GameObject player) => player.GetComponent<EnergyBar>().Get<float>("energy");
     public static bool InState(GameObject go, string tag) => go.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsTag(tag);
-
-    public static void Press(string key, float hold = 0.02f)
-    {
-        InputSystem.Press(key);
-        Host.Run(hold);
-        InputSystem.Release(key);
-    }
 
     public static bool RunUntil(Func<bool> done, float seconds)
     {
@@ -392,7 +353,7 @@ public static class Enemies1
                 InputSystem.Release("<Keyboard>/d");
             }
             Host.Step();
-            Press("<Keyboard>/j");
+            Tap("<Keyboard>/j");
             Host.Run(0.5f);
             if (shown || health.Get<float>(field) >= before) continue;
             shown = true;

@@ -1,11 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.InputSystem;
 using Xunit;
 using static UnityEngine.AnimatorCondition;
+using static Kit;
 
 /// <summary>
 /// Enemies E12–E22 built as their prefabs hold them (run inside Host.Scene), and the fight the tests
@@ -40,24 +40,6 @@ public static class Enemies2
     static Transform Point(GameObject parent, string name, float x, float y = 0) => Level.Child(parent, name, x, y).transform;
     static GameObject HurtBox(GameObject go) => Zone(go, "HurtBox", 0, 0.4f, 0.9f, "Enemy");
 
-    // Every AudioClip field left empty gets a clip named after it.
-    static T Clips<T>(T c) where T : MonoBehaviour
-    {
-        foreach (var f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-            if (f.FieldType == typeof(AudioClip) && f.GetValue(c) == null) f.SetValue(c, new AudioClip { name = f.Name });
-        return c;
-    }
-
-    static GameObject Soul()
-    {
-        var soul = Host.Prefab("Soul");
-        soul.AddComponent<CircleCollider2D>().Set("isTrigger", true, "radius", 0.3f);
-        soul.AddComponent<SpriteRenderer>();
-        soul.AddComponent<Animator>().runtimeAnimatorController = Level.SoulController();
-        soul.AddComponent<SoulAbsorb>()._soulsExp = 50;
-        return soul;
-    }
-
     // The melee hit check the attack animations call (DevilAttack, HoundAttack and the like share its fields).
     static void Melee<T>(GameObject go, float reach) where T : MonoBehaviour
         => go.AddComponent<T>().Set("_hurtPlayerLayer", HurtMask, "_shieldPlayer", ShieldMask, "_damage", 10f, "_takeEnergy", 20f,
@@ -65,7 +47,7 @@ public static class Enemies2
 
     // The health scripts with hurtBox, soul, soulRelease and soulPoint.
     static void Health<T>(GameObject go, GameObject hurtBox) where T : MonoBehaviour
-        => go.AddComponent<T>().Set("_totalHealth", 20f, "hurtBox", hurtBox, "soul", Soul(), "soulRelease", Level.Blank("SoulRelease"),
+        => go.AddComponent<T>().Set("_totalHealth", 20f, "hurtBox", hurtBox, "soul", Soul(true), "soulRelease", Level.Blank("SoulRelease"),
             "soulPoint", Point(go, "SoulPoint", 0));
 
     /// <summary>Idle first; each named state plays while the bool of its name is set (earlier names win)
@@ -104,7 +86,7 @@ public static class Enemies2
             "_timeStunning", 0.5f, "_canStun", true);
         Melee<DevilAttack>(go, -0.5f);
         Health<DevilHealth>(go, HurtBox(go));
-        Clips(go.AddComponent<SoundMaster>());
+        Level.Clips(go.AddComponent<SoundMaster>());
         return go;
     }
 
@@ -118,7 +100,7 @@ public static class Enemies2
         c.AddExitTimeTransition(hurt, s["Idle"], 1f);
         var go = Body("Dragon", x, y, c, 0f);
         Zone(go, "Detector", 0, 2.5f, 2f).AddComponent<DragonPlayerDetector>();
-        Clips(go.AddComponent<DragonMove>().Set("_canStun", true, "_coldDown", 1f, "_timeCharging", 0.3f, "_timeAttacking", 0.5f,
+        Level.Clips(go.AddComponent<DragonMove>().Set("_canStun", true, "_coldDown", 1f, "_timeCharging", 0.3f, "_timeAttacking", 0.5f,
             "_timeStunnig", 0.5f));
         Melee<DragonAttack>(go, 0.5f);
         Health<DragonHealth>(go, HurtBox(go));
@@ -133,7 +115,7 @@ public static class Enemies2
         var go = Body("FireImp", x, 0.5f, c);
         go.transform.localScale = new Vector3(-1, 1, 1);
         Zone(go, "Detector", 0.4f, 0.6f, 1f).AddComponent<FireImpPlayerDetector>();
-        Clips(go.AddComponent<FireImpMove>().Set("_speed", 1f, "_groundCheckRadius", 0.1f, "_wallCheckRadius", 0.1f, "_attackTime", 0.6f,
+        Level.Clips(go.AddComponent<FireImpMove>().Set("_speed", 1f, "_groundCheckRadius", 0.1f, "_wallCheckRadius", 0.1f, "_attackTime", 0.6f,
             "_coldDownTime", 1f, "_timeStunnig", 0.5f, "_backRadius", 0.3f, "_groundLayer", GroundMask, "_playerLayer", PlayerMask,
             "groundCheck", Point(go, "GroundCheck", 0.3f, -0.5f), "wallCheck", Point(go, "WallCheck", 0.3f),
             "backCheck", Point(go, "BackCheck", -0.5f)));
@@ -150,7 +132,7 @@ public static class Enemies2
         var go = Body("Hound", x, 0.5f, c);
         var detector = Zone(go, "Detector", 0, 8f, 1.5f);
         detector.AddComponent<HoundPlayerDetector>();
-        Clips(go.AddComponent<HoundMove>().Set("_canStun", true, "_groundCheckRadius", 0.1f, "_wallCheckRadius", 0.1f,
+        Level.Clips(go.AddComponent<HoundMove>().Set("_canStun", true, "_groundCheckRadius", 0.1f, "_wallCheckRadius", 0.1f,
             "_attackCheckRadius", 0.3f, "_speed", 1.5f, "_rangeOfView", 5f, "_coldDownTime", 1f, "_attackTime", 0.5f, "_timeStunnig", 0.5f,
             "_groundLayer", GroundMask, "_playerLayer", PlayerMask, "detector", detector,
             "groundCheck", Point(go, "GroundCheck", 0, -0.5f), "wallCheck", Point(go, "WallCheck", 0.3f), "attackCheck", Point(go, "AttackCheck", 0.5f)));
@@ -167,12 +149,12 @@ public static class Enemies2
         s["Attack"].AddEvent(0.5f, "MagicCreate", 4);
         var go = Body("HumanArcher", x, 0.5f, c);
         Zone(go, "Detector", 0, 8f, 1.5f).AddComponent<DevilPlayerDetect>();
-        Clips(go.AddComponent<HumanArcherMove>().Set("_groundMask", GroundMask, "_playerMask", PlayerMask, "_groundRadius", 0.1f,
+        Level.Clips(go.AddComponent<HumanArcherMove>().Set("_groundMask", GroundMask, "_playerMask", PlayerMask, "_groundRadius", 0.1f,
             "_playerDetectRadius", 0.4f, "_timeAttack", 0.6f, "_timeStunning", 0.3f, "_timeMelee", 0.5f, "_coldDown", 1f,
             "floorPoint", Point(go, "FloorPoint", 0, -0.5f), "meleePoint", Point(go, "MeleePoint", 0.5f)));
         Melee<HumanArcherAttack>(go, 0.5f);
         Health<HumanArcherHealth>(go, HurtBox(go));
-        Clips(go.AddComponent<SoundMaster>());
+        Level.Clips(go.AddComponent<SoundMaster>());
         Magic(go).arrow = Projectile("Arrow").AddComponent<ArrowEnemie>().Set("damage", 10f, "speed", 3f, "knockBack", 1f, "_takeEnergy", 20f).gameObject;
         return go;
     }
@@ -193,9 +175,9 @@ public static class Enemies2
         var attacking = Level.Child(go, "AttackRange");
         var hitBox = Zone(attacking, "HitBox", 0.1f, 0.5f, 0.8f);
         hitBox.AddComponent<ShadowAttack>().Set("_takeEnergy", 20f, "_criticalHit", 2f, "_criticalAttackRange", 0f, "attackDamage", 10f, "knockBack", 1f);
-        Clips(go.AddComponent<ShadowMove>().Set("speed", 1f, "distanceRight", 3f, "distanceLeft", 1f, "attackRange", 0.8f, "healthCure", 15f,
+        Level.Clips(go.AddComponent<ShadowMove>().Set("speed", 1f, "distanceRight", 3f, "distanceLeft", 1f, "attackRange", 0.8f, "healthCure", 15f,
             "direction", new Vector2(1, 0)));
-        go.AddComponent<ShadowHealth>().Set("totalHealth", 20f, "timeLiving", 60f, "soul", Level.Child(go, "SoulPoint"), "prefab", Soul(),
+        go.AddComponent<ShadowHealth>().Set("totalHealth", 20f, "timeLiving", 60f, "soul", Level.Child(go, "SoulPoint"), "prefab", Soul(true),
             "riversoul", Level.Blank("RiverSoul"), "hurt", Level.Child(go, "Hurt"), "attacking", attacking, "lighting", Level.Child(go, "Light"),
             "hurtBox", HurtBox(go), "hitBox", hitBox);
         go.transform.Find("Hurt").gameObject.SetActive(false);
@@ -212,7 +194,7 @@ public static class Enemies2
         // Set down from just above the floor: the stand-in has no ground friction to stop a patrol step.
         var go = Body("ShieldKnight", x, 0.8f, c);
         Zone(go, "Detector", 0, 6f, 1.5f).AddComponent<DevilPlayerDetect>();
-        Clips(go.AddComponent<ShieldKnightMove>().Set("_canStun", true, "_groundRadius", 0.1f, "_wallRadius", 0.1f, "_attackRange", 0.3f,
+        Level.Clips(go.AddComponent<ShieldKnightMove>().Set("_canStun", true, "_groundRadius", 0.1f, "_wallRadius", 0.1f, "_attackRange", 0.3f,
             "_backRadius", 0.3f, "_speed", 1f, "_timeDefending", 1f, "_coolDown", 1f, "_timeAttacking", 0.4f, "_timeStunning", 0.5f,
             "_direction", new Vector2(-1, 0), "_groundMask", GroundMask, "_playerMask", PlayerMask,
             "floorPoint", Point(go, "FloorPoint", -0.3f, -0.5f), "wallPoint", Point(go, "WallPoint", -0.3f),
@@ -239,10 +221,10 @@ public static class Enemies2
         c.AddTransition(walk, start, IfNot("Teleport"));
         c.AddExitTimeTransition(attack, start, 1f);
         var go = Body("Vampire", x, 0.5f, c);
-        Clips(go.AddComponent<VampireMove>().Set("groundCheck", Point(go, "GroundCheck", 0, -0.5f), "rangeOfView", 2f,
+        Level.Clips(go.AddComponent<VampireMove>().Set("groundCheck", Point(go, "GroundCheck", 0, -0.5f), "rangeOfView", 2f,
             "groundCheckRadius", 0.1f, "wallAware", 0.5f, "teleportPoint", 1.5f, "groundLayer", GroundMask));
         barrier = new GameObject("Barrier") { tag = "Ground", layer = Level.GroundLayer };
-        go.AddComponent<VampireHealth>().Set("totalHealth", 20f, "soul", Level.Child(go, "SoulPoint"), "prefab", Soul(), "barrier", barrier,
+        go.AddComponent<VampireHealth>().Set("totalHealth", 20f, "soul", Level.Child(go, "SoulPoint"), "prefab", Soul(true), "barrier", barrier,
             "spawner", new GameObject("Spawner"), "hurt", Level.Child(go, "Hurt"), "hurtBox", HurtBox(go));
         go.transform.Find("Hurt").gameObject.SetActive(false);
         var fire = Projectile("VampireFire");
@@ -361,26 +343,8 @@ public static class Fight
     }
 
     public static GameObject Player => GameObject.FindObjectOfType<Player>().gameObject;
-    public static float Health => Player.GetComponent<PlayerHealth>().Get<float>("_health");
-    public static float Energy => Player.GetComponent<EnergyBar>().Get<float>("energy");
-
-    /// <summary>Steps until cond holds, for at most seconds; returns whether it held.</summary>
-    public static bool Until(Func<bool> cond, float seconds)
-    {
-        for (float t = 0; t < seconds; t += Host.FrameTime)
-        {
-            if (cond()) return true;
-            Host.Step();
-        }
-        return cond();
-    }
-
-    public static void Tap(string key)
-    {
-        InputSystem.Press(key);
-        Host.Step();
-        InputSystem.Release(key);
-    }
+    public static float Health => Player.Health();
+    public static float Energy => Player.Energy();
 
     /// <summary>Within reach of the enemy, the guard goes up and its next blow lands on it: energy drops
     /// while health stays.</summary>

@@ -2,6 +2,7 @@ using UnityEngine;
 using UnityEngine.InputSystem;
 using Xunit;
 using static Enemies1;
+using static Kit;
 
 public class EnemyTests1
 {
@@ -11,12 +12,12 @@ public class EnemyTests1
         Host.Reset();
         GameObject skeleton = null;
         var player = Arena(1f, () => skeleton = Level.Skeleton(3.5f, 0.5f));
-        Assert.True(RunUntil(() => Health(player) < 100, 4f));
+        Assert.True(RunUntil(() => player.Health() < 100, 4f));
         Assert.True(skeleton.transform.position.x < 2.5f);
-        float energy = Energy(player);
-        Press("<Keyboard>/l");
+        float energy = player.Energy();
+        Tap("<Keyboard>/l");
         Assert.True(RunUntil(() => skeleton.GetComponent<Animator>().GetBool("Stun"), 0.5f));
-        Assert.True(Energy(player) < energy);
+        Assert.True(player.Energy() < energy);
         Slay(player, skeleton, skeleton.GetComponent<SkeletonHealth>(), false);
         Dies(skeleton, "Soul");
         Assert.Empty(Host.Errors);
@@ -31,7 +32,7 @@ public class EnemyTests1
         Assert.True(RunUntil(() => Object.FindObjectOfType<ArrowEnemie>() != null, 5f));
         Assert.True(archer.transform.position.x < 4f);
         Assert.True(Object.FindObjectOfType<ArrowEnemie>().direction.x < 0);
-        Assert.True(RunUntil(() => Health(player) < 100, 2f));
+        Assert.True(RunUntil(() => player.Health() < 100, 2f));
         Slay(player, archer, archer.GetComponent<ArcherHealth>());
         Dies(archer, "Soul");
         Assert.Empty(Host.Errors);
@@ -45,7 +46,7 @@ public class EnemyTests1
         var player = Arena(1f, () => bandit = Bandit(4f, 0.5f, 5.5f));
         var weapon = GameObject.Find("Weapon");
         Assert.True(RunUntil(() => !weapon.activeSelf, 3f));
-        Assert.True(RunUntil(() => Health(player) < 100, 5f));
+        Assert.True(RunUntil(() => player.Health() < 100, 5f));
         Assert.True(bandit.transform.position.x < 2.5f);
         Slay(player, bandit, bandit.GetComponent<BanditHealth>());
         Dies(bandit, "Soul", "SoulRelease");
@@ -58,7 +59,7 @@ public class EnemyTests1
         Host.Reset();
         GameObject barbarian = null;
         var player = Arena(1f, () => barbarian = Barbarian(4f, 0.5f));
-        Assert.True(RunUntil(() => Health(player) < 100, 5f));
+        Assert.True(RunUntil(() => player.Health() < 100, 5f));
         Assert.True(barbarian.transform.position.x < 2.5f);
         Assert.NotNull(GameObject.Find("HammerDust(Clone)"));
         Slay(player, barbarian, barbarian.GetComponent<BarbarianHealth>());
@@ -72,7 +73,7 @@ public class EnemyTests1
         Host.Reset();
         GameObject bat = null;
         var player = Arena(1f, () => bat = Bat(3f, 1.1f, -1f));
-        Assert.True(RunUntil(() => Health(player) < 100, 6f));
+        Assert.True(RunUntil(() => player.Health() < 100, 6f));
         Slay(player, bat, bat.GetComponent<BatHealth>());
         Assert.True(bat.transform.position.y < 1.05f && !InState(bat, "Death"));
         Assert.True(RunUntil(() => InState(bat, "Death"), 1f));
@@ -87,7 +88,7 @@ public class EnemyTests1
         Host.Reset();
         GameObject bird = null;
         var player = Arena(1f, () => bird = Bird(4f, 1f, -1f));
-        Assert.True(RunUntil(() => Health(player) < 100, 8f));
+        Assert.True(RunUntil(() => player.Health() < 100, 8f));
         Slay(player, bird, bird.GetComponent<BirdHealth>());
         float y = bird.transform.position.y;
         Host.Run(0.5f);
@@ -102,7 +103,7 @@ public class EnemyTests1
         Host.Reset();
         GameObject bear = null;
         var player = Arena(1f, () => bear = Bear(4f, 0.5f, -1f));
-        Assert.True(RunUntil(() => Health(player) < 100, 5f));
+        Assert.True(RunUntil(() => player.Health() < 100, 5f));
         Assert.True(bear.transform.position.x < 2.5f);
         Slay(player, bear, bear.GetComponent<BearHealth>());
         Dies(bear, "Soul");
@@ -116,13 +117,13 @@ public class EnemyTests1
         GameObject knight = null;
         Elevator lift = null;
         var player = Arena(0f, () => { lift = LevelKit.Elevator(0f, -0.1f, 2f); lift.tag = "Elevator"; knight = BigKnight(3.5f, 0.5f, lift.gameObject); }, 1f);
-        Press("<Keyboard>/s", 0.3f);
+        Hold("<Keyboard>/s", 0.3f);
         Assert.Equal(-0.1f, lift.transform.position.y, 2);
-        Assert.True(RunUntil(() => Health(player) < 100, 5f));
+        Assert.True(RunUntil(() => player.Health() < 100, 5f));
         Assert.True(knight.transform.position.x < 2f);
         Slay(player, knight, knight.GetComponent<BigKnightHealth>(), false);
         Dies(knight, "Soul");
-        Press("<Keyboard>/s", 0.3f);
+        Hold("<Keyboard>/s", 0.3f);
         Host.Run(1f);
         Assert.True(lift.transform.position.y < -1f);
         Assert.Empty(Host.Errors);
@@ -137,7 +138,7 @@ public class EnemyTests1
         Assert.True(RunUntil(() => Object.FindObjectOfType<Bullet_g>() != null, 5f));
         Assert.True(turret.transform.position.x < 4.5f);
         Assert.Equal(Vector2.left, Object.FindObjectOfType<Bullet_g>().direction);
-        Assert.True(RunUntil(() => Health(player) < 100, 3f));
+        Assert.True(RunUntil(() => player.Health() < 100, 3f));
         Slay(player, turret, turret.GetComponent<EnemyHealth>(), true, "health", () => turret.activeSelf);
         Assert.Empty(Host.Errors);
     }
@@ -149,7 +150,7 @@ public class EnemyTests1
         var player = Arena(1f, () => BlackHole(1f, 3f));
         Assert.True(RunUntil(() => Object.FindObjectOfType<FireBall>() != null, 1f));
         var ball = Object.FindObjectOfType<FireBall>();
-        Assert.True(RunUntil(() => Health(player) < 100, 2f));
+        Assert.True(RunUntil(() => player.Health() < 100, 2f));
         Assert.False(ball.gameObject.activeSelf);
         Assert.True(ball != null);
         Assert.Empty(Host.Errors);
@@ -167,10 +168,10 @@ public class EnemyTests1
         InputSystem.Release("<Keyboard>/d");
         var animator = goblin.GetComponent<Animator>();
         Assert.True(RunUntil(() => animator.GetBool("Attack"), 2f));
-        float energy = Energy(player);
-        Press("<Keyboard>/l");
+        float energy = player.Energy();
+        Tap("<Keyboard>/l");
         Assert.True(RunUntil(() => animator.GetBool("Stun"), 1f));
-        Assert.True(Energy(player) < energy);
+        Assert.True(player.Energy() < energy);
         Slay(player, goblin, goblin.GetComponent<DarkGoblinHealth>());
         Dies(goblin, "Soul", "SoulRelease");
         Assert.Empty(Host.Errors);
@@ -183,12 +184,12 @@ public class EnemyTests1
         {
             Host.Reset();
             var player = Arena(1f, () => { });
-            Press("<Keyboard>/l");
+            Tap("<Keyboard>/l");
             var live = Object.Instantiate(shot(), new Vector3(2f, 0.5f, 0), Quaternion.identity);
             live.GetComponent<MonoBehaviour>().Set("direction", Vector2.left);
             Host.Run(0.45f);
-            Assert.Equal(energyLeft, Energy(player));
-            Assert.Equal(100f, Health(player));
+            Assert.Equal(energyLeft, player.Energy());
+            Assert.Equal(100f, player.Health());
             Assert.True(live == null || !live.activeSelf);
         }
     }

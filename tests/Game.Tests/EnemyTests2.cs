@@ -12,7 +12,7 @@ public class EnemyTests2
     static void HurtsThePlayer(float seconds = 5f)
     {
         float health = Fight.Health;
-        Assert.True(Fight.Until(() => Fight.Health < health, seconds), "its attack did not hurt the player\n" + string.Join("\n", Host.Errors));
+        Assert.True(Kit.Until(() => Fight.Health < health, seconds), "its attack did not hurt the player\n" + string.Join("\n", Host.Errors));
     }
 
     [Fact]
@@ -20,7 +20,7 @@ public class EnemyTests2
     {
         Host.Reset();
         var devil = Fight.Arena(() => Enemies2.Devil(3f));
-        Assert.True(Fight.Until(() => Flag<DevilMove>(devil, "_isClawing"), 1f));
+        Assert.True(Kit.Until(() => Flag<DevilMove>(devil, "_isClawing"), 1f));
         HurtsThePlayer();
         Assert.True(devil.transform.position.x < 1.5f);
         Fight.Guards(devil);
@@ -78,7 +78,7 @@ public class EnemyTests2
     {
         Host.Reset();
         var archer = Fight.Arena(() => Enemies2.HumanArcher(3f));
-        Assert.True(Fight.Until(() => Object.FindObjectOfType<ArrowEnemie>() != null, 2f), "no arrow");
+        Assert.True(Kit.Until(() => Object.FindObjectOfType<ArrowEnemie>() != null, 2f), "no arrow");
         Assert.Equal(-1f, archer.transform.localScale.x);
         HurtsThePlayer();
         Assert.Equal(3f, archer.transform.position.x, 1);
@@ -97,7 +97,7 @@ public class EnemyTests2
         Assert.True(shadow.transform.position.x > -1f);
         Fight.Guards(shadow);
         Fight.Strikes(shadow, () => Field<ShadowHealth>(shadow, "_health"));
-        Assert.True(Fight.Until(() => Fight.Player.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsTag("Recovery"), 1f), "not cured");
+        Assert.True(Kit.Until(() => Fight.Player.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsTag("Recovery"), 1f), "not cured");
         Fight.Dies(shadow, "Soul");
         NoErrors();
     }
@@ -124,7 +124,7 @@ public class EnemyTests2
         Assert.Equal(-1f, vampire.transform.localScale.x);
         Fight.Guards(vampire, 4f);
         Fight.Approach(vampire, 1.2f);
-        Assert.True(Fight.Until(() => Mathf.Abs(vampire.transform.position.x - 3f) > 0.3f, 2f), "did not shuttle");
+        Assert.True(Kit.Until(() => Mathf.Abs(vampire.transform.position.x - 3f) > 0.3f, 2f), "did not shuttle");
         Fight.Strikes(vampire, () => Field<VampireHealth>(vampire, "_health"));
         Fight.Dies(vampire, "Soul");
         Assert.False(barrier.activeSelf);
@@ -138,15 +138,15 @@ public class EnemyTests2
         var pool = Fight.Arena(() => Enemies2.FallingPool(GameObject.FindWithTag("Player")).gameObject);
         HurtsThePlayer(3f);
         var rock = pool.transform.GetChild(0).gameObject;
-        Assert.True(Fight.Until(() => !rock.activeSelf, 1f));
-        Assert.True(Fight.Until(() => Time.time > 3.3f, 3f));
+        Assert.True(Kit.Until(() => !rock.activeSelf, 1f));
+        Assert.True(Kit.Until(() => Time.time > 3.3f, 3f));
         InputSystem.Press(Fight.Right);
-        Assert.True(Fight.Until(() => rock.activeSelf, 1f), "the pool did not drop it again");
-        Assert.True(Fight.Until(() => rock.transform.position.y < 0.4f, 1f));
+        Assert.True(Kit.Until(() => rock.activeSelf, 1f), "the pool did not drop it again");
+        Assert.True(Kit.Until(() => rock.transform.position.y < 0.4f, 1f));
         InputSystem.Release(Fight.Right);
         Fight.Strikes(rock, () => Field<EnemyHealth>(rock, "health"), () => !rock.activeSelf);
         Assert.Equal(20f, Field<EnemyHealth>(rock, "health"));
-        Assert.True(Fight.Until(() => rock.activeSelf, 3f), "the pool did not reuse it");
+        Assert.True(Kit.Until(() => rock.activeSelf, 3f), "the pool did not reuse it");
         NoErrors();
     }
 
@@ -155,16 +155,16 @@ public class EnemyTests2
     {
         Host.Reset();
         var crate = Fight.Arena(() => Enemies2.Crate(0.8f));
-        Fight.Tap(Fight.Attack);
+        Kit.Tap(Fight.Attack);
         Host.Run(1f);
         // PlayerAttack, PlayerAttackStrong and Tackle each take one off for every swing.
         Assert.Equal(3, crate.GetComponent<BoxHealth>().healthBox);
-        Fight.Tap(Fight.Attack);
-        Assert.True(Fight.Until(() => crate.GetComponent<AudioSource>().isPlaying, 1f));
+        Kit.Tap(Fight.Attack);
+        Assert.True(Kit.Until(() => crate.GetComponent<AudioSource>().isPlaying, 1f));
         Assert.True(crate.GetComponent<Animator>().enabled);
         var chest = Object.FindObjectOfType<OpenChest>();
         Assert.Equal(new Vector3(0.8f, 0.3f, 0), chest.transform.position);
-        Assert.True(Fight.Until(() => crate == null, 1f));
+        Assert.True(Kit.Until(() => crate == null, 1f));
         NoErrors();
     }
 
@@ -175,9 +175,9 @@ public class EnemyTests2
         var caster = Fight.Arena(() => Enemies2.Caster(3f));
         caster.SendMessage("MagicCreate", 2);
         var ball = Object.FindObjectOfType<FireEnemy>();
-        Assert.True(Fight.Until(() => ball.transform.position.x < 2f, 1f), "the fire ball did not fly left");
+        Assert.True(Kit.Until(() => ball.transform.position.x < 2f, 1f), "the fire ball did not fly left");
         HurtsThePlayer(2f);
-        Assert.True(Fight.Until(() => ball == null, 1f));
+        Assert.True(Kit.Until(() => ball == null, 1f));
         caster.SendMessage("MagicCreate", 2);
         Assert.Null(Object.FindObjectOfType<FireEnemy>());
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.InputSystem;
 using Xunit;
 
 public class FixTests
@@ -21,8 +20,6 @@ public class FixTests
         return player;
     }
 
-    static bool InState(GameObject go, string name) => go.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName(name);
-
     [Fact]
     public void SkeletonWalksInItsWalkTriggerAndAttacksInItsAttackTrigger()
     {
@@ -32,19 +29,19 @@ public class FixTests
         var player = World(0f, () => skeleton = Level.Skeleton(2f, 0.5f));
         skeleton.GetComponent<SkeletonMove>().rangeOfView = 0f;
         Host.Run(0.4f);
-        Assert.True(InState(skeleton, "Walk"));
+        Assert.True(skeleton.InState("Walk"));
         Assert.True(skeleton.transform.position.x < 1.9f);
 
         player.transform.position = new Vector3(-10f, 0.5f, 0f);
         Host.Run(0.2f);
-        Assert.True(InState(skeleton, "Start"));
+        Assert.True(skeleton.InState("Start"));
         float x = skeleton.transform.position.x;
         Host.Run(0.3f);
         Assert.Equal(x, skeleton.transform.position.x, 3);
 
         player.transform.position = new Vector3(x - 0.5f, 0.5f, 0f);
         Host.Step(2);
-        Assert.True(InState(skeleton, "Attack"));
+        Assert.True(skeleton.InState("Attack"));
         Assert.True(skeleton.GetComponent<Animator>().GetBool("Attack"));
         Assert.Empty(Host.Errors);
     }
@@ -133,12 +130,10 @@ public class FixTests
         // Twice the speed: the clip ends at 0.25 s, before the Player's own 0.517 s reset.
         animator.speed = 2f;
         Host.Run(0.2f);
-        InputSystem.Press("<Keyboard>/j");
-        Host.Step();
-        InputSystem.Release("<Keyboard>/j");
-        Assert.True(InState(player.gameObject, "Attack") && animator.GetBool("isAttacking"));
+        Kit.Tap("<Keyboard>/j");
+        Assert.True(player.gameObject.InState("Attack") && animator.GetBool("isAttacking"));
         Host.Run(0.3f);
-        Assert.False(InState(player.gameObject, "Attack"));
+        Assert.False(player.gameObject.InState("Attack"));
         Assert.False(animator.GetBool("isAttacking"));
         Assert.Empty(Host.Errors);
     }

@@ -4,6 +4,7 @@ using System.IO;
 using UnityEngine;
 using UnityEngine.InputSystem;
 using Xunit;
+using static Kit;
 
 public class InputSaveTests
 {
@@ -22,13 +23,6 @@ public class InputSaveTests
         });
         Host.Run(0.3f);
         return Object.FindObjectOfType<Player>();
-    }
-
-    static void Tap(string path)
-    {
-        InputSystem.Press(path);
-        Host.Step();
-        InputSystem.Release(path);
     }
 
     [Fact]

@@ -1,29 +1,11 @@
 using Cinemachine;
 using UnityEngine;
+using static Kit;
 
 // Level objects (traps, lifts, portals, spawners, level end) built as their prefabs would hold them.
 static class LevelKit
 {
-    public static GameObject Obj(string name, float x, float y, GameObject parent = null, string tag = "Untagged")
-    {
-        var go = new GameObject(name) { tag = tag };
-        if (parent != null) go.transform.SetParent(parent.transform, false);
-        go.transform.position = new Vector3(x, y, 0);
-        return go;
-    }
-    public static GameObject Off(string name, GameObject parent = null)
-    {
-        var go = Obj(name, 0, 0, parent);
-        go.SetActive(false);
-        return go;
-    }
-    public static GameObject Box(this GameObject go, float w, float h, bool trigger = true)
-    {
-        var c = go.AddComponent<BoxCollider2D>();
-        c.size = new Vector2(w, h);
-        c.isTrigger = trigger;
-        return go;
-    }
+    public static GameObject Box(this GameObject go, float w, float h, bool trigger = true) => Level.Box(go, w, h, trigger).gameObject;
     public static GameObject Body(this GameObject go, RigidbodyType2D type = RigidbodyType2D.Kinematic, float gravity = 1)
     {
         var rb = go.AddComponent<Rigidbody2D>();

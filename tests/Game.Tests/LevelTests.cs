@@ -4,6 +4,7 @@ using UnityEngine;
 using UnityEngine.InputSystem;
 using Xunit;
 using static LevelKit;
+using static Kit;
 
 public class LevelTests : System.IDisposable
 {
@@ -26,9 +27,6 @@ public class LevelTests : System.IDisposable
         Host.Step(2);
         return p.GetComponent<Player>();
     }
-    static float Hp(Player p) => p.GetComponent<PlayerHealth>().Get<float>("_health");
-    static float Energy(Player p) => p.GetComponent<EnergyBar>().Get<float>("energy");
-    static void Hold(string key, float seconds) { InputSystem.Press(key); Host.Run(seconds); InputSystem.Release(key); }
 
     [Fact]
     public void TrapsHurtThePlayerStandingInThem()
@@ -41,7 +39,7 @@ public class LevelTests : System.IDisposable
         {
             GameObject t = null;
             var p = World(0, 0, () => t = trap());
-            Assert.True(Hp(p) < p.GetComponent<PlayerHealth>().totalHealth, t.name);
+            Assert.True(p.gameObject.Health() < p.GetComponent<PlayerHealth>().totalHealth, t.name);
         }
         Host.Run(1);
         Assert.True(Object.FindObjectOfType<SpikesEnemy>() == null);
@@ -59,11 +57,11 @@ public class LevelTests : System.IDisposable
             var p = World(0, 0);
             InputSystem.Press("<Keyboard>/l");
             Host.Step(2);
-            float energy = Energy(p);
+            float energy = p.gameObject.Energy();
             Host.Scene(() => t = trap());
             Host.Step(3);
-            Assert.Equal(p.GetComponent<PlayerHealth>().totalHealth, Hp(p));
-            Assert.True(Energy(p) < energy, t.name);
+            Assert.Equal(p.GetComponent<PlayerHealth>().totalHealth, p.gameObject.Health());
+            Assert.True(p.gameObject.Energy() < energy, t.name);
         }
     }
 
@@ -78,7 +76,7 @@ public class LevelTests : System.IDisposable
         Assert.False(lights.activeSelf);
         p.SetPlayerPosition(Vector2.zero);
         Host.Step(3);
-        Assert.True(Hp(p) < 100);
+        Assert.True(p.gameObject.Health() < 100);
     }
 
     [Fact]
@@ -93,12 +91,12 @@ public class LevelTests : System.IDisposable
             if (mimik)
             {
                 Assert.True(g.transform.Find("OpenMenu").gameObject.activeSelf);
-                Assert.Equal(100, Hp(p));
+                Assert.Equal(100, p.gameObject.Health());
                 Hold(Up, 0.1f);
             }
             Host.Step(5);
             Assert.True(g.GetComponent<Animator>().GetBool("Impact"));
-            Assert.Equal(80, Hp(p));
+            Assert.Equal(80, p.gameObject.Health());
             p.SetPlayerPosition(new Vector2(3, 0));
             Host.Run(1.5f);
             Assert.False(g.GetComponent<Animator>().GetBool("Impact"));
@@ -114,7 +112,7 @@ public class LevelTests : System.IDisposable
         Assert.Equal(3, s.transform.position.y);
         p.SetPlayerPosition(Vector2.zero);
         Host.Run(1);
-        Assert.Equal(85, Hp(p));
+        Assert.Equal(85, p.gameObject.Health());
         Host.Run(1);
         Assert.True(s == null);
     }
@@ -126,7 +124,7 @@ public class LevelTests : System.IDisposable
         Hinput.gamepad[0].StopVibration();
         var p = World(-4, 0, () => b = Boulder(0, 0, -3));
         Host.Run(1.5f);
-        Assert.Equal(75, Hp(p));
+        Assert.Equal(75, p.gameObject.Health());
         Assert.True(b.GetComponent<Animator>().GetBool("Impact"));
         Host.Run(0.7f);
         Assert.False(b.activeSelf);
@@ -165,7 +163,7 @@ public class LevelTests : System.IDisposable
         Host.Run(2);
         Assert.True(fire.transform.position.x > -1);
         Assert.True(wall.activeSelf);
-        Assert.True(Hp(p) < 100);
+        Assert.True(p.gameObject.Health() < 100);
     }
 
     [Fact]
@@ -423,12 +421,12 @@ public class LevelTests : System.IDisposable
             go.With<SpwanShadow>("prefab", Enemy("Shadow"), "spawnPoint", Point(go, 2, 0), "lightEffect", light = Off("Light"),
                 "_damage", 10, "_criticalHit", 2, "_criticalAttackRange", 0);
         });
-        Assert.Equal(90, Hp(p));
+        Assert.Equal(90, p.gameObject.Health());
         Assert.True(light.activeSelf);
         Assert.NotNull(go.transform.Find("Shadow(Clone)"));
         Host.Run(2.1f);
         Assert.False(light.activeSelf);
-        Assert.Equal(90, Hp(p));
+        Assert.Equal(90, p.gameObject.Health());
     }
 
     [Fact]

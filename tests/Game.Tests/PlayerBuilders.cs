@@ -1,6 +1,4 @@
-using System.Reflection;
 using UnityEngine;
-using UnityEngine.InputSystem;
 
 /// <summary>The player's test scene: Level's player on open ground, with what its scripts look up.</summary>
 public static class PlayerWorld
@@ -15,30 +13,12 @@ public static class PlayerWorld
         GameObject p = null;
         Host.Scene(() =>
         {
-            Level.Layers();
-            Level.Ground(5f, -0.5f, 20f);
-            p = Level.Player(0f, 0.5f);
-            Level.GameMaster();
-            Level.Pause();
-            Level.MainCamera();
-            Level.Assets();
+            p = Kit.Stage(5f, 20f, 0f);
             extra?.Invoke();
         });
         Host.Step(5);
         return p;
     }
-
-    public static void Tap(string key)
-    {
-        InputSystem.Press(key);
-        Host.Step();
-        InputSystem.Release(key);
-    }
-
-    public static float Energy(this GameObject p) => p.GetComponent<EnergyBar>().Get<float>("energy");
-    public static float Mana(this GameObject p) => p.GetComponent<ManaBar>().Get<float>("mana");
-    public static float Life(this GameObject p) => p.GetComponent<PlayerHealth>().Get<float>("_health");
-    public static bool InState(this GameObject go, string state) => go.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName(state);
 
     /// <summary>A pooled enemy's hurt box (EnemyHealth, 100 health).</summary>
     public static GameObject Dummy(float x, float width = 0.2f)
@@ -69,12 +49,8 @@ public static class PlayerWorld
     // Every GameObject field left empty gets an inactive child, every AudioClip one a clip.
     static void Fill(MonoBehaviour c, GameObject parent)
     {
-        foreach (var f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-        {
-            if (f.GetValue(c) != null) continue;
-            if (f.FieldType == typeof(GameObject)) { var child = Level.Child(parent, f.Name); child.SetActive(false); f.SetValue(c, child); }
-            if (f.FieldType == typeof(AudioClip)) f.SetValue(c, new AudioClip { name = f.Name });
-        }
+        Level.Panels(c, parent);
+        Level.Clips(c);
     }
 
     /// <summary>The skill-selection screen's icons.</summary>
@@ -145,8 +121,7 @@ public static class PlayerWorld
         go.AddComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Static;
         go.AddComponent<BoxCollider2D>().isTrigger = true;
         go.AddComponent<AudioSource>();
-        var vcam = Level.Child(go, "BonfireCamera");
-        vcam.SetActive(false);
+        var vcam = Level.Inactive(go, "BonfireCamera");
         vcam.AddComponent<Cinemachine.CinemachineVirtualCamera>();
         var c = go.AddComponent<CheckInitial>();
         c.virtualCamera = vcam;

@@ -2,6 +2,7 @@ using UnityEngine;
 using UnityEngine.InputSystem;
 using Xunit;
 using static PlayerWorld;
+using static Kit;
 
 public class PlayerTests : System.IDisposable
 {
@@ -160,7 +161,7 @@ public class PlayerTests : System.IDisposable
         Assert.True(shield.activeSelf && p.InState("OnGuard"));
         Host.Run(0.3f);
         Assert.Null(Object.FindObjectOfType<ArrowEnemie>());
-        Assert.Equal(100f, p.Life());
+        Assert.Equal(100f, p.Health());
         Assert.Equal(85f, p.Energy());
         Host.Run(0.3f);
         Assert.False(shield.activeSelf);
@@ -242,11 +243,11 @@ public class PlayerTests : System.IDisposable
         Host.Run(1.2f);
         Tap(Heal);
         Host.Step(2);
-        Assert.Equal(40f, p.Life());
+        Assert.Equal(40f, p.Health());
         p.SendMessage("MagicMasterNecklace", 1);
         Tap(Heal);
         Host.Step(2);
-        Assert.Equal(90f, p.Life());
+        Assert.Equal(90f, p.Health());
         Assert.Equal(0f, p.Mana());
     }
 
@@ -258,9 +259,7 @@ public class PlayerTests : System.IDisposable
         Host.Run(1.2f);
         Assert.Equal(50, souls._soulCatch);
         p.SendMessage("TakeMana", 80f);
-        InputSystem.Press(Souls);
-        Host.Run(0.7f);
-        InputSystem.Release(Souls);
+        Hold(Souls, 0.7f);
         Assert.Equal(70f, p.Mana());
         Assert.Equal(0, souls._soulCatch);
     }
@@ -292,7 +291,7 @@ public class PlayerTests : System.IDisposable
         var p = Build(() => Arrow(1.2f));
         p.GetComponent<PlayerHealth>().SpiritsProtection(2f, 1);
         Host.Run(0.6f);
-        Assert.Equal(90f, p.Life());
+        Assert.Equal(90f, p.Health());
         Assert.True(p.transform.position.x < -0.15f, $"x {p.transform.position.x}");
     }
 
@@ -311,7 +310,7 @@ public class PlayerTests : System.IDisposable
         p.GetComponent<PlayerPosition>().Death();
         Host.Step();
         Assert.Equal(3f, p.transform.position.x, 3);
-        Assert.Equal(100f, p.Life());
+        Assert.Equal(100f, p.Health());
     }
 
     [Fact]
@@ -425,7 +424,7 @@ public class PlayerTests : System.IDisposable
         p.SendMessage("TakeEnergy", 50f);
         InputSystem.Move(Stick, Vector2.up);
         Host.Step(3);
-        Assert.Equal(100f, p.Life());
+        Assert.Equal(100f, p.Health());
         Assert.Equal(100f, p.Mana());
         Assert.Equal(100f, p.Energy());
         Assert.Equal(new Vector2(1.6f, 0.5f), Object.FindObjectOfType<GameMaster>().lastCheckpointPos);
@@ -439,13 +438,13 @@ public class PlayerTests : System.IDisposable
         Host.Run(1.2f);
         InputSystem.Move(Stick, Vector2.up);
         Host.Step(3);
-        Assert.Equal(50f, p.Life());
+        Assert.Equal(50f, p.Health());
         Assert.Equal(Vector2.zero, Object.FindObjectOfType<GameMaster>().lastCheckpointPos);
         InputSystem.Move(Stick, Vector2.right);
         Host.Run(1.2f);
         InputSystem.Move(Stick, Vector2.up);
         Host.Step(3);
-        Assert.Equal(100f, p.Life());
+        Assert.Equal(100f, p.Health());
         Assert.Equal(new Vector2(1.5f, 0.5f), Object.FindObjectOfType<GameMaster>().lastCheckpointPos);
     }
 }

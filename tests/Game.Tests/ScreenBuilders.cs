@@ -9,21 +9,7 @@ public static class Screens
     /// <summary>Ground from x = -20 to 20 (top at y = 0), the player at x, the pause menus, camera and assets.</summary>
     public static Player Stage(float x = 0)
     {
-        Level.Layers();
-        Level.Ground(0, -0.5f, 40);
-        var p = Level.Player(x, 0.5f);
-        Level.GameMaster();
-        Level.Pause();
-        Level.MainCamera();
-        Level.Assets();
-        return p.GetComponent<Player>();
-    }
-
-    public static void Tap(string key)
-    {
-        InputSystem.Press(key);
-        Host.Step();
-        InputSystem.Release(key);
+        return Kit.Stage(0, 40, x).GetComponent<Player>();
     }
 
     public static GameObject MinimapItem(float x, float y)
@@ -33,8 +19,7 @@ public static class Screens
         go.AddComponent<BoxCollider2D>().isTrigger = true;
         go.AddComponent<SpriteRenderer>();
         go.AddComponent<AudioSource>();
-        var power = Level.Child(go, "MenuPower");
-        power.SetActive(false);
+        var power = Level.Inactive(go, "MenuPower");
         go.AddComponent<MinimapItem>().Set("menuPower", power, "itemEffect", Level.Blank("ItemEffect"),
             "audioStart", new AudioClip(), "audioPick", new AudioClip());
         return go;
@@ -62,8 +47,7 @@ public static class Screens
     {
         var go = parent != null ? Level.Child(parent, typeof(T).Name) : new GameObject(typeof(T).Name);
         go.transform.position = new Vector3(x, 1, 0);
-        var box = go.AddComponent<BoxCollider2D>();
-        box.size = new Vector2(1, 2); box.isTrigger = true;
+        Level.Box(go, 1, 2, true);
         return go.AddComponent<T>();
     }
 
