@@ -10,15 +10,9 @@ public static class Bosses
 {
     public static GameObject Arena(float playerX)
     {
-        Level.Layers();
-        Level.Ground(0f, -0.5f, 14f);
+        var player = Kit.Stage(0f, 14f, playerX);
         Level.Ground(-6.5f, 2f, 1f, 5f);
         Level.Ground(6.5f, 2f, 1f, 5f);
-        var player = Level.Player(playerX, 0.5f);
-        Level.GameMaster();
-        Level.Pause();
-        Level.MainCamera();
-        Level.Assets();
         return player;
     }
 
