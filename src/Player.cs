@@ -205,18 +205,6 @@ public class Player : MonoBehaviour
         _running = false;
 
         _magicSelect = Vector3.zero;
-        magicSave = _magicSelect;
-        magicMasterBlue = _magicBlue;
-        magicMasterRed = _magicRed;
-        magicMasterNeck = _magicNeck;
-        bootsSave = _bootsState;
-        soulsSave = gameObject.GetComponent<CatchSouls>()._soulCatch;
-        silverKey = gameObject.GetComponent<Items>()._keySilver;
-        goldKey = gameObject.GetComponent<Items>()._keyGold;
-        leafSelector = gameObject.GetComponent<PlayerHealth>().leafSelector;
-        protectionLeaf = gameObject.GetComponent<PlayerHealth>().protection;
-        miniMapSave = gameObject.GetComponent<Items>().miniMapState;
-        swordState = gameObject.GetComponent<PlayerAttack>().swordUp;
         padSelector = _padSelector;
     }
 
@@ -1493,6 +1481,18 @@ public class Player : MonoBehaviour
     //save System
     public void SavePlayer()
     {
+        magicSave = _magicSelect;
+        magicMasterBlue = _magicBlue;
+        magicMasterRed = _magicRed;
+        magicMasterNeck = _magicNeck;
+        bootsSave = _bootsState;
+        soulsSave = gameObject.GetComponent<CatchSouls>()._soulCatch;
+        silverKey = gameObject.GetComponent<Items>()._keySilver;
+        goldKey = gameObject.GetComponent<Items>()._keyGold;
+        leafSelector = gameObject.GetComponent<PlayerHealth>().leafSelector;
+        protectionLeaf = gameObject.GetComponent<PlayerHealth>().protection;
+        miniMapSave = gameObject.GetComponent<Items>().miniMapState;
+        swordState = gameObject.GetComponent<PlayerAttack>().swordUp;
         SaveSystem.SavePlayer(this);
     }
 

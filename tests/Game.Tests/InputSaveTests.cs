@@ -9,10 +9,11 @@ using static Kit;
 public class InputSaveTests
 {
     // Ground from x = -10 to 10 (top at y = 0), the player standing at x, the pause menu and its savers.
-    static Player World(float x = 0f)
+    static Player World(float x = 0f, Action extra = null)
     {
         Host.Scene(() =>
         {
+            extra?.Invoke();
             Level.Layers();
             Level.Ground(0f, -0.5f, 20f);
             Level.Player(x, 0.5f);
@@ -86,14 +87,24 @@ public class InputSaveTests
         }
     }
 
-    // Saves a player at x = 3 with souls, keys, boots and magic, and a silver key, chest and bonfire taken.
+    // Saves a player that gathered 120 souls, silver key 2, a gold key and boots 2 in play and holds the blue
+    // ring, with that key, a chest and a bonfire taken.
     static Vector3 SaveAll()
     {
-        var player = World(3f);
-        player.soulsSave = 120; player.silverKey = 2; player.goldKey = 1; player.bootsSave = 2;
-        player.magicMasterBlue = 1; player.magicSave = new Vector3(0, 1, 0);
+        var player = World(3f, () =>
+        {
+            PlayerWorld.Soul(3f, 120);
+            PlayerWorld.Pickup<KeySilver>(3f, "_selector", 2);
+            PlayerWorld.Pickup<KeyGold>(3f, "_selector", 1);
+            PlayerWorld.Pickup<BootsCollect>(4f, "_selection", 2);
+        });
+        Host.Run(1f);
+        InputSystem.Move(PlayerWorld.Stick, Vector2.right);
+        Assert.True(Until(() => player.Get<int>("_bootsState") == 2, 1f));
+        InputSystem.Move(PlayerWorld.Stick, Vector2.zero);
+        player.MagicMasterBlue(1);
         var items = Object.FindObjectOfType<ObjectLevelsSpwan>();
-        items.StockingSilverKey(2); items.StockingSilverChest(1); items.StockingCheckPoint(3);
+        items.StockingSilverChest(1); items.StockingCheckPoint(3);
         player.SavePlayer();
         Object.FindObjectOfType<LoadScenes>().SaveLevel();
         items.SaveItems();
@@ -115,7 +126,7 @@ public class InputSaveTests
             Assert.Equal(saved.x - 0.4f, player.transform.position.x, 4);
             Assert.Equal(saved.y, player.transform.position.y, 4);
             Assert.Equal(120, player.GetComponent<CatchSouls>()._soulCatch);
-            Assert.Equal(2, player.GetComponent<Items>().Get<int>("_keySilver"));
+            Assert.Equal(1, player.GetComponent<Items>().Get<int>("_keySilver"));
             Assert.Equal(1, player.GetComponent<Items>().Get<int>("_keyGold"));
             Assert.Equal(2, player.Get<int>("_bootsState"));
             Assert.Equal(1, player.Get<int>("_magicBlue"));
