@@ -1,6 +1,7 @@
 // Stand-in for Unity's Animator (Mecanim) for one layer: parameters, a controller the host builds in
 // code in place of a .controller asset (states with tag, length, loop, StateMachineBehaviours and
-// animation events; transitions on parameter conditions or exit time), AnimatorStateInfo and
+// animation events and keys on a child's active state, written back to default in states that don't
+// key it; transitions on parameter conditions or exit time), AnimatorStateInfo and
 // StateMachineBehaviour. Transitions are instant (no blending). Written from the game's calls and
 // Unity's documented behaviour; nothing here is Unity's code.
 using System;
@@ -16,6 +17,7 @@ namespace UnityEngine
         Dictionary<AnimatorState, StateMachineBehaviour[]> instances = new Dictionary<AnimatorState, StateMachineBehaviour[]>();
         RuntimeAnimatorController _controller;
         AnimatorState current;
+        Dictionary<string, bool> defaults;
         float time, eventsFrom;
         bool wasLive;
 
@@ -23,7 +25,7 @@ namespace UnityEngine
         public RuntimeAnimatorController runtimeAnimatorController
         {
             get => _controller;
-            set { _controller = value; instances = new Dictionary<AnimatorState, StateMachineBehaviour[]>(); current = null; time = 0f; }
+            set { _controller = value; instances = new Dictionary<AnimatorState, StateMachineBehaviour[]>(); current = null; time = 0f; defaults = null; }
         }
 
         // Parameters are created on first use; a trigger is a bool that a trigger condition consumes.
@@ -48,7 +50,7 @@ namespace UnityEngine
             // The copy shares the controller; parameters, behaviour instances and play state start fresh.
             parameters = new Dictionary<string, object>();
             instances = new Dictionary<AnimatorState, StateMachineBehaviour[]>();
-            current = null; time = 0f; wasLive = false;
+            current = null; time = 0f; wasLive = false; defaults = null;
         }
 
         internal static void ResetAll() => all.Clear();
@@ -98,11 +100,25 @@ namespace UnityEngine
 
         void Enter(AnimatorState state)
         {
+            // Write defaults: a child that some state keys and this one does not goes back to the
+            // active state it had when the Animator first played.
+            if (defaults == null)
+            {
+                defaults = new Dictionary<string, bool>();
+                foreach (var path in ((AnimatorController)_controller).states.SelectMany(KeyedPaths).Distinct())
+                    if (transform.Find(path) is Transform child) defaults[path] = child.gameObject.activeSelf;
+            }
+            var keyed = KeyedPaths(state).ToList();
+            foreach (var pair in defaults)
+                if (!keyed.Contains(pair.Key)) transform.Find(pair.Key)?.gameObject.SetActive(pair.Value);
             current = state;
             time = 0f;
             eventsFrom = -1e-5f;
             Call(state, (b, info) => b.OnStateEnter(this, info, 0));
         }
+
+        static IEnumerable<string> KeyedPaths(AnimatorState state)
+            => state.events.Where(e => e.method == null).Select(e => (((string, bool))e.arg).Item1);
 
         void Call(AnimatorState state, Action<StateMachineBehaviour, AnimatorStateInfo> call)
         {

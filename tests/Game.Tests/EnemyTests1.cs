@@ -24,6 +24,24 @@ public class EnemyTests1
     }
 
     [Fact]
+    public void AGuardThatStunsTheSkeletonMidSwingTurnsItsHitBoxOff()
+    {
+        Host.Reset();
+        GameObject skeleton = null;
+        var player = Arena(1f, () => skeleton = Level.Skeleton(3.5f, 0.5f));
+        Assert.True(RunUntil(() => InState(skeleton, "Attack"), 4f));
+        Tap("<Keyboard>/l");
+        Assert.True(RunUntil(() => InState(skeleton, "Hurt"), 0.5f));
+        var hitBox = skeleton.transform.Find("HitBox").gameObject;
+        Assert.False(hitBox.activeSelf);
+        float health = player.Health();
+        Assert.True(RunUntil(() => !InState(skeleton, "Hurt"), 1.5f));
+        Assert.False(hitBox.activeSelf);
+        Assert.True(RunUntil(() => InState(skeleton, "Attack"), 2f));
+        Assert.Equal(health, player.Health());
+    }
+
+    [Fact]
     public void ArcherWalksUpAndShootsArrowsThenDies()
     {
         Host.Reset();
