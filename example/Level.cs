@@ -221,6 +221,18 @@ public static class Level
     }
 
     // Soul pickups and the soul pile: grow (SoulReceiver) before they can be taken, then wait.
+    /// <summary>The soul an enemy drops (a prefab, 50 souls); grows: it plays the soul controller (Grow, then Idle).</summary>
+    public static GameObject Soul(bool grows)
+    {
+        var soul = Host.Prefab("Soul");
+        soul.AddComponent<CircleCollider2D>().Set("isTrigger", true, "radius", 0.3f);
+        soul.AddComponent<SpriteRenderer>();
+        var animator = soul.AddComponent<Animator>();
+        if (grows) animator.runtimeAnimatorController = SoulController();
+        soul.AddComponent<SoulAbsorb>()._soulsExp = 50;
+        return soul;
+    }
+
     public static AnimatorController SoulController()
     {
         var c = new AnimatorController();
@@ -386,14 +398,8 @@ public static class Level
         Box(attackRange, 1.2f, 1f, true);
         attackRange.AddComponent<SkeletonAttackPlayer>();
 
-        var soul = Host.Prefab("Soul");
-        soul.AddComponent<CircleCollider2D>().Set("isTrigger", true, "radius", 0.3f);
-        soul.AddComponent<SpriteRenderer>();
-        soul.AddComponent<Animator>().runtimeAnimatorController = SoulController();
-        soul.AddComponent<SoulAbsorb>()._soulsExp = 50;
-
         go.AddComponent<SkeletonHealth>().Set("_timeStunnig", 1f, "totalHealth", 30f, "healthEnRage", 10f,
-            "soul", Child(go, "SoulPoint"), "prefab", soul, "hurt", Blank("SkeletonHurt"), "hurtBox", hurtBox, "hitBox", hitBox);
+            "soul", Child(go, "SoulPoint"), "prefab", Soul(true), "hurt", Blank("SkeletonHurt"), "hurtBox", hurtBox, "hitBox", hitBox);
         var player = GameObject.FindGameObjectWithTag("Player");
         Clips(go.AddComponent<SkeletonMove>().Set("player", player != null ? player.transform : null,
             "groundCheck", groundCheck.transform, "rangeOfView", 3f, "groundCheckRadius", 0.1f, "wallAware", 0.5f,

@@ -110,7 +110,7 @@ public static class Enemies1
         var groundCheck = Level.Child(go, "GroundCheck", 0, -0.5f);
         Level.Child(go, "FirePoint", 0.3f, 0.2f);
         go.AddComponent<CreateMagic>().Set("arrow", ArrowShot(), "shooter", go);
-        go.AddComponent<ArcherHealth>().Set("totalHealth", 40f, "soul", Level.Child(go, "SoulPoint"), "prefab", Soul(false), "hurtBox", hurtBox);
+        go.AddComponent<ArcherHealth>().Set("totalHealth", 40f, "soul", Level.Child(go, "SoulPoint"), "prefab", Level.Soul(false), "hurtBox", hurtBox);
         Level.Clips(go.AddComponent<ArcherMove>().Set("groundCheck", groundCheck.transform, "rangeOfView", 6f,
             "groundCheckRadius", 0.1f, "wallAware", 0.5f, "groundLayer", GroundMask));
         var (c, start) = Controller(go, "Start", new ArcherStart { attackRange = 2.5f });
@@ -138,7 +138,7 @@ public static class Enemies1
             "_timeStunnig", 1f, "_canStun", true, "_groundMask", GroundMask, "_playerMask", Mask(Level.PlayerLayer),
             "groundPoint", Level.Child(go, "GroundPoint", 0, -0.5f).transform, "wallPoint", Level.Child(go, "WallPoint", -0.3f, 0).transform,
             "hitBox", hitBox.transform, "itemToCatch", item));
-        go.AddComponent<BanditHealth>().Set("_totalHealth", 20f, "soul", Soul(false), "hurtBox", hurtBox,
+        go.AddComponent<BanditHealth>().Set("_totalHealth", 20f, "soul", Level.Soul(false), "hurtBox", hurtBox,
             "soulRelease", Level.Blank("SoulRelease"), "soulPoint", Level.Child(go, "SoulPoint").transform);
         go.AddComponent<BanditAttack>().Set("hitCheck", hitBox.transform, "_hurtPlayerLayer", HurtMask, "_shieldPlayer", ShieldMask,
             "_damage", 10f, "_takeEnergy", 20f, "_hitRadius", 0.4f, "_knockBack", 2f, "_criticalHit", 2f, "_criticalAttackRange", 0f);
@@ -160,7 +160,7 @@ public static class Enemies1
             "_groundLayer", GroundMask, "_playerLayer", Mask(Level.PlayerLayer),
             "groundCheck", Level.Child(go, "GroundCheck", 0, -0.5f).transform, "wallCheck", Level.Child(go, "WallCheck", -0.3f, 0).transform,
             "attackCheck", attackCheck.transform));
-        go.AddComponent<BarbarianHealth>().Set("_totalHealth", 20f, "soul", Soul(false), "hurtBox", hurtBox,
+        go.AddComponent<BarbarianHealth>().Set("_totalHealth", 20f, "soul", Level.Soul(false), "hurtBox", hurtBox,
             "soulRelease", Level.Blank("SoulRelease"), "soulPoint", Level.Child(go, "SoulPoint").transform);
         go.AddComponent<BarbarianAttack>().Set("hitCheck", attackCheck.transform, "floorPoint", Level.Child(go, "FloorPoint", -0.4f, -0.5f).transform,
             "hammerDust", Level.Blank("HammerDust"), "_hurtPlayerLayer", HurtMask, "_shieldPlayer", ShieldMask,
@@ -181,7 +181,7 @@ public static class Enemies1
         var hitCheck = Level.Child(go, "HitCheck");
         Level.Clips(go.AddComponent<BatMove>().Set("_straight", true, "_angularSpeed", 0.5f, "_groundRadius", 0.1f, "_direction", new Vector2(dirX, 0),
             "_groundMask", GroundMask, "groundPoint", Level.Child(go, "GroundPoint", 0, -0.5f).transform));
-        go.AddComponent<BatHealth>().Set("_totalHealth", 10f, "soul", Soul(false), "hurtBox", hurtBox,
+        go.AddComponent<BatHealth>().Set("_totalHealth", 10f, "soul", Level.Soul(false), "hurtBox", hurtBox,
             "soulRelease", Level.Blank("SoulRelease"), "soulPoint", Level.Child(go, "SoulPoint").transform);
         go.AddComponent<BatAttack>().Set("hitCheck", hitCheck.transform, "_hurtPlayerLayer", HurtMask, "_shieldPlayer", ShieldMask,
             "_damage", 10f, "_takeEnergy", 20f, "_hitRadius", 0.35f, "_knockBack", 2f, "_criticalHit", 2f, "_criticalAttackRange", 0f);
@@ -200,7 +200,7 @@ public static class Enemies1
         hitBox.AddComponent<BirdAttack>().Set("attackDamage", 10f, "knockBack", 2f, "_takeEnergy", 20f, "_criticalHit", 2f, "_criticalAttackRange", 0f);
         Level.Clips(go.AddComponent<BirdMove>().Set("direction", new Vector2(dirX, 0), "_shoutingTime", 3f, "_speed", 0.5f,
             "_wingTime", 0.5f, "_wingRepeat", 0.5f, "_destroyTime", 3f));
-        go.AddComponent<BirdHealth>().Set("_totalHealth", 10f, "soul", Soul(false), "hurtBox", hurtBox, "soulRelease", Level.Blank("SoulRelease"),
+        go.AddComponent<BirdHealth>().Set("_totalHealth", 10f, "soul", Level.Soul(false), "hurtBox", hurtBox, "soulRelease", Level.Blank("SoulRelease"),
             "lighting", Level.Child(go, "Lighting"), "soulPoint", Level.Child(go, "SoulPoint").transform);
         Controller(go, "Fly");
         return go;
@@ -219,7 +219,7 @@ public static class Enemies1
             "_takeEnergy", 20f, "_criticalHit", 2f, "_criticalAttackRange", 0f);
         Level.Clips(go.AddComponent<BearMove>().Set("speed", 1f, "wallAware", 0.4f, "groundCheckRadius", 0.1f, "groundLayer", GroundMask,
             "groundCheck", Level.Child(go, "GroundCheck", 0.3f, -0.5f).transform));
-        go.AddComponent<BearHealth>().Set("totalHealth", 20f, "soul", Level.Child(go, "SoulPoint"), "prefab", Soul(false),
+        go.AddComponent<BearHealth>().Set("totalHealth", 20f, "soul", Level.Child(go, "SoulPoint"), "prefab", Level.Soul(false),
             "lighting", Level.Child(go, "Lighting"), "hurtBox", hurtBox);
         var (c, start) = Controller(go, "Start", new BearStart(), new BearDeath());
         var walk = c.AddState("Walk", 0.8f, true, "", new BearWalk()).AddActiveKey(0f, "HitBox", false);
@@ -239,7 +239,7 @@ public static class Enemies1
         Level.Box(hitBox, 0.6f, 0.6f, true, 0.5f);
         hitBox.SetActive(false);
         hitBox.AddComponent<BigKnightAttack>().Set("attackDamage", 10f, "knockBack", 1f, "attackRange", 1f, "hitbox", hitBox, "_takeEnergy", 30f);
-        go.AddComponent<BigKnightHealth>().Set("totalHealth", 20f, "soul", Level.Child(go, "SoulPoint"), "prefab", Soul(false), "elevator", elevator,
+        go.AddComponent<BigKnightHealth>().Set("totalHealth", 20f, "soul", Level.Child(go, "SoulPoint"), "prefab", Level.Soul(false), "elevator", elevator,
             "hurt", Level.Child(go, "Hurt"), "hurtBox", hurtBox, "_timeStunnig", 1f);
         Level.Clips(go.AddComponent<BigKnightMove>().Set("player", GameObject.FindGameObjectWithTag("Player").transform,
             "groundCheck", Level.Child(go, "GroundCheck", 0, -0.5f).transform, "rangeOfView", 6f, "groundCheckRadius", 0.1f,
@@ -299,7 +299,7 @@ public static class Enemies1
         var go = Body("DarkGoblin", x, y, -1, out var hurtBox);
         var hitCheck = Level.Child(go, "HitCheck", -0.4f, 0);
         Level.Clips(go.AddComponent<DarkGoblinMove>().Set("_canStun", true, "_coldDown", 1f, "_timeCharging", 0.5f, "_timeAttacking", 0.5f, "_timeStunnig", 1f));
-        go.AddComponent<DarkGoblinHealth>().Set("_totalHealth", 20f, "soul", Soul(false), "hurtBox", hurtBox,
+        go.AddComponent<DarkGoblinHealth>().Set("_totalHealth", 20f, "soul", Level.Soul(false), "hurtBox", hurtBox,
             "soulRelease", Level.Blank("SoulRelease"), "soulPoint", Level.Child(go, "SoulPoint").transform);
         go.AddComponent<DevilAttack>().Set("hitCheck", hitCheck.transform, "_hurtPlayerLayer", HurtMask, "_shieldPlayer", ShieldMask,
             "_damage", 10f, "_takeEnergy", 20f, "_hitRadius", 0.4f, "_knockBack", 2f, "_criticalHit", 2f, "_criticalAttackRange", 0f);

@@ -47,7 +47,7 @@ public static class Enemies2
 
     // The health scripts with hurtBox, soul, soulRelease and soulPoint.
     static void Health<T>(GameObject go, GameObject hurtBox) where T : MonoBehaviour
-        => go.AddComponent<T>().Set("_totalHealth", 20f, "hurtBox", hurtBox, "soul", Soul(true), "soulRelease", Level.Blank("SoulRelease"),
+        => go.AddComponent<T>().Set("_totalHealth", 20f, "hurtBox", hurtBox, "soul", Level.Soul(true), "soulRelease", Level.Blank("SoulRelease"),
             "soulPoint", Point(go, "SoulPoint", 0));
 
     /// <summary>Idle first; each named state plays while the bool of its name is set (earlier names win)
@@ -177,7 +177,7 @@ public static class Enemies2
         hitBox.AddComponent<ShadowAttack>().Set("_takeEnergy", 20f, "_criticalHit", 2f, "_criticalAttackRange", 0f, "attackDamage", 10f, "knockBack", 1f);
         Level.Clips(go.AddComponent<ShadowMove>().Set("speed", 1f, "distanceRight", 3f, "distanceLeft", 1f, "attackRange", 0.8f, "healthCure", 15f,
             "direction", new Vector2(1, 0)));
-        go.AddComponent<ShadowHealth>().Set("totalHealth", 20f, "timeLiving", 60f, "soul", Level.Child(go, "SoulPoint"), "prefab", Soul(true),
+        go.AddComponent<ShadowHealth>().Set("totalHealth", 20f, "timeLiving", 60f, "soul", Level.Child(go, "SoulPoint"), "prefab", Level.Soul(true),
             "riversoul", Level.Blank("RiverSoul"), "hurt", Level.Child(go, "Hurt"), "attacking", attacking, "lighting", Level.Child(go, "Light"),
             "hurtBox", HurtBox(go), "hitBox", hitBox);
         go.transform.Find("Hurt").gameObject.SetActive(false);
@@ -224,7 +224,7 @@ public static class Enemies2
         Level.Clips(go.AddComponent<VampireMove>().Set("groundCheck", Point(go, "GroundCheck", 0, -0.5f), "rangeOfView", 2f,
             "groundCheckRadius", 0.1f, "wallAware", 0.5f, "teleportPoint", 1.5f, "groundLayer", GroundMask));
         barrier = new GameObject("Barrier") { tag = "Ground", layer = Level.GroundLayer };
-        go.AddComponent<VampireHealth>().Set("totalHealth", 20f, "soul", Level.Child(go, "SoulPoint"), "prefab", Soul(true), "barrier", barrier,
+        go.AddComponent<VampireHealth>().Set("totalHealth", 20f, "soul", Level.Child(go, "SoulPoint"), "prefab", Level.Soul(true), "barrier", barrier,
             "spawner", new GameObject("Spawner"), "hurt", Level.Child(go, "Hurt"), "hurtBox", HurtBox(go));
         go.transform.Find("Hurt").gameObject.SetActive(false);
         var fire = Projectile("VampireFire");

@@ -2,8 +2,8 @@ using System;
 using UnityEngine;
 using UnityEngine.InputSystem;
 
-/// <summary>The helpers the builders and tests share: input, waiting, the player's bars, plain objects,
-/// the enemies' soul and the stage most scenes start from.</summary>
+/// <summary>The helpers the builders and tests share: input, waiting, the player's bars, plain objects
+/// and the stage most scenes start from.</summary>
 public static class Kit
 {
     public static void Tap(string key)
@@ -45,18 +45,6 @@ public static class Kit
         var go = Obj(name, 0, 0, parent);
         go.SetActive(false);
         return go;
-    }
-
-    /// <summary>The soul an enemy drops (50 souls); grows: it plays the soul controller (Grow, then Idle).</summary>
-    public static GameObject Soul(bool grows)
-    {
-        var soul = Host.Prefab("Soul");
-        soul.AddComponent<CircleCollider2D>().Set("isTrigger", true, "radius", 0.3f);
-        soul.AddComponent<SpriteRenderer>();
-        var animator = soul.AddComponent<Animator>();
-        if (grows) animator.runtimeAnimatorController = Level.SoulController();
-        soul.AddComponent<SoulAbsorb>()._soulsExp = 50;
-        return soul;
     }
 
     /// <summary>Ground centred on groundX (top at y = 0), the player standing at playerX, game master,

@@ -79,12 +79,8 @@ public static class PlayerWorld
 
     public static GameObject Soul(float x, int souls)
     {
-        var go = new GameObject("Soul");
-        go.transform.position = new Vector3(x, 0.5f, 0);
-        go.AddComponent<CircleCollider2D>().Set("isTrigger", true, "radius", 0.3f);
-        go.AddComponent<SpriteRenderer>();
-        go.AddComponent<Animator>().runtimeAnimatorController = Level.SoulController();
-        go.AddComponent<SoulAbsorb>()._soulsExp = souls;
+        var go = Object.Instantiate(Level.Soul(true), new Vector3(x, 0.5f, 0), Quaternion.identity);
+        go.GetComponent<SoulAbsorb>()._soulsExp = souls;
         return go;
     }
 
