@@ -81,23 +81,26 @@ public class BarbarianMove : MonoBehaviour
             _isStop = true;
         }
 
-        // Moved from Update with a fixedDeltaTime step, so speed per second depends on frame rate.
+        // Moved in Update, so the step uses the frame's deltaTime and speed per second does not
+        // depend on the frame rate.
         if (_playerDetect && _isGrounded && !_isDeath && !_isWall && !_attackDetection && Mathf.Abs(transform.position.x - player.transform.position.x) < _rangeOfView && !_isStop && !_isStun && !player.GetIsDying())
         {
             _animator.SetBool("Walk", true);
             Vector2 target = new Vector2(player.GetPlayerPosition().x, _rigidbody.position.y);
-            Vector2 newPosition = Vector2.MoveTowards(_rigidbody.position, target, _speed * Time.fixedDeltaTime);
+            Vector2 newPosition = Vector2.MoveTowards(_rigidbody.position, target, _speed * Time.deltaTime);
             _rigidbody.MovePosition(newPosition);
         } else if(!_playerDetect || _attackDetection || _isWall || !_isGrounded || Mathf.Abs(transform.position.x - player.GetPlayerPosition().x) > _rangeOfView || _isStun)
         {
             _animator.SetBool("Walk", false);
         }
      
-        // The coroutine sets _isStop at once, which keeps the Attack state from restarting until
-        // it finishes.
+        // _canAttack is cleared before the coroutine starts, so one cooldown runs per swing; the
+        // coroutine sets _isStop at once, which keeps the Attack state from restarting until it
+        // finishes.
         if (_attackDetection && _canAttack && !player.GetIsDying())
         {
             _animator.SetBool("Attack", true);
+            _canAttack = false;
             StartCoroutine("ColdDown");
         } else if (!_attackDetection)
         {
@@ -177,7 +180,8 @@ public class BarbarianMove : MonoBehaviour
     }
 
     /// <summary>
-    /// Attack stays requested for _attackTime, then no attack is allowed for _coldDownTime.
+    /// Attack stays requested for _attackTime, then is dropped for _coldDownTime; no new attack
+    /// starts until both have passed.
     /// </summary>
     private IEnumerator ColdDown()
     {

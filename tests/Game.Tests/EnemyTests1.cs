@@ -80,6 +80,12 @@ public class EnemyTests1
         Assert.True(RunUntil(() => player.Health() < 100, 5f));
         Assert.True(barbarian.transform.position.x < 2.5f);
         Assert.NotNull(GameObject.Find("HammerDust(Clone)"));
+        // One cooldown per swing: a player stepping back during the next swing is not chased
+        // until it has passed.
+        Assert.True(RunUntil(() => !InState(barbarian, "Attack"), 1f) && RunUntil(() => InState(barbarian, "Attack"), 3f));
+        float x = barbarian.transform.position.x;
+        Hold("<Keyboard>/a", 0.3f);
+        Assert.Equal(x, barbarian.transform.position.x);
         Slay(player, barbarian, barbarian.GetComponent<BarbarianHealth>());
         Dies(barbarian, "Soul", "SoulRelease");
         Assert.Empty(Host.Errors);
