@@ -98,8 +98,8 @@ public class BasicEnemy : MonoBehaviour
     // Manage animation walk
     private void LateUpdate()
     {
-        // Walk is true only when velocity is zero, including any vertical speed.
-        _animator.SetBool("Walk", _rigidbody.velocity == Vector2.zero);
+        // Walk is true whenever the body moves, including any vertical speed.
+        _animator.SetBool("Walk", _rigidbody.velocity != Vector2.zero);
     }
 
     // Detect player
@@ -125,12 +125,12 @@ public class BasicEnemy : MonoBehaviour
     // Manage ataque function
     private IEnumerator AimAndShoot()
     {
-        // One shot takes twice aimingTime: aim, fire trigger, then the same wait before patrol
-        // resumes.
+        // One shot takes aimingTime then shootingTime: aim, fire trigger, then the shooting wait
+        // before patrol resumes.
         _isAttacking = true;
         yield return new WaitForSeconds(aimingTime);
         _animator.SetTrigger("Shoot");
-        yield return new WaitForSeconds(aimingTime);
+        yield return new WaitForSeconds(shootingTime);
         _isAttacking = false;
     }
 

@@ -87,8 +87,8 @@ public class BearMove : MonoBehaviour
     }
     private void LateUpdate()
     {
-        // The Walk flag is set true when velocity is exactly zero.
-        _animator.SetBool("Walk", _rigidbody.velocity == Vector2.zero);
+        // The Walk flag is set true whenever the body moves.
+        _animator.SetBool("Walk", _rigidbody.velocity != Vector2.zero);
         
     }
     public System.Collections.IEnumerator Stoping()

@@ -127,6 +127,8 @@ public class EnemyTests1
         Host.Reset();
         GameObject bear = null;
         var player = Arena(1f, () => bear = Bear(4f, 0.5f, -1f));
+        Host.Run(0.2f);
+        Assert.True(bear.GetComponent<Animator>().GetBool("Walk"));
         Assert.True(RunUntil(() => player.Health() < 100, 5f));
         Assert.True(bear.transform.position.x < 2.5f);
         Slay(player, bear, bear.GetComponent<BearHealth>());
@@ -159,7 +161,11 @@ public class EnemyTests1
         Host.Reset();
         GameObject turret = null;
         var player = Arena(1f, () => turret = Turret(5f, 0.5f, -1f));
+        var animator = turret.GetComponent<Animator>();
+        Host.Run(0.2f);
+        Assert.True(animator.GetBool("Walk"));
         Assert.True(RunUntil(() => Object.FindObjectOfType<Bullet_g>() != null, 5f));
+        Assert.False(animator.GetBool("Walk"));
         Assert.True(turret.transform.position.x < 4.5f);
         Assert.Equal(Vector2.left, Object.FindObjectOfType<Bullet_g>().direction);
         Assert.True(RunUntil(() => player.Health() < 100, 3f));
