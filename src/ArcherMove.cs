@@ -39,13 +39,12 @@ public class ArcherMove : MonoBehaviour
     {
         _isGrounded = Physics2D.OverlapCircle(groundCheck.position, groundCheckRadius, groundLayer);
 
-        // The second argument is used as the ray direction, so the cast runs from the archer
-        // toward the player's position vector, not to the player.
-        if (Physics2D.Raycast(transform.position, player.transform.position, wallAware, groundLayer))
+        // The ray runs from the archer toward the player, for wallAware units.
+        if (Physics2D.Raycast(transform.position, player.transform.position - transform.position, wallAware, groundLayer))
         {
             _isWall = true;
         }
-        else if (!Physics2D.Raycast(transform.position, player.transform.position, wallAware, groundLayer))
+        else if (!Physics2D.Raycast(transform.position, player.transform.position - transform.position, wallAware, groundLayer))
         {
             _isWall = false;
         }

@@ -36,9 +36,9 @@ public class ArcherWalk : StateMachineBehaviour
         {
             _archerMove.LookAtPlayer(_player.position);
             Vector2 target = new Vector2(_player.position.x, _rigidBody.position.y);
-            // Step size uses the fixed timestep, so speed is per physics step regardless of the
-            // frame rate this runs at.
-            Vector2 newPosition = Vector2.MoveTowards(_rigidBody.position, target, speed * Time.fixedDeltaTime);
+            // Step size is the frame's time, at least one physics step since MovePosition lands at
+            // the next one, so speed is per second at any frame rate.
+            Vector2 newPosition = Vector2.MoveTowards(_rigidBody.position, target, speed * Mathf.Max(Time.deltaTime, Time.fixedDeltaTime));
             _rigidBody.MovePosition(newPosition);
         }
         else if (_archerMove._isWall || _isStop)
@@ -50,7 +50,7 @@ public class ArcherWalk : StateMachineBehaviour
             // Within 0.3 units the return counts as done, the latch is released and walking stops.
             if (Vector2.Distance(target, _rigidBody.position) > 0.3f)
             {
-                Vector2 newPosition = Vector2.MoveTowards(_rigidBody.position, target, speed * Time.fixedDeltaTime);
+                Vector2 newPosition = Vector2.MoveTowards(_rigidBody.position, target, speed * Mathf.Max(Time.deltaTime, Time.fixedDeltaTime));
                 _rigidBody.MovePosition(newPosition);
             }
             if(Vector2.Distance(target, _rigidBody.position) <= 0.3f)

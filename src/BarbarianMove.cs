@@ -81,13 +81,13 @@ public class BarbarianMove : MonoBehaviour
             _isStop = true;
         }
 
-        // Moved in Update, so the step uses the frame's deltaTime and speed per second does not
-        // depend on the frame rate.
+        // Moved in Update, so the step is the frame's time, at least one physics step since
+        // MovePosition lands at the next one: speed per second does not depend on the frame rate.
         if (_playerDetect && _isGrounded && !_isDeath && !_isWall && !_attackDetection && Mathf.Abs(transform.position.x - player.transform.position.x) < _rangeOfView && !_isStop && !_isStun && !player.GetIsDying())
         {
             _animator.SetBool("Walk", true);
             Vector2 target = new Vector2(player.GetPlayerPosition().x, _rigidbody.position.y);
-            Vector2 newPosition = Vector2.MoveTowards(_rigidbody.position, target, _speed * Time.deltaTime);
+            Vector2 newPosition = Vector2.MoveTowards(_rigidbody.position, target, _speed * Mathf.Max(Time.deltaTime, Time.fixedDeltaTime));
             _rigidbody.MovePosition(newPosition);
         } else if(!_playerDetect || _attackDetection || _isWall || !_isGrounded || Mathf.Abs(transform.position.x - player.GetPlayerPosition().x) > _rangeOfView || _isStun)
         {

@@ -58,13 +58,12 @@ public class BigKnightMove : MonoBehaviour
     {
         _isGrounded = Physics2D.OverlapCircle(groundCheck.position, groundCheckRadius, groundLayer);
 
-        // The player's position is passed as the ray direction, so the ray points toward that
-        // vector from the origin and reaches only wallAware units.
-        if (((RaycastHit2D)Physics2D.Raycast(transform.position, player.transform.position, wallAware, groundLayer)))
+        // The ray points from the boss toward the player and reaches only wallAware units.
+        if (((RaycastHit2D)Physics2D.Raycast(transform.position, player.transform.position - transform.position, wallAware, groundLayer)))
         {
             _isWall = true;
         }
-        else if (!Physics2D.Raycast(transform.position, player.transform.position, wallAware, groundLayer))
+        else if (!Physics2D.Raycast(transform.position, player.transform.position - transform.position, wallAware, groundLayer))
         {
             _isWall = false;
         }

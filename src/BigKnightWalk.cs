@@ -44,9 +44,10 @@ public class BigKnightWalk : StateMachineBehaviour
         {
             _bigKnightMove.LookAtPlayer(_player.position);
             Vector2 target = new Vector2(_player.position.x, _rigidBody.position.y);
-            // Steps by fixed delta time, so the distance per step does not follow the frame rate.
-            // Example: speed 5 with a 0.02 s step moves 0.1 units.
-            Vector2 newPost = Vector2.MoveTowards(_rigidBody.position, target, speed * Time.fixedDeltaTime);
+            // Steps by the frame's time, at least one physics step since MovePosition lands at the
+            // next one, so the speed per second holds at any frame rate. Example: speed 5 with a
+            // 0.02 s step moves 0.1 units.
+            Vector2 newPost = Vector2.MoveTowards(_rigidBody.position, target, speed * Mathf.Max(Time.deltaTime, Time.fixedDeltaTime));
             _rigidBody.MovePosition(newPost);
         }
         else if (_bigKnightMove._isWall == true || _isStop == true)
@@ -63,7 +64,7 @@ public class BigKnightWalk : StateMachineBehaviour
 
             if (Vector2.Distance(point, _rigidBody.position) > 0.3f)
             {
-                Vector2 newPost = Vector2.MoveTowards(_rigidBody.position, point, speed * Time.fixedDeltaTime);
+                Vector2 newPost = Vector2.MoveTowards(_rigidBody.position, point, speed * Mathf.Max(Time.deltaTime, Time.fixedDeltaTime));
                 _rigidBody.MovePosition(newPost);
             }
 

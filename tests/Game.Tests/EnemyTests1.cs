@@ -156,6 +156,24 @@ public class EnemyTests1
     }
 
     [Fact]
+    public void ArcherAndBigKnightChaseAtTheirSpeedAtAnyFrameRateWithAWallAtTheirBacks()
+    {
+        // Speed 1: half a unit in 0.5 s; the wall check looks toward the player, not behind.
+        foreach (var frame in new[] { 0.01f, 0.04f })
+            foreach (var build in new System.Func<GameObject>[] { () => Archer(5f, 0.5f), () => BigKnight(5f, 0.5f, Level.Blank("Lift")) })
+            {
+                Host.Reset();
+                Host.FrameTime = frame;
+                GameObject enemy = null;
+                Arena(1f, () => { Level.Ground(5.45f, 1f, 0.1f, 2f); enemy = build(); });
+                Assert.True(RunUntil(() => enemy.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("Walk"), 1f));
+                float x = enemy.transform.position.x;
+                Host.Run(0.5f);
+                Assert.Equal(0.5f, x - enemy.transform.position.x, 1);
+            }
+    }
+
+    [Fact]
     public void TurretPatrolsThenStopsAndShootsThroughItsWeapon()
     {
         Host.Reset();
