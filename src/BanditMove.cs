@@ -211,6 +211,7 @@ public class BanditMove : MonoBehaviour
     {
         float lookX = transform.localScale.x;
         _facingRight = !_facingRight;
+        _isFlipped = !_isFlipped;
         lookX *= -1f;
         transform.localScale = new Vector3(lookX, transform.localScale.y, transform.localScale.z); 
     }

@@ -72,6 +72,19 @@ public class EnemyTests1
     }
 
     [Fact]
+    public void BanditTurnsBackToThePlayerAfterCatchingAWeaponLyingBetweenThem()
+    {
+        Host.Reset();
+        GameObject bandit = null;
+        Arena(1f, () => bandit = Bandit(4f, 0.5f, 2.5f));
+        var weapon = GameObject.Find("Weapon");
+        Assert.True(RunUntil(() => !weapon.activeSelf, 3f));
+        Host.Step();
+        // The catch turns it about; scale +1 faces left, toward the player.
+        Assert.Equal(1f, bandit.transform.localScale.x);
+    }
+
+    [Fact]
     public void BarbarianChasesHammersAndDies()
     {
         Host.Reset();
