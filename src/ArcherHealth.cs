@@ -42,12 +42,12 @@ public class ArcherHealth : MonoBehaviour
     }
 
     /// <summary>
-    /// A hit while invulnerable is ignored entirely, so the flag set next is what limits damage to
-    /// one hit per 0.35 s window.
+    /// A hit while invulnerable or dead is ignored entirely, so the flag set next is what limits
+    /// damage to one hit per 0.35 s window, and the death runs once.
     /// </summary>
     public void AddDamage(float amount)
     {
-        if (isInvulnerable) return;
+        if (isInvulnerable || _health <= 0f) return;
 
         isInvulnerable = true;
 
@@ -63,8 +63,8 @@ public class ArcherHealth : MonoBehaviour
         // survived.
         StartCoroutine("DeactiveHurt");
 
-        // On death the flag stays true so no further hits land during the two-second death
-        // animation before destruction.
+        // On death the flag is set too; as the hurt state clears it on exit, the health check
+        // above is what keeps further hits out during the two-second death animation.
         if (_health <= 0f)
         {
             gameObject.SendMessageUpwards("SoundDemon", 3);
