@@ -12,8 +12,8 @@ public class ArcherStart : StateMachineBehaviour
 
     public override void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
     {
-        // References are cached only when a Player-tagged object exists, so with none the update
-        // does nothing.
+        // References are cached only when a Player-tagged object exists; with none the update
+        // does nothing until one appears, and caches them then.
         if (GameObject.FindGameObjectsWithTag("Player").Length != 0)
         {
             _player = GameObject.FindGameObjectWithTag("Player").transform;
@@ -25,6 +25,7 @@ public class ArcherStart : StateMachineBehaviour
     {
         if(GameObject.FindGameObjectsWithTag("Player").Length != 0)
         {
+            if (_player == null) OnStateEnter(animator, stateInfo, layerIndex);
             animator.GetComponent<ArcherMove>().LookAtPlayer(_player.position);
             
             if (Vector2.Distance(_player.position, _rigidBody.position) <= attackRange)

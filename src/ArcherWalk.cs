@@ -17,7 +17,10 @@ public class ArcherWalk : StateMachineBehaviour
 
     public override void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
     {
-        _player = GameObject.FindGameObjectWithTag("Player").transform;
+        if (GameObject.FindGameObjectsWithTag("Player").Length != 0)
+        {
+            _player = GameObject.FindGameObjectWithTag("Player").transform;
+        }
         _rigidBody = animator.GetComponent<Rigidbody2D>();
         _archerMove = animator.GetComponent<ArcherMove>();
         // Cached on entry, so later flips do not update this value.
@@ -30,6 +33,12 @@ public class ArcherWalk : StateMachineBehaviour
 
     public override void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
     {
+        // With no player on entry, the first one to appear is cached; until then nothing moves.
+        if (_player == null)
+        {
+            if (GameObject.FindGameObjectsWithTag("Player").Length == 0) return;
+            _player = GameObject.FindGameObjectWithTag("Player").transform;
+        }
         // _isStop latches: once set by a wall the archer keeps returning even if the wall check
         // clears.
         if (!_archerMove._isWall && !_isStop)

@@ -40,6 +40,12 @@ public class BigKnightWalk : StateMachineBehaviour
 
     override public void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
     {
+        // With no player on entry, the first one to appear is cached; until then nothing moves.
+        if (_player == null)
+        {
+            if ((GameObject.FindGameObjectsWithTag("Player")).Length == 0) return;
+            _player = GameObject.FindGameObjectWithTag("Player").transform;
+        }
         if (_bigKnightMove._isWall == false && _isStop == false)
         {
             _bigKnightMove.LookAtPlayer(_player.position);

@@ -57,6 +57,23 @@ public class EnemyTests1
     }
 
     [Fact]
+    public void ArcherTakesUpAPlayerThatAppearsAfterItsFirstFrame()
+    {
+        // In view range the first frame enters Walk, out of it (-1.5) the archer stays in Start.
+        foreach (float px in new[] { 1f, -1.5f })
+        {
+            Host.Reset();
+            GameObject player = null;
+            Host.Scene(() => { player = Stage(5f, 20f, px); Archer(5f, 0.5f); });
+            player.SetActive(false);
+            Host.Step();
+            player.SetActive(true);
+            Host.Run(1f);
+            Assert.Empty(Host.Errors);
+        }
+    }
+
+    [Fact]
     public void BanditFetchesItsWeaponChasesHitsAndDies()
     {
         Host.Reset();
