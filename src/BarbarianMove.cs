@@ -97,7 +97,7 @@ public class BarbarianMove : MonoBehaviour
         // _canAttack is cleared before the coroutine starts, so one cooldown runs per swing; the
         // coroutine sets _isStop at once, which keeps the Attack state from restarting until it
         // finishes.
-        if (_attackDetection && _canAttack && !player.GetIsDying())
+        if (_attackDetection && _canAttack && !_isDeath && !player.GetIsDying())
         {
             _animator.SetBool("Attack", true);
             _canAttack = false;

@@ -79,8 +79,8 @@ public class DarkGoblinMove : MonoBehaviour
             LookAtPlayer(player.GetPlayerPosition());
         }
 
-        // If the player has been detected then activate the conditions to change the animation and start attack
-        if (_playerDetect && !_isAttacking)
+        // If the goblin is alive and the player has been detected then activate the conditions to change the animation and start attack
+        if (_playerDetect && !_isAttacking && !_isDeath)
         {
             // Set before the coroutine starts so the next frame does not start a second attack
             // cycle.
