@@ -59,7 +59,8 @@ public class EnemyTests1
     [Fact]
     public void ArcherTakesUpAPlayerThatAppearsAfterItsFirstFrame()
     {
-        // In view range the first frame enters Walk, out of it (-1.5) the archer stays in Start.
+        // The player is hidden for the archer's first frame: in view range (1) that frame enters
+        // Walk, out of it (-1.5) the archer stays in Start.
         foreach (float px in new[] { 1f, -1.5f })
         {
             Host.Reset();
