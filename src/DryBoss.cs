@@ -201,9 +201,7 @@ public class DryBoss : MonoBehaviour
         if (_countTackle > _maxTackle && !_isRight && _isWalkingRight && _isWall && _isTackle)
         {
             _isTackle = false;
-            // The right-wall branch clears _isWalkingLeft, not _isWalkingRight, so _isWalkingRight
-            // stays set after this.
-            _isWalkingLeft = false;
+            _isWalkingRight = false;
             _isCenter = false;
             _isRight = true;
             _isLeft = false;

@@ -98,6 +98,7 @@ public class EnemyPoolingFalling : MonoBehaviour
             Instantiate(prefab, point5.position, Quaternion.identity);
             Instantiate(prefab, point6.position, Quaternion.identity);
             Instantiate(prefab, point7.position, Quaternion.identity);
+            Instantiate(prefab, point8.position, Quaternion.identity);
         }
     }
     

@@ -32,7 +32,7 @@ public class BossTests
     public void DragonBossPatrolsIntoTheWallsThenFliesDroppingFireAndAcid()
     {
         var boss = Scene(() => { Bosses.FallingRocks(); return Bosses.DragonBoss(0f, Bosses.DryBoss(0f, false)); }, out _);
-        Assert.True(Until(() => Count("Rock") == 7, 5f));
+        Assert.True(Until(() => Count("Rock") == 8, 5f));
         Assert.True(Mathf.Abs(boss.transform.position.x) > 5f);
         Assert.True(Until(() => Count("FireDrop") > 0, 40f));
         Assert.True(boss.transform.position.y > 2.5f);
@@ -46,7 +46,7 @@ public class BossTests
     {
         var boss = Scene(() => { Bosses.FallingRocks(); return Bosses.DragonBoss(0f, Bosses.DryBoss(0f, false)); }, out var player);
         var health = boss.GetComponent<DragonBossHealth>();
-        Assert.True(Until(() => Count("Rock") == 7, 5f));
+        Assert.True(Until(() => Count("Rock") == 8, 5f));
         Assert.True(health.HUDMenu.activeSelf);
         Swing(player, boss);
         Assert.Equal(81f, health.heartUI.sizeDelta.x);
@@ -63,9 +63,24 @@ public class BossTests
     {
         var boss = Scene(() => { Bosses.FallingRocks(); return Bosses.DryBoss(0f); }, out var player);
         var health = player.GetComponent<PlayerHealth>();
-        Assert.True(Until(() => Count("Rock") == 7, 6f));
+        Assert.True(Until(() => Count("Rock") == 8, 6f));
         Assert.True(Until(() => health.Get<float>("_health") < 100f, 30f));
         Assert.True(Until(() => Count("Spikes") > 0, 15f));
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
+    public void DryBossTacklingLeftAfterACycleEndedAtTheRightWallHitsTheWallOnce()
+    {
+        var boss = Scene(() => { Bosses.FallingRocks(); return Bosses.DryBoss(0f); }, out var player, 3f);
+        Host.Step();
+        Assert.True(Until(() => player.Health() < 100f, 30f));
+        player.transform.position = new Vector3(-3f, 0.5f);
+        int hits = Count("HitGround");
+        Assert.True(Until(() => Count("HitGround") > hits, 30f));
+        Assert.True(boss.transform.position.x < 0f);
+        Assert.Equal(hits + 1, Count("HitGround"));
+        Assert.Equal(8, Count("Rock"));
         Assert.Empty(Host.Errors);
     }
 
