@@ -293,12 +293,16 @@ public class ForestBossMove : MonoBehaviour
         _animator.SetBool("Teleport", true);
         if (!_isFinish)
         {
+            // The hurt teleport takes the place of a scheduled one still waiting.
+            StopCoroutine("BeforeTeleport");
             StartCoroutine("TeleportHurting");
         }
     }
     public void FinishBattle()
     {
         _isFinish = true;
+        StopCoroutine("BeforCreating");
+        StopCoroutine("BeforeTeleport");
         _animator.SetBool("Creating", false);
         _animator.SetBool("Teleport", false);
         barrier.SetActive(false);

@@ -161,6 +161,33 @@ public class BossTests
     }
 
     [Fact]
+    public void ForestBossHurtWhileWaitingToTeleportWaitsAFullTurnAfterTheHurtTeleport()
+    {
+        var boss = Scene(() => { var b = Bosses.ForestBoss(2f); b.GetComponent<ForestBossHealth>().healthFinish = 0f; return b; }, out var player);
+        var move = boss.GetComponent<ForestBossMove>();
+        var sprite = boss.GetComponent<SpriteRenderer>();
+        Assert.True(Until(() => Count("Lightning") == 1, 5f));
+        Assert.True(Until(() => !sprite.enabled, 5f));
+        Assert.True(Until(() => sprite.enabled, 1f));
+        Swing(player, boss);
+        Host.Run(1f);
+        Assert.Equal(1, move.Get<int>("_countTeleport"));
+        Assert.True(Until(() => move.Get<int>("_countTeleport") == 2, 1.5f));
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
+    public void ForestBossFinishedBeforeItsFirstWaveSpawnsNoEnemies()
+    {
+        var boss = Scene(() => Bosses.ForestBoss(2f), out var player);
+        Host.Step();
+        Swing(player, boss);
+        Assert.Equal("ForestFinish", Said());
+        Assert.Equal(0, Count("Snake"));
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
     public void ForestBossHitOnTheGuardDrainsEnergy()
     {
         var boss = Scene(() => Bosses.ForestBoss(2f), out var player);
