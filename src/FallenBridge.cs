@@ -38,10 +38,11 @@ public class FallenBridge : MonoBehaviour
             CineMachineScript.Instance.CameraShake(0.5f, 0.5f);
         }
 
-        // When it reaches to a point it stops 
-        else if(Mathf.Abs(transform.position.y - point.position.y) <= 0.05f && _stop != true)
+        // When it reaches or passes a point it stops there
+        else if((point.position.y - transform.position.y) * _direction.y <= 0.05f && _stop != true)
         {
             _rigidbody.velocity = Vector2.zero;
+            transform.position = new Vector3(transform.position.x, point.position.y, transform.position.z);
             _stop = true;
         }
     }

@@ -206,13 +206,15 @@ public class LevelTests : System.IDisposable
     public void ButtonOnPowersThePortalAndDropsTheBridge()
     {
         PortalTeleporter portal = null;
-        FallenBridge bridge = null;
+        FallenBridge bridge = null, fast = null;
         var p = World(-4, 0, () =>
         {
             portal = Portal(8, 0, 1, Obj("Receiver", 20, 0).transform, Crossfade(), null, null);
             bridge = Bridge(4, 3, 0);
+            fast = Bridge(-8, 3, 0).Set("_speed", 7f);
             ButtonOn(-4, 0, 1, portal.gameObject);
             ButtonOn(-2, 0, 2, bridge.gameObject);
+            ButtonOn(0, 0, 2, fast.gameObject);
         });
         Assert.False(portal.glowEffect.activeSelf);
         Hold(Up, 0.2f);
@@ -221,6 +223,10 @@ public class LevelTests : System.IDisposable
         Hold(Up, 0.2f);
         Host.Run(2);
         Assert.Equal(0, bridge.transform.position.y, 1);
+        p.SetPlayerPosition(Vector2.zero);
+        Hold(Up, 0.2f);
+        Host.Run(1);
+        Assert.Equal(0, fast.transform.position.y, 1);
         p.SetPlayerPosition(new Vector2(-4, 0));
         Hold(Down, 0.2f);
         Assert.False(portal.glowEffect.activeSelf);
