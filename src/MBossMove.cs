@@ -93,6 +93,7 @@ public class MBossMove : MonoBehaviour
     {
         yield return new WaitForSeconds(1f);
         _animator.SetBool("Teleport", true);
+        _idle = false;
     }
 
     public IEnumerator IdleEnrage()
@@ -206,9 +207,9 @@ public class MBossMove : MonoBehaviour
             _rigidBody.transform.position = point8;
         }
 
-        // Only the local copy is changed; the renderer keeps the alpha 0 it was given, and is
-        // shown again through enabled.
+        // Back to full alpha before the renderer is shown again.
         _tmpColor.a = 1f;
+        _renderer.color = _tmpColor;
         gameObject.GetComponent<SpriteRenderer>().enabled = true;
 
         //animation

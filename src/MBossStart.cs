@@ -17,8 +17,12 @@ public class MBossStart : StateMachineBehaviour
     // OnStateUpdate is called on each Update frame between OnStateEnter and OnStateExit callbacks
     override public void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
     {
-        // Started every frame, so Teleport is set by the first coroutine to finish.
-        animator.GetComponent<MBossMove>().StartCoroutine("IdleTime");
+        // _idle keeps one IdleTime running at a time; IdleTime clears it when it sets Teleport.
+        if (!animator.GetComponent<MBossMove>()._idle)
+        {
+            animator.GetComponent<MBossMove>()._idle = true;
+            animator.GetComponent<MBossMove>().StartCoroutine("IdleTime");
+        }
         animator.GetComponent<MBossMove>().LookAtPlayer(player.position);
     }
 
