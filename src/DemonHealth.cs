@@ -56,13 +56,12 @@ public class DemonHealth : MonoBehaviour
             Destroy(gameObject, 5f);
             HUDMenu.SetActive(false);
         }
-        // Recomputed every frame, so outside a "Death"-tagged state this clears the
-        // invulnerability AddDamage set during the blink.
+        // A "Death"-tagged state keeps the demon invulnerable; the blink and the enrage state
+        // clear their own invulnerability when they end.
         if (_animator.GetCurrentAnimatorStateInfo(0).IsTag("Death"))
         {
             isInvulnerable = true;
         }
-        else { isInvulnerable = false; }//mientras que golpean al personaje no puede recibir daño isInvulnerable=false
         // Bar width scales with remaining health, e.g. 30 of 60 health gives 81 wide; negative
         // health gives a negative width.
         heartUI.sizeDelta = new Vector2(((_health / totalHealth) * _heartSizeX), _heartSizeY);

@@ -26,7 +26,7 @@ public class DemonReturnig : StateMachineBehaviour
         }
         _rigidBody = animator.GetComponent<Rigidbody2D>();
         _demonMove = animator.GetComponent<DemonMove>();
-
+        _returningPoint = _demonMove._returningPoint;
 
     }
 
@@ -37,7 +37,7 @@ public class DemonReturnig : StateMachineBehaviour
 
         // Keeps the current y so the return is horizontal only.
         Vector2 target = new Vector2(_returningPoint.x, _rigidBody.position.y);
-        Vector2 newPosision = Vector2.MoveTowards(_rigidBody.position, target, speed * Time.fixedDeltaTime);
+        Vector2 newPosision = Vector2.MoveTowards(_rigidBody.position, target, speed * Time.deltaTime);
         _rigidBody.MovePosition(newPosision);
         Debug.Log("Posición inicial " + _returningPoint);
 
