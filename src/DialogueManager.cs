@@ -20,7 +20,7 @@ public class DialogueManager : MonoBehaviour
     [SerializeField] private float _timeLettering;
     /// <summary>
     /// Static so the chosen text speed outlives this component when the scene reloads; until
-    /// TextSpeed runs it is 0, so letters appear one per frame.
+    /// TextSpeed runs it is 0 and the inspector delay is kept.
     /// </summary>
     private static float _saveSelection;
 
@@ -35,7 +35,10 @@ public class DialogueManager : MonoBehaviour
         sentences = new Queue<string>();
         // Runs in Start, after Awake, so the speed picked before a scene reload replaces the
         // inspector value.
-        _timeLettering = _saveSelection;
+        if (_saveSelection > 0)
+        {
+            _timeLettering = _saveSelection;
+        }
         _timeReference = _timeLettering;
     }
     private void Update()

@@ -328,8 +328,7 @@ public class DragonBossMove : MonoBehaviour
             StartCoroutine("GettingBack");
         }
 
-        // Unlike the right edge, this check does not look at _isDying.
-        if (transform.position.x <= point1.x + 0.05f && !_isGettingBack)
+        if (transform.position.x <= point1.x + 0.05f && !_isGettingBack && !_isDying)
         {
             _isGettingBack = true;
             _rigidbody.transform.position = new Vector2(point1.x, transform.position.y);

@@ -33,6 +33,7 @@ public class WildFire : MonoBehaviour
     {
         initialPosition = gameObject.transform.position;
         FindObjectOfType <PauseGame>().BossFight();
+        _isSounding = true;
     }
 
     private void Update()

@@ -10,6 +10,7 @@ using UnityEngine.SceneManagement;
 public class badObject : MonoBehaviour
 {
     Scene scene;
+    bool landed;
    
     
     // Start is called before the first frame update
@@ -31,9 +32,10 @@ public class badObject : MonoBehaviour
         {
             PlayerScript.Health -= 25;
         }
-        // Every floor contact within those 2 s adds another point and starts another timer.
-        if (Coll.gameObject.tag == "floor")
+        // Only the first floor contact adds a point and starts the timer.
+        if (Coll.gameObject.tag == "floor" && !landed)
         {
+            landed = true;
             scoreManager.Score++;//if object collides with floor the score + 1;
             StartCoroutine(wait());
         }
