@@ -61,11 +61,11 @@ public class PlayerHealth : MonoBehaviour
         else
             _isRecovering = false;
         
-        // The magic shield sets invincibility every frame, so any other state that set it is
-        // overwritten here.
+        // The magic shield sets invincibility every frame. Without it, invincibility is cleared
+        // only while the hurt collider is on, so a hit or death keeps it until they turn it back on.
         if (_magicShield == true) 
             _isInvincible = true;
-        else if (_magicShield == false)
+        else if (_magicShield == false && hurtCollider.activeSelf)
             _isInvincible = false;
         
         if (_animator.GetCurrentAnimatorStateInfo(0).IsTag("Attack") || _animator.GetCurrentAnimatorStateInfo(0).IsTag("AttackStrong"))

@@ -295,6 +295,26 @@ public class PlayerTests : System.IDisposable
         Assert.True(p.transform.position.x < -0.15f, $"x {p.transform.position.x}");
     }
 
+    // A hit keeps the player invincible for about a second; a guard only while it lasts.
+    [Fact]
+    public void P10_AHitGivesASecondOfInvincibility_AGuardOnlyWhileItLasts()
+    {
+        var p = Build();
+        var health = p.GetComponent<PlayerHealth>();
+        health.AddDamage(20f, false);
+        Host.Run(0.5f);
+        health.AddDamage(20f, false);
+        Assert.Equal(80f, p.Health());
+        Host.Run(0.7f);
+        Tap(Shield);
+        Host.Run(0.1f);
+        health.AddDamage(20f, false);
+        Assert.Equal(80f, p.Health());
+        Host.Run(0.8f);
+        health.AddDamage(20f, false);
+        Assert.Equal(60f, p.Health());
+    }
+
     [Fact]
     public void P10_DeathOpensTheDeathMenuAndRespawnsAtTheCheckpoint()
     {
