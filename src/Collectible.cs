@@ -41,7 +41,7 @@ public class Collectible : MonoBehaviour {
     }
 
     private void OnTriggerEnter2D(Collider2D collision) {
-        if(collision.CompareTag("Player")) {
+        if(collision.CompareTag("Player") && _canCatch == true) {
             // The collider goes off first so one contact gives one pickup. The object lives on so
             // the sound and menu can finish.
             _collider.enabled = false;

@@ -50,7 +50,7 @@ public class LeafProtector : MonoBehaviour
 
     private void OnTriggerEnter2D(Collider2D collision)
     {
-        if (collision.CompareTag("Player")) 
+        if (collision.CompareTag("Player") && _canCatch == true) 
         {
             // Collider and renderer go off first so the pickup fires once while its sound and
             // message still play out.

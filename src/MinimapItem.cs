@@ -39,7 +39,7 @@ public class MinimapItem : MonoBehaviour
     private void OnTriggerEnter2D(Collider2D collision)
     {
        
-            if (collision.CompareTag("Player"))
+            if (collision.CompareTag("Player") && _canCatch == true)
             {
                 // Collider and renderer are turned off instead of destroying the object. This
                 // stops further trigger calls while the pick sound and the coroutine finish.

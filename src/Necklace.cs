@@ -48,7 +48,7 @@ public class Necklace : MonoBehaviour
 
     private void OnTriggerEnter2D(Collider2D collision)
     {
-        if (collision.CompareTag("Player")) 
+        if (collision.CompareTag("Player") && _canCatch == true) 
         {
             // Disabling the collider first keeps a second touch from triggering the pickup again.
             _collider.enabled = false;

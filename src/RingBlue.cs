@@ -42,7 +42,7 @@ public class RingBlue : MonoBehaviour
     private void OnTriggerEnter2D(Collider2D collision)
     {
        
-            if (collision.CompareTag("Player"))
+            if (collision.CompareTag("Player") && _canCatch == true)
             {
                 // Turning the collider off stops further trigger calls while the object waits to
                 // be destroyed.

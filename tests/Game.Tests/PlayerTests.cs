@@ -114,7 +114,9 @@ public class PlayerTests : System.IDisposable
         Assert.Equal(70f, dummy.Hp());
 
         Host.Scene(() => Pickup<Collectible>(0f));
-        Host.Run(0.5f);
+        Host.Run(1.1f);
+        Tap(Jump);
+        Host.Run(1.2f);
         Assert.Equal(2, p.GetComponent<PlayerAttack>().multiplier);
         Tap(Attack);
         Host.Run(0.55f);
@@ -414,6 +416,30 @@ public class PlayerTests : System.IDisposable
         Assert.False(player.Get<bool>("_canTeleport"));
         skills.BlueMagic(2);
         Assert.True(player.Get<bool>("_magicIce") && !player.Get<bool>("_magicTornado"));
+    }
+
+    // Pickups stay hidden for their first second: walking through them then takes nothing, coming back takes them.
+    [Fact]
+    public void P12_HiddenPickupsAreTakenOnlyOnceTheyShow()
+    {
+        var p = Build(() =>
+        {
+            Pickup<Collectible>(0.8f);
+            Pickup<Necklace>(0.8f, "_selector", 1);
+            Pickup<LeafProtector>(0.8f, "_defense", 2f, "_selector", 1);
+        });
+        var attack = p.GetComponent<PlayerAttack>();
+        var health = p.GetComponent<PlayerHealth>();
+        InputSystem.Move(Stick, Vector2.right);
+        Host.Run(1f);
+        Assert.Equal(1, attack.multiplier);
+        Assert.False(p.GetComponent<Player>().Get<bool>("_magicCure"));
+        Assert.Equal(1f, health.protection);
+        InputSystem.Move(Stick, Vector2.left);
+        Host.Run(0.5f);
+        Assert.Equal(2, attack.multiplier);
+        Assert.True(p.GetComponent<Player>().Get<bool>("_magicCure"));
+        Assert.Equal(2f, health.protection);
     }
 
     [Fact]
