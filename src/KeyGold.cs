@@ -42,10 +42,10 @@ public class KeyGold : MonoBehaviour
         {
             _isCatch = FindObjectOfType<ObjectLevelsSpwan>().goldKey4;
         }
-        if(_isCatch == true)
+        // A key already taken (its collider still on, as after loading) goes half a second after
+        // the flag is read; a key just caught is left to DeactiveObject, so its icon shows for two.
+        if(_isCatch == true && _collider.enabled == true)
         {
-            // Called every frame while the flag is set; the half second lets the pickup sound
-            // start.
             Destroy(gameObject, 0.5f);
         }
     }

@@ -356,22 +356,27 @@ public class PlayerTests : System.IDisposable
     public void P11_KeysAddUpAndUpAtAChestOpensItWithAKey()
     {
         OpenChest chest = null;
+        KeyGold gold = null;
         var p = Build(() =>
         {
             Pickup<KeySilver>(0f, "_selector", 1);
-            Pickup<KeyGold>(0f, "_selector", 1);
+            gold = Pickup<KeyGold>(0f, "_selector", 1);
             chest = Chest(2f);
         });
         var items = p.GetComponent<Items>();
+        var goldIcon = gold.menuKey;
         Assert.Equal(1, items._keySilver);
         Assert.Equal(1, items._keyGold);
         InputSystem.Move(Stick, Vector2.right);
         Host.Run(1f);
+        Assert.True(goldIcon != null && goldIcon.activeSelf);
         InputSystem.Move(Stick, Vector2.up);
         Host.Step(5);
         Assert.Equal(0, items._keySilver);
         Assert.True(chest.Get<bool>("_opened"));
         Assert.NotNull(GameObject.Find("ChestItem(Clone)"));
+        Host.Run(1f);
+        Assert.True(gold == null);
     }
 
     [Fact]
