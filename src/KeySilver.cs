@@ -13,11 +13,7 @@ public class KeySilver : MonoBehaviour
 
     [SerializeField] private int _selector;
     private string id; //id seria la identificacion de cada prefab en ese nivel
-    /// <summary>
-    /// Static, so all silver keys share one flag: the last key updated decides whether every silver
-    /// key is destroyed.
-    /// </summary>
-    private static bool _isCatch;
+    private bool _isCatch;
     public GameObject menuKey;
 
     private void Awake()
