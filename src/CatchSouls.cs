@@ -96,9 +96,7 @@ public class CatchSouls : MonoBehaviour
     public void TotalSouls()
     {
         totalSouls += _souls;
-        // Adds the running total rather than the newly added souls: banking 10 and then 5 gives
-        // totalSouls 15 but collectedSouls 10+15=25.
-        collectedSouls += totalSouls;
+        collectedSouls += _souls;
     }
     public void TakeSouls(int amount)
     {

@@ -474,6 +474,7 @@ public class LevelTests : System.IDisposable
         Assert.False(time.activeSelf);
         Assert.True(Object.FindObjectOfType<MenuScript>().levelCompleteMenu.activeSelf);
         Assert.True(int.Parse(souls.totalSoulsTxt.text) >= 40);
+        Assert.Equal(souls.totalSoulsTxt.text, souls.itemMenuSoulsTxt.text);
     }
 
     [Fact]
