@@ -71,7 +71,7 @@ public class ItemsSelection : MonoBehaviour //creados para guardar los botones y
     public static string levelMinimap;
 
     /// <summary>
-    /// Set but never read in this class.
+    /// Whether this is the level where the minimap was found.
     /// </summary>
     private bool _sameLevel;
 
@@ -88,27 +88,10 @@ public class ItemsSelection : MonoBehaviour //creados para guardar los botones y
             MiniMapIcon();
             _sameLevel = true;
         }
-        // Runs after the minimap check, so every Start clears the unlocked abilities, magic,
-        // necklace, leaf, sword and minimap; only the orbs stay.
-        _runSave = false;
-        _jumpSave = false;
-        _teleportSave = false;
-        _climbSave = false;
-        _shadowSave = false;
-
-        _fireballSave = false;
-        _explosionSave = false;
-        _laserSave = false;
-
-        _whirlwindSave = false;
-        _iceballSave = false;
-        _lightningSave = false;
-
-        _necklaceSave = false;
-        _leafSave = false;
-        _swordSave = false;
-        // Cleared after MiniMapIcon may have set it above.
-        _miniMapSave = false;
+        // The unlocked abilities, magic, necklace, leaf, sword and orbs stay; the minimap is
+        // cleared on any other level.
+        if (_sameLevel == false)
+            _miniMapSave = false;
     }
 
     /// <summary>

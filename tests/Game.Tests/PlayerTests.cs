@@ -447,6 +447,31 @@ public class PlayerTests : System.IDisposable
         Assert.Equal(2f, health.protection);
     }
 
+    // The buttons unlocked on a level come back when it reloads; its minimap only on that level.
+    [Fact]
+    public void P12_UnlockedButtonsAndTheMinimapComeBackWhenTheLevelReloads()
+    {
+        Host.Reset();
+        GameObject p = null;
+        string level = "Level1";
+        Host.RegisterScene("Level", () => { p = Kit.Stage(5f, 20f, 0f); p.GetComponent<Player>().level = level; });
+        Host.LoadScene("Level");
+        Host.Scene(() => { Pickup<BootsCollect>(1.5f, "_selection", 2); Screens.MinimapItem(1.5f, 0.5f); });
+        Host.Run(1.1f);
+        InputSystem.Move(Stick, Vector2.right);
+        Host.Run(1f);
+        Host.LoadScene("Level");
+        Host.Step(2);
+        var selection = p.GetComponent<ItemsSelection>();
+        Assert.True(selection.jumpButton.activeSelf && selection.minimapButton.activeSelf && selection.minimapIcon.activeSelf);
+        level = "Level2";
+        Host.LoadScene("Level");
+        Host.Step(2);
+        selection = p.GetComponent<ItemsSelection>();
+        Assert.True(selection.jumpButton.activeSelf && !selection.minimapButton.activeSelf);
+        ItemsSelection.levelMinimap = null;
+    }
+
     [Fact]
     public void P13_EnergyAndManaPickupsRefillTheBars()
     {
