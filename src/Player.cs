@@ -781,7 +781,7 @@ public class Player : MonoBehaviour
         if (dustWalk != null && _isgrounded)
         {
             Instantiate(dustWalk, new Vector2(groundCheck.position.x, groundCheck.position.y + 0f), Quaternion.identity, transform);
-            dustParticle.SetActive(true);
+            dustWalk.SetActive(true);
         }
     }
 
@@ -794,12 +794,12 @@ public class Player : MonoBehaviour
         if (dustClimb != null && _isWall && _rigidbody.transform.localScale.x > 0)
         {
             Instantiate(dustClimb, new Vector2(wallCheck.position.x, wallCheck.position.y + 0f), Quaternion.Euler(0, 0, 90), transform);
-            dustParticle.SetActive(true);
+            dustClimb.SetActive(true);
         }
         else if (dustClimb != null && _isWall && _rigidbody.transform.localScale.x < 0)
         {
             Instantiate(dustClimb, new Vector2(wallCheck.position.x, wallCheck.position.y + 0f), Quaternion.Euler(0, 0, -90), transform);
-            dustParticle.SetActive(true);
+            dustClimb.SetActive(true);
         }
     }
 
