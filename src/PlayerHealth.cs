@@ -116,7 +116,7 @@ public class PlayerHealth : MonoBehaviour
     /// </summary>
     public void AddDamage(float amount, bool isCritical)
     {
-        if (gameObject.activeSelf == true && _isInvincible == false && _isInvincible == false)
+        if (gameObject.activeSelf == true && _isInvincible == false && _isRecovering == false)
         {            
             // Invincibility is set first and the hurt collider turned off, so hits within the same
             // frames are ignored until DeactiveInvincible ends.
@@ -263,7 +263,7 @@ public class PlayerHealth : MonoBehaviour
         this.gameObject.SendMessageUpwards("SoulRelease");
         this.gameObject.SendMessageUpwards("AddMana",100f);
         this.gameObject.SendMessageUpwards("AddEnergy",100f);
-        this.gameObject.SendMessageUpwards("AddHealth",100f);        
+        this.gameObject.SendMessageUpwards("AddHealth",totalHealth);        
         this.gameObject.SendMessageUpwards("UseMagic");
         hurtCollider.SetActive(true);
         _isInvincible = false;        

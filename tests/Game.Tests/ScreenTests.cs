@@ -136,7 +136,7 @@ public class ScreenTests
         Assert.False(PauseGame.gameIsPause);
         Assert.False(menu.firstMenu.activeSelf || menu.miniMapMissing.activeSelf);
         InputSystem.Move(Screens.Stick, Vector2.zero);
-        Host.Run(0.5f);
+        Host.Run(0.8f);
         player.GetComponent<PlayerHealth>().AddDamage(500, false);
         Host.Run(0.3f);
         Kit.Tap(Screens.Start);
