@@ -114,7 +114,9 @@ public class PlayerTests : System.IDisposable
         Assert.Equal(70f, dummy.Hp());
 
         Host.Scene(() => Pickup<Collectible>(0f));
-        Host.Run(0.5f);
+        Host.Run(1.1f);
+        Tap(Jump);
+        Host.Run(1.2f);
         Assert.Equal(2, p.GetComponent<PlayerAttack>().multiplier);
         Tap(Attack);
         Host.Run(0.55f);
@@ -295,6 +297,26 @@ public class PlayerTests : System.IDisposable
         Assert.True(p.transform.position.x < -0.15f, $"x {p.transform.position.x}");
     }
 
+    // A hit keeps the player invincible for about a second; a guard only while it lasts.
+    [Fact]
+    public void P10_AHitGivesASecondOfInvincibility_AGuardOnlyWhileItLasts()
+    {
+        var p = Build();
+        var health = p.GetComponent<PlayerHealth>();
+        health.AddDamage(20f, false);
+        Host.Run(0.5f);
+        health.AddDamage(20f, false);
+        Assert.Equal(80f, p.Health());
+        Host.Run(0.7f);
+        Tap(Shield);
+        Host.Run(0.1f);
+        health.AddDamage(20f, false);
+        Assert.Equal(80f, p.Health());
+        Host.Run(0.8f);
+        health.AddDamage(20f, false);
+        Assert.Equal(60f, p.Health());
+    }
+
     [Fact]
     public void P10_DeathOpensTheDeathMenuAndRespawnsAtTheCheckpoint()
     {
@@ -334,22 +356,27 @@ public class PlayerTests : System.IDisposable
     public void P11_KeysAddUpAndUpAtAChestOpensItWithAKey()
     {
         OpenChest chest = null;
+        KeyGold gold = null;
         var p = Build(() =>
         {
             Pickup<KeySilver>(0f, "_selector", 1);
-            Pickup<KeyGold>(0f, "_selector", 1);
+            gold = Pickup<KeyGold>(0f, "_selector", 1);
             chest = Chest(2f);
         });
         var items = p.GetComponent<Items>();
+        var goldIcon = gold.menuKey;
         Assert.Equal(1, items._keySilver);
         Assert.Equal(1, items._keyGold);
         InputSystem.Move(Stick, Vector2.right);
         Host.Run(1f);
+        Assert.True(goldIcon != null && goldIcon.activeSelf);
         InputSystem.Move(Stick, Vector2.up);
         Host.Step(5);
         Assert.Equal(0, items._keySilver);
         Assert.True(chest.Get<bool>("_opened"));
         Assert.NotNull(GameObject.Find("ChestItem(Clone)"));
+        Host.Run(1f);
+        Assert.True(gold == null);
     }
 
     [Fact]
@@ -394,6 +421,55 @@ public class PlayerTests : System.IDisposable
         Assert.False(player.Get<bool>("_canTeleport"));
         skills.BlueMagic(2);
         Assert.True(player.Get<bool>("_magicIce") && !player.Get<bool>("_magicTornado"));
+    }
+
+    // Pickups stay hidden for their first second: walking through them then takes nothing, coming back takes them.
+    [Fact]
+    public void P12_HiddenPickupsAreTakenOnlyOnceTheyShow()
+    {
+        var p = Build(() =>
+        {
+            Pickup<Collectible>(0.8f);
+            Pickup<Necklace>(0.8f, "_selector", 1);
+            Pickup<LeafProtector>(0.8f, "_defense", 2f, "_selector", 1);
+        });
+        var attack = p.GetComponent<PlayerAttack>();
+        var health = p.GetComponent<PlayerHealth>();
+        InputSystem.Move(Stick, Vector2.right);
+        Host.Run(1f);
+        Assert.Equal(1, attack.multiplier);
+        Assert.False(p.GetComponent<Player>().Get<bool>("_magicCure"));
+        Assert.Equal(1f, health.protection);
+        InputSystem.Move(Stick, Vector2.left);
+        Host.Run(0.5f);
+        Assert.Equal(2, attack.multiplier);
+        Assert.True(p.GetComponent<Player>().Get<bool>("_magicCure"));
+        Assert.Equal(2f, health.protection);
+    }
+
+    // The buttons unlocked on a level come back when it reloads; its minimap only on that level.
+    [Fact]
+    public void P12_UnlockedButtonsAndTheMinimapComeBackWhenTheLevelReloads()
+    {
+        Host.Reset();
+        GameObject p = null;
+        string level = "Level1";
+        Host.RegisterScene("Level", () => { p = Kit.Stage(5f, 20f, 0f); p.GetComponent<Player>().level = level; });
+        Host.LoadScene("Level");
+        Host.Scene(() => { Pickup<BootsCollect>(1.5f, "_selection", 2); Screens.MinimapItem(1.5f, 0.5f); });
+        Host.Run(1.1f);
+        InputSystem.Move(Stick, Vector2.right);
+        Host.Run(1f);
+        Host.LoadScene("Level");
+        Host.Step(2);
+        var selection = p.GetComponent<ItemsSelection>();
+        Assert.True(selection.jumpButton.activeSelf && selection.minimapButton.activeSelf && selection.minimapIcon.activeSelf);
+        level = "Level2";
+        Host.LoadScene("Level");
+        Host.Step(2);
+        selection = p.GetComponent<ItemsSelection>();
+        Assert.True(selection.jumpButton.activeSelf && !selection.minimapButton.activeSelf);
+        ItemsSelection.levelMinimap = null;
     }
 
     [Fact]
