@@ -173,9 +173,9 @@ public class DevilMove : MonoBehaviour
 
             LookAtPlayer(player.GetPlayerPosition());
             Vector2 target = new Vector2(player.GetPlayerPosition().x, _rigidbody.position.y);
-            // Uses the fixed timestep although this runs in Update, so the chase speed per frame
-            // does not follow the frame rate.
-            Vector2 movement = Vector2.MoveTowards(_rigidbody.position, target, _speed * Time.fixedDeltaTime);
+            // Steps by the frame time, since this runs in Update, so the chase speed follows _speed
+            // at any frame rate.
+            Vector2 movement = Vector2.MoveTowards(_rigidbody.position, target, _speed * Time.deltaTime);
             _rigidbody.MovePosition(movement);
         }
 
@@ -190,8 +190,8 @@ public class DevilMove : MonoBehaviour
 
 
         // When the enemy is not dying nor hurt, the player is in attack range and the enemy has ground below it
-        // the enemy can attack
-        if (_isDying == false && _isHurt == false && _attackDetect == true && _isClawing == false && _isGrounded == true && _isWall == false && _canAttack == false)
+        // the enemy can attack; _canWalk stays false until a running attack sequence has ended
+        if (_isDying == false && _isHurt == false && _attackDetect == true && _isClawing == false && _isGrounded == true && _isWall == false && _canAttack == false && _canWalk == true)
         {
             _rigidbody.velocity = Vector2.zero;
             _canAttack = true;
@@ -243,8 +243,8 @@ public class DevilMove : MonoBehaviour
     public void Blinding()
     {
         _inShadow = true;
-        // Hiding in shadow clears _canAttack, so a pending cooldown no longer delays the next
-        // attack.
+        // Hiding in shadow clears _canAttack, so a pending claw cooldown no longer delays the next
+        // attack; a running attack sequence still ends first.
         _canAttack = false;
     }
 
@@ -278,6 +278,8 @@ public class DevilMove : MonoBehaviour
     public void LookAtPlayer(Vector2 target)
     {
         float localScaleX = transform.localScale.x;
+        // A scale of 1 faces left, whether patrol, Flip or this method set it.
+        _isFlipped = localScaleX > 0;
 
         if (transform.position.x < target.x && _isFlipped)
         {

@@ -21,6 +21,9 @@ public class EnemyTests2
         Host.Reset();
         var devil = Fight.Arena(() => Enemies2.Devil(3f));
         Assert.True(Kit.Until(() => Flag<DevilMove>(devil, "_isClawing"), 1f));
+        // Patrol left it facing left (scale 1); the chase keeps it facing the player on its left.
+        Assert.True(Kit.Until(() => devil.transform.position.x < 2.5f, 2f));
+        Assert.Equal(1f, devil.transform.localScale.x);
         HurtsThePlayer();
         Assert.True(devil.transform.position.x < 1.5f);
         Fight.Guards(devil);
@@ -28,6 +31,34 @@ public class EnemyTests2
         Fight.Strikes(devil, () => Field<DevilHealth>(devil, "_health"));
         Fight.Dies(devil, "Soul", "SoulRelease");
         NoErrors();
+    }
+
+    [Fact]
+    public void DevilRunsOneAttackSequenceAtATimeAtAPlayerHidingInReach()
+    {
+        Host.Reset();
+        // A wall behind the player keeps it in reach after the first blow; it hides in shadow then.
+        var devil = Fight.Arena(() => { Level.Ground(-0.45f, 0.5f, 0.5f, 1f); return Enemies2.Devil(3f); });
+        Fight.Player.SendMessage("BootsMaster", 5);
+        HurtsThePlayer();
+        Host.Run(0.45f);
+        Kit.Tap(PlayerWorld.Magic2);
+        Assert.True(Fight.Player.GetComponent<Player>().GetInShadow());
+        // The strong blow comes only inside a sequence, between its two light blows.
+        Assert.False(Kit.Until(() => Flag<DevilMove>(devil, "_isAttackingStrong") && !Flag<DevilMove>(devil, "_isAttacking"), 3f));
+        NoErrors();
+    }
+
+    [Fact]
+    public void DevilChasesAtItsSpeedAtALowFrameRate()
+    {
+        Host.Reset();
+        Host.FrameTime = 0.04f;
+        var devil = Fight.Arena(() => Enemies2.Devil(3f));
+        Assert.True(Kit.Until(() => devil.InState("Walk") && devil.transform.position.x < 2.5f, 1f));
+        float x = devil.transform.position.x;
+        Host.Run(1f);
+        Assert.Equal(1f, x - devil.transform.position.x, 1);
     }
 
     [Fact]
