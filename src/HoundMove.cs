@@ -98,9 +98,8 @@ public class HoundMove : MonoBehaviour
         {
             _animator.SetBool("Walk", true);
             Vector2 target = new Vector2(player.GetPlayerPosition().x, _rigidbody.position.y);
-            // Update uses fixedDeltaTime, so the speed per frame is fixed no matter what the real
-            // frame rate is.
-            Vector2 newPos = Vector2.MoveTowards(_rigidbody.position, target, _speed * Time.fixedDeltaTime);
+            // Update steps by the frame time, so the chase speed follows _speed at any frame rate.
+            Vector2 newPos = Vector2.MoveTowards(_rigidbody.position, target, _speed * Time.deltaTime);
             _rigidbody.MovePosition(newPos);
         }        
         else if (!_playerDetect || _attackDetection || _isWall || !_isGrounded || 
@@ -109,10 +108,11 @@ public class HoundMove : MonoBehaviour
             _animator.SetBool("Walk", false);
         }
 
-        // _canAttack stays true until ColdDown has waited _attackTime. Until then, each frame with
-        // the player in range starts another ColdDown.
+        // _canAttack is cleared before ColdDown starts, so only one ColdDown runs until it has
+        // waited _attackTime and the cooldown.
         if (_attackDetection && _canAttack)
         {            
+            _canAttack = false;
             _animator.SetBool("Attack", true);
             StartCoroutine("ColdDown");            
         }
@@ -165,8 +165,12 @@ public class HoundMove : MonoBehaviour
     }      
     public void Sighting()
     {
+        // Only leaving the shadow gives the attack back; a cooldown set by ColdDown is kept.
+        if (_inShadow)
+        {
+            _canAttack = true;
+        }
         _inShadow = false;
-        _canAttack = true;        
     }
     public void HurtSound()
     {

@@ -105,6 +105,22 @@ public class EnemyTests2
     }
 
     [Fact]
+    public void HoundWaitsOutItsCooldownBeforeBitingAPlayerInReachAgain()
+    {
+        Host.Reset();
+        // A wall behind the player keeps it in reach, and in sight again once its hurt collider is back.
+        var hound = Fight.Arena(() => { Level.Ground(-0.45f, 0.5f, 0.5f, 1f); return Enemies2.Hound(3.5f); });
+        var animator = hound.GetComponent<Animator>();
+        Assert.True(Kit.Until(() => animator.GetBool("Attack"), 3f));
+        float bite = Time.time;
+        Assert.True(Kit.Until(() => !animator.GetBool("Attack"), 1f));
+        Assert.True(Kit.Until(() => animator.GetBool("Attack"), 2f));
+        // The next bite waits for _attackTime and the cooldown, and each bite keeps the hound stopped.
+        Assert.True(Time.time - bite > 1.45f, "bit again after " + (Time.time - bite));
+        Assert.False(Kit.Until(() => animator.GetBool("Attack") && !Flag<HoundMove>(hound, "_isStop"), 2f));
+    }
+
+    [Fact]
     public void HumanArcherShootsArrowsAtASeenPlayerAndDies()
     {
         Host.Reset();
