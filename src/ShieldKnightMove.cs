@@ -88,7 +88,7 @@ public class ShieldKnightMove : MonoBehaviour
         {
             // The target keeps the enemy's own y, so the chase is purely horizontal.
             Vector2 target = new Vector2(player.transform.position.x, _rigidbody.position.y);
-            Vector2 newPosition = Vector2.MoveTowards(_rigidbody.position, target, _speed * Time.fixedDeltaTime);
+            Vector2 newPosition = Vector2.MoveTowards(_rigidbody.position, target, _speed * Time.deltaTime);
             _rigidbody.MovePosition(newPosition);
             LookAtPlayer(player.GetPlayerPosition());
         }
@@ -223,12 +223,13 @@ public class ShieldKnightMove : MonoBehaviour
         _isDying = true;
     }
     /// <summary>
-    /// _isFlipped records which side the sprite faces. The scale is negated only when the player
-    /// crosses to the other side.
+    /// _isFlipped is read from the scale (1 faces left), so patrol and Flip keep it in step. The
+    /// scale is negated only when the player is on the other side.
     /// </summary>
     public void LookAtPlayer(Vector2 target)
     {
         float flip = transform.localScale.x;
+        _isFlipped = flip > 0;
         if (transform.position.x < target.x && _isFlipped)
         {
             _isFlipped = false;

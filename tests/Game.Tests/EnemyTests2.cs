@@ -162,6 +162,17 @@ public class EnemyTests2
     }
 
     [Fact]
+    public void ShieldKnightTurnedAtAWallFacesThePlayerItThenSees()
+    {
+        Host.Reset();
+        var knight = Fight.Arena(() => { Level.Ground(8.2f, 0.5f, 0.4f, 1f); return Enemies2.ShieldKnight(7f); });
+        // It patrols right, turns at the wall to face left (scale 1) and walks back until it sees the player.
+        Assert.True(Kit.Until(() => Flag<ShieldKnightMove>(knight, "_playerDetect"), 7f));
+        Host.Run(0.2f);
+        Assert.Equal(1f, knight.transform.localScale.x);
+    }
+
+    [Fact]
     public void VampireThrowsFireShuttlesWhenNearAndItsDeathDropsTheBarrier()
     {
         Host.Reset();
