@@ -49,12 +49,13 @@ public class VampireMove : MonoBehaviour
         // contact test.
         _isGrounded = Physics2D.OverlapCircle(groundCheck.position, groundCheckRadius, groundLayer);
 
-        // _isWall is recomputed every frame, and VampireWalk stops shuttling while it is set.
-        if (Physics2D.Raycast(transform.position, player.gameObject.transform.position, wallAware, groundLayer))
+        // _isWall is recomputed every frame from a ray toward the player, and VampireWalk stops
+        // shuttling while it is set.
+        if (Physics2D.Raycast(transform.position, player.gameObject.transform.position - transform.position, wallAware, groundLayer))
         {
             _isWall = true;
         }
-        else if (!Physics2D.Raycast(transform.position, player.gameObject.transform.position, wallAware, groundLayer))
+        else if (!Physics2D.Raycast(transform.position, player.gameObject.transform.position - transform.position, wallAware, groundLayer))
         {
             _isWall = false;
         }

@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Shuttles the vampire horizontally around its spawn point (returningPoint) while the player is
-/// near, stepping at speed per fixed step.
+/// near, stepping at speed per second of frame time.
 /// </summary>
 public class VampireWalk : StateMachineBehaviour
 {
@@ -67,10 +67,10 @@ public class VampireWalk : StateMachineBehaviour
             {   
                 _vampireMove.LookAtPlayer(_player.position);
 
-                // The target keeps the current y, so only x changes. Speed 5 with a 0.02 s fixed
-                // step moves at most 0.1 units per call, and MoveTowards never overshoots.
+                // The target keeps the current y, so only x changes. Speed 5 with a 0.02 s frame
+                // moves at most 0.1 units per call, and MoveTowards never overshoots.
                 Vector2 mouvePosition = new Vector2(returningPoint.x - animator.GetComponent<VampireMove>().teleportPoint, _rigidBody.position.y);
-                Vector2 newMouvePosition = Vector2.MoveTowards(_rigidBody.position, mouvePosition, speed * Time.fixedDeltaTime);
+                Vector2 newMouvePosition = Vector2.MoveTowards(_rigidBody.position, mouvePosition, speed * Time.deltaTime);
                 _rigidBody.MovePosition(newMouvePosition);
                 _isTeleportLeft = true;
                 _isTeleportRight = false;
@@ -83,7 +83,7 @@ public class VampireWalk : StateMachineBehaviour
                 // The target is teleportPoint to the right of the spawn, mirroring the leftward
                 // target.
                 Vector2 mouvePosition = new Vector2(returningPoint.x + animator.GetComponent<VampireMove>().teleportPoint, _rigidBody.position.y);
-                Vector2 newMouvePosition = Vector2.MoveTowards(_rigidBody.position, mouvePosition, speed * Time.fixedDeltaTime);
+                Vector2 newMouvePosition = Vector2.MoveTowards(_rigidBody.position, mouvePosition, speed * Time.deltaTime);
                 _rigidBody.MovePosition(newMouvePosition);
                 _isTeleportRight = true;
                 _isTeleportLeft = false;

@@ -190,6 +190,16 @@ public class EnemyTests2
     }
 
     [Fact]
+    public void VampireSeesAWallBetweenItAndThePlayer()
+    {
+        Host.Reset();
+        GameObject barrier = null;
+        var vampire = Fight.Arena(() => { Level.Ground(2.55f, 0.5f, 0.3f, 1f); return Enemies2.Vampire(3f, out barrier); });
+        Host.Step();
+        Assert.True(vampire.GetComponent<VampireMove>()._isWall);
+    }
+
+    [Fact]
     public void PooledRockFallsOnThePlayerAndAtZeroHealthGoesBackToThePoolReset()
     {
         Host.Reset();
