@@ -46,14 +46,13 @@ public class SkeletonMove : MonoBehaviour
         // True when any ground-layer collider overlaps the circle at groundCheck.
         _isGrounded = Physics2D.OverlapCircle(groundCheck.position, groundCheckRadius, groundLayer);
 
-        // The player's position is passed as the ray direction and is not normalized; the ray
-        // length is wallAware.
-        if (Physics2D.Raycast(this.transform.position, player.transform.position, wallAware, groundLayer))
+        // The ray points from the skeleton toward the player; the ray length is wallAware.
+        if (Physics2D.Raycast(this.transform.position, player.transform.position - this.transform.position, wallAware, groundLayer))
         {
             _isWall = true;
         }
         
-        else if(!Physics2D.Raycast(this.transform.position, player.transform.position, wallAware, groundLayer))
+        else if(!Physics2D.Raycast(this.transform.position, player.transform.position - this.transform.position, wallAware, groundLayer))
         {
             _isWall = false;
         }

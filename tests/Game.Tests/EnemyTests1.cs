@@ -24,6 +24,29 @@ public class EnemyTests1
     }
 
     [Fact]
+    public void SkeletonWithAWallAtItsBackStillChasesThePlayer()
+    {
+        Host.Reset();
+        GameObject skeleton = null;
+        var player = Arena(1f, () => { Level.Ground(4f, 0.5f, 0.4f, 1f); skeleton = Level.Skeleton(3.5f, 0.5f); });
+        Assert.True(RunUntil(() => player.Health() < 100, 4f));
+        Assert.False(skeleton.GetComponent<SkeletonMove>()._isWall);
+    }
+
+    [Fact]
+    public void SkeletonWalksAtItsSpeedAtALowFrameRate()
+    {
+        Host.Reset();
+        Host.FrameTime = 0.04f;
+        GameObject skeleton = null;
+        Arena(1f, () => skeleton = Level.Skeleton(3.5f, 0.5f));
+        Assert.True(RunUntil(() => skeleton.InState("Walk"), 1f));
+        float x = skeleton.transform.position.x;
+        Host.Run(1f);
+        Assert.Equal(1f, x - skeleton.transform.position.x, 1);
+    }
+
+    [Fact]
     public void AGuardThatStunsTheSkeletonMidSwingTurnsItsHitBoxOff()
     {
         Host.Reset();
