@@ -309,9 +309,8 @@ public class CreateMagic : MonoBehaviour {
 
             //Spike
             case 14:
-                // Checks the floor point but spawns at the fire point, so the fire point must also
-                // exist.
-                if(spikes != null && _groundPoint != null && shooter != null) {
+                // Checks the floor point and the fire point it spawns at.
+                if(spikes != null && _groundPoint != null && _firePoint != null && shooter != null) {
 
                     FireEnemy spike;
 

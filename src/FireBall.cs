@@ -69,11 +69,13 @@ public class FireBall : MonoBehaviour
                 FindObjectOfType<Player>().GetComponent<PlayerHealth>().AddDamage(damage, false);
                 FindObjectOfType<Player>().GetComponent<Player>().KnockBack(knockBack, gameObject.transform.position);
                 _animator.SetTrigger("Impact");
-                gameObject.SetActive(false);
+                GetComponent<Collider2D>().enabled = false;
+                Invoke("Destroy", destroyTime);
 
             }
-            // Once an earlier branch deactivates the object, the activeSelf checks keep later
-            // branches from running for the same contact.
+            // A branch that plays Impact turns the collider off and deactivates the object
+            // destroyTime later, so the impact shows and hits nothing more; the other branches
+            // deactivate it at once, and the activeSelf checks keep later branches from running.
             if (collision.CompareTag("Player") && gameObject.activeSelf && power == 1 && GameObject.FindGameObjectsWithTag("Player").Length > 1)
             {
                 FindObjectOfType<Player>().GetComponent<PlayerHealth>().AddDamage(damage, false);
@@ -86,7 +88,8 @@ public class FireBall : MonoBehaviour
                 collision.SendMessageUpwards("TakeEnergy", damage*90);
                 _animator.SetTrigger("Impact");
                 FindObjectOfType<Player>().GetComponent<Player>().KnockBack(knockBack, gameObject.transform.position);
-                gameObject.SetActive(false);
+                GetComponent<Collider2D>().enabled = false;
+                Invoke("Destroy", destroyTime);
             }
             if (collision.CompareTag("Guard") && gameObject.activeSelf && power == 1 && GameObject.FindGameObjectsWithTag("Player").Length > 1)
             {
@@ -97,7 +100,8 @@ public class FireBall : MonoBehaviour
             if (collision.CompareTag("Ground") && gameObject.activeSelf)
             {
                 _animator.SetTrigger("Impact");
-                gameObject.SetActive(false);
+                GetComponent<Collider2D>().enabled = false;
+                Invoke("Destroy", destroyTime);
             }
         }
     }

@@ -66,8 +66,8 @@ public class FireEnemy : MonoBehaviour
 
     private void OnTriggerEnter2D(Collider2D collision)
     {
-        // A delayed Destroy leaves the object active. These activeSelf checks therefore do not
-        // block further triggers during _destroyTime.
+        // A delayed Destroy leaves the object active, so a player or guard hit that plays Impact
+        // also turns the collider off; that blocks further hits during _destroyTime.
         if (gameObject.activeSelf)
         {
             // power 0: the player takes damage and knockback, and the guard loses _takeEnergy with
@@ -80,6 +80,7 @@ public class FireEnemy : MonoBehaviour
                     FindObjectOfType<Player>().GetComponent<PlayerHealth>().AddDamage(damage, false);
                     FindObjectOfType<Player>().GetComponent<Player>().KnockBack(knockBack, gameObject.transform.position);
                     _animator.SetTrigger("Impact");
+                    GetComponent<Collider2D>().enabled = false;
                     Destroy(gameObject, _destroyTime);
                 }
                 if (collision.CompareTag("Guard") && gameObject.activeSelf && GameObject.FindGameObjectsWithTag("Player").Length > 1)
@@ -87,6 +88,7 @@ public class FireEnemy : MonoBehaviour
                     collision.SendMessageUpwards("TakeEnergy", _takeEnergy);
                     _animator.SetTrigger("Impact");
                     FindObjectOfType<Player>().GetComponent<Player>().KnockBack(knockBack, gameObject.transform.position);
+                    GetComponent<Collider2D>().enabled = false;
                     Destroy(gameObject, _destroyTime);
                 }
                 if (collision.CompareTag("Ground") && gameObject.activeSelf)
@@ -123,12 +125,14 @@ public class FireEnemy : MonoBehaviour
                 {
                     FindObjectOfType<Player>().GetComponent<PlayerHealth>().AddDamage(damage, false);
                     _animator.SetTrigger("Impact");
+                    GetComponent<Collider2D>().enabled = false;
                     Destroy(gameObject, _destroyTime);
                 }
                 if (collision.CompareTag("Guard") && gameObject.activeSelf && GameObject.FindGameObjectsWithTag("Player").Length > 1)
                 {
                     collision.SendMessageUpwards("TakeEnergy", _takeEnergy);
                     _animator.SetTrigger("Impact");
+                    GetComponent<Collider2D>().enabled = false;
                     Destroy(gameObject, _destroyTime);
                 }
                 if (collision.CompareTag("Ground") && gameObject.activeSelf)
@@ -145,6 +149,7 @@ public class FireEnemy : MonoBehaviour
                     FindObjectOfType<Player>().GetComponent<PlayerHealth>().AddDamage(damage, false);
                     FindObjectOfType<Player>().GetComponent<Player>().KnockBack(knockBack, gameObject.transform.position);
                     _animator.SetTrigger("Impact");
+                    GetComponent<Collider2D>().enabled = false;
                     Destroy(gameObject, _destroyTime);
                 }
                 if (collision.CompareTag("Guard") && gameObject.activeSelf && GameObject.FindGameObjectsWithTag("Player").Length > 1)
@@ -152,6 +157,7 @@ public class FireEnemy : MonoBehaviour
                     collision.SendMessageUpwards("TakeEnergy", _takeEnergy);
                     _animator.SetTrigger("Impact");
                     FindObjectOfType<Player>().GetComponent<Player>().KnockBack(knockBack, gameObject.transform.position);
+                    GetComponent<Collider2D>().enabled = false;
                     Destroy(gameObject, _destroyTime);
                 }
                 if (collision.CompareTag("Ground") && gameObject.activeSelf)
@@ -170,6 +176,7 @@ public class FireEnemy : MonoBehaviour
                     FindObjectOfType<Player>().GetComponent<PlayerHealth>().AddDamage(damage, false);
                     FindObjectOfType<Player>().GetComponent<Player>().KnockBack(knockBack, gameObject.transform.position);
                     _audioSource.PlayOneShot(audioImpact);
+                    GetComponent<Collider2D>().enabled = false;
                     Destroy(gameObject, _destroyTime);
                 }
                 if (collision.CompareTag("Guard") && gameObject.activeSelf && GameObject.FindGameObjectsWithTag("Player").Length > 1)
@@ -178,6 +185,7 @@ public class FireEnemy : MonoBehaviour
                     _animator.SetTrigger("Impact");
                     FindObjectOfType<Player>().GetComponent<Player>().KnockBack(knockBack, gameObject.transform.position);
                     _audioSource.PlayOneShot(audioImpact);
+                    GetComponent<Collider2D>().enabled = false;
                     Destroy(gameObject, _destroyTime);
                 }
                 if (collision.CompareTag("Ground") && gameObject.activeSelf)

@@ -89,7 +89,7 @@ public static class Enemies1
     public static GameObject ArrowShot() => Shot("Arrow").With<ArrowEnemie>("damage", 10f, "speed", 4f, "knockBack", 2f, "_takeEnergy", 20f);
     public static GameObject TurretShot() => Shot("Bullet").With<Bullet_g>("speed", 3f, "livingTime", 2f, "damage", 10f, "finalColor", Color.red);
 
-    /// <summary>The black hole's fireball: flies until Impact, whose state (tagged FireBall3) stops it.</summary>
+    /// <summary>The black hole's fireball: flies until Impact, whose state (tagged FireBall3) stops it for destroyTime.</summary>
     public static GameObject FireballShot()
     {
         var go = Shot("FireBall");
@@ -97,7 +97,7 @@ public static class Enemies1
         c.AddState("Fly", 0.5f, true);
         c.AddAnyStateTransition(c.AddState("Impact", 0.3f, false, "FireBall3"), AnimatorCondition.Trigger("Impact"));
         go.AddComponent<Animator>().runtimeAnimatorController = c;
-        return go.With<FireBall>("speed", 2f, "livingTime", 3f, "damage", 10f, "destroyTime", 3f, "knockBack", 2f,
+        return go.With<FireBall>("speed", 2f, "livingTime", 3f, "damage", 10f, "destroyTime", 0.3f, "knockBack", 2f,
             "power", 0, "_takeEnergy", 20f, "direction", Vector2.down);
     }
 

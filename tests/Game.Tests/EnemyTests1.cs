@@ -192,7 +192,10 @@ public class EnemyTests1
         Assert.True(RunUntil(() => Object.FindObjectOfType<FireBall>() != null, 1f));
         var ball = Object.FindObjectOfType<FireBall>();
         Assert.True(RunUntil(() => player.Health() < 100, 2f));
-        Assert.False(ball.gameObject.activeSelf);
+        // The hit plays the impact, which hurts no more, and then the ball is deactivated, not destroyed.
+        Assert.True(RunUntil(() => InState(ball.gameObject, "FireBall3"), 0.1f));
+        Assert.False(ball.GetComponent<Collider2D>().enabled);
+        Assert.True(RunUntil(() => !ball.gameObject.activeSelf, 0.4f));
         Assert.True(ball != null);
         Assert.Empty(Host.Errors);
     }
@@ -231,7 +234,7 @@ public class EnemyTests1
             Host.Run(0.45f);
             Assert.Equal(energyLeft, player.Energy());
             Assert.Equal(100f, player.Health());
-            Assert.True(live == null || !live.activeSelf);
+            Assert.True(RunUntil(() => live == null || !live.activeSelf, 0.3f));
         }
     }
 }
