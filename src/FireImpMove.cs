@@ -167,12 +167,13 @@ public class FireImpMove : MonoBehaviour
         transform.localScale = new Vector3(flip, transform.localScale.y, transform.localScale.z);
     }
     /// <summary>
-    /// Forces scale x to exactly 1 or -1. _isFlipped means facing left and changes only when the
-    /// player crosses sides.
+    /// Forces scale x to exactly 1 or -1. _isFlipped means facing left and is read from the scale,
+    /// so a start facing left or a Flip is taken into account.
     /// </summary>
     public void LookAtPlayer(Vector2 target)
     {
         float positionx = transform.localScale.x;
+        _isFlipped = positionx < 0;
 
         if (transform.position.x < target.x && _isFlipped)
         {
