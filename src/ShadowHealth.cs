@@ -201,13 +201,13 @@ public class ShadowHealth : MonoBehaviour
     }
 
     /// <summary>
-    /// Lifetime despawn: waits timeLiving seconds, then runs the same ten-blink fade as Die and
-    /// destroys the object.
+    /// Lifetime despawn: waits timeLiving seconds, then plays the dying clip and runs the same
+    /// ten-blink fade as Die and destroys the object.
     /// </summary>
     private IEnumerator Dying()
     {
-        gameObject.SendMessageUpwards("SoundDemon", 3);
         yield return new WaitForSeconds(timeLiving);
+        gameObject.SendMessageUpwards("SoundDemon", 3);
 
         // Stops a death sequence already in progress so both coroutines don't blink the sprite at
         // the same time.
