@@ -24,6 +24,29 @@ public class EnemyTests1
     }
 
     [Fact]
+    public void SkeletonWithAWallAtItsBackStillChasesThePlayer()
+    {
+        Host.Reset();
+        GameObject skeleton = null;
+        var player = Arena(1f, () => { Level.Ground(4f, 0.5f, 0.4f, 1f); skeleton = Level.Skeleton(3.5f, 0.5f); });
+        Assert.True(RunUntil(() => player.Health() < 100, 4f));
+        Assert.False(skeleton.GetComponent<SkeletonMove>()._isWall);
+    }
+
+    [Fact]
+    public void SkeletonWalksAtItsSpeedAtALowFrameRate()
+    {
+        Host.Reset();
+        Host.FrameTime = 0.04f;
+        GameObject skeleton = null;
+        Arena(1f, () => skeleton = Level.Skeleton(3.5f, 0.5f));
+        Assert.True(RunUntil(() => skeleton.InState("Walk"), 1f));
+        float x = skeleton.transform.position.x;
+        Host.Run(1f);
+        Assert.Equal(1f, x - skeleton.transform.position.x, 1);
+    }
+
+    [Fact]
     public void AGuardThatStunsTheSkeletonMidSwingTurnsItsHitBoxOff()
     {
         Host.Reset();
@@ -230,7 +253,10 @@ public class EnemyTests1
         Assert.True(RunUntil(() => Object.FindObjectOfType<FireBall>() != null, 1f));
         var ball = Object.FindObjectOfType<FireBall>();
         Assert.True(RunUntil(() => player.Health() < 100, 2f));
-        Assert.False(ball.gameObject.activeSelf);
+        // The hit plays the impact, which hurts no more, and then the ball is deactivated, not destroyed.
+        Assert.True(RunUntil(() => InState(ball.gameObject, "FireBall3"), 0.1f));
+        Assert.False(ball.GetComponent<Collider2D>().enabled);
+        Assert.True(RunUntil(() => !ball.gameObject.activeSelf, 0.4f));
         Assert.True(ball != null);
         Assert.Empty(Host.Errors);
     }
@@ -269,7 +295,7 @@ public class EnemyTests1
             Host.Run(0.45f);
             Assert.Equal(energyLeft, player.Energy());
             Assert.Equal(100f, player.Health());
-            Assert.True(live == null || !live.activeSelf);
+            Assert.True(RunUntil(() => live == null || !live.activeSelf, 0.3f));
         }
     }
 }

@@ -21,6 +21,9 @@ public class EnemyTests2
         Host.Reset();
         var devil = Fight.Arena(() => Enemies2.Devil(3f));
         Assert.True(Kit.Until(() => Flag<DevilMove>(devil, "_isClawing"), 1f));
+        // Patrol left it facing left (scale 1); the chase keeps it facing the player on its left.
+        Assert.True(Kit.Until(() => devil.transform.position.x < 2.5f, 2f));
+        Assert.Equal(1f, devil.transform.localScale.x);
         HurtsThePlayer();
         Assert.True(devil.transform.position.x < 1.5f);
         Fight.Guards(devil);
@@ -28,6 +31,34 @@ public class EnemyTests2
         Fight.Strikes(devil, () => Field<DevilHealth>(devil, "_health"));
         Fight.Dies(devil, "Soul", "SoulRelease");
         NoErrors();
+    }
+
+    [Fact]
+    public void DevilRunsOneAttackSequenceAtATimeAtAPlayerHidingInReach()
+    {
+        Host.Reset();
+        // A wall behind the player keeps it in reach after the first blow; it hides in shadow then.
+        var devil = Fight.Arena(() => { Level.Ground(-0.45f, 0.5f, 0.5f, 1f); return Enemies2.Devil(3f); });
+        Fight.Player.SendMessage("BootsMaster", 5);
+        HurtsThePlayer();
+        Host.Run(0.45f);
+        Kit.Tap(PlayerWorld.Magic2);
+        Assert.True(Fight.Player.GetComponent<Player>().GetInShadow());
+        // The strong blow comes only inside a sequence, between its two light blows.
+        Assert.False(Kit.Until(() => Flag<DevilMove>(devil, "_isAttackingStrong") && !Flag<DevilMove>(devil, "_isAttacking"), 3f));
+        NoErrors();
+    }
+
+    [Fact]
+    public void DevilChasesAtItsSpeedAtALowFrameRate()
+    {
+        Host.Reset();
+        Host.FrameTime = 0.04f;
+        var devil = Fight.Arena(() => Enemies2.Devil(3f));
+        Assert.True(Kit.Until(() => devil.InState("Walk") && devil.transform.position.x < 2.5f, 1f));
+        float x = devil.transform.position.x;
+        Host.Run(1f);
+        Assert.Equal(1f, x - devil.transform.position.x, 1);
     }
 
     [Fact]
@@ -74,6 +105,22 @@ public class EnemyTests2
     }
 
     [Fact]
+    public void HoundWaitsOutItsCooldownBeforeBitingAPlayerInReachAgain()
+    {
+        Host.Reset();
+        // A wall behind the player keeps it in reach, and in sight again once its hurt collider is back.
+        var hound = Fight.Arena(() => { Level.Ground(-0.45f, 0.5f, 0.5f, 1f); return Enemies2.Hound(3.5f); });
+        var animator = hound.GetComponent<Animator>();
+        Assert.True(Kit.Until(() => animator.GetBool("Attack"), 3f));
+        float bite = Time.time;
+        Assert.True(Kit.Until(() => !animator.GetBool("Attack"), 1f));
+        Assert.True(Kit.Until(() => animator.GetBool("Attack"), 2f));
+        // The next bite waits for _attackTime and the cooldown, and each bite keeps the hound stopped.
+        Assert.True(Time.time - bite > 1.45f, "bit again after " + (Time.time - bite));
+        Assert.False(Kit.Until(() => animator.GetBool("Attack") && !Flag<HoundMove>(hound, "_isStop"), 2f));
+    }
+
+    [Fact]
     public void HumanArcherShootsArrowsAtASeenPlayerAndDies()
     {
         Host.Reset();
@@ -115,6 +162,17 @@ public class EnemyTests2
     }
 
     [Fact]
+    public void ShieldKnightTurnedAtAWallFacesThePlayerItThenSees()
+    {
+        Host.Reset();
+        var knight = Fight.Arena(() => { Level.Ground(8.2f, 0.5f, 0.4f, 1f); return Enemies2.ShieldKnight(7f); });
+        // It patrols right, turns at the wall to face left (scale 1) and walks back until it sees the player.
+        Assert.True(Kit.Until(() => Flag<ShieldKnightMove>(knight, "_playerDetect"), 7f));
+        Host.Run(0.2f);
+        Assert.Equal(1f, knight.transform.localScale.x);
+    }
+
+    [Fact]
     public void VampireThrowsFireShuttlesWhenNearAndItsDeathDropsTheBarrier()
     {
         Host.Reset();
@@ -129,6 +187,16 @@ public class EnemyTests2
         Fight.Dies(vampire, "Soul");
         Assert.False(barrier.activeSelf);
         NoErrors();
+    }
+
+    [Fact]
+    public void VampireSeesAWallBetweenItAndThePlayer()
+    {
+        Host.Reset();
+        GameObject barrier = null;
+        var vampire = Fight.Arena(() => { Level.Ground(2.55f, 0.5f, 0.3f, 1f); return Enemies2.Vampire(3f, out barrier); });
+        Host.Step();
+        Assert.True(vampire.GetComponent<VampireMove>()._isWall);
     }
 
     [Fact]
