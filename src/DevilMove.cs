@@ -173,9 +173,9 @@ public class DevilMove : MonoBehaviour
 
             LookAtPlayer(player.GetPlayerPosition());
             Vector2 target = new Vector2(player.GetPlayerPosition().x, _rigidbody.position.y);
-            // Steps by the frame time, since this runs in Update, so the chase speed follows _speed
-            // at any frame rate.
-            Vector2 movement = Vector2.MoveTowards(_rigidbody.position, target, _speed * Time.deltaTime);
+            // Steps by the frame time, since this runs in Update, at least one physics step since
+            // MovePosition lands at the next one, so the chase speed follows _speed at any frame rate.
+            Vector2 movement = Vector2.MoveTowards(_rigidbody.position, target, _speed * Mathf.Max(Time.deltaTime, Time.fixedDeltaTime));
             _rigidbody.MovePosition(movement);
         }
 

@@ -98,8 +98,9 @@ public class HoundMove : MonoBehaviour
         {
             _animator.SetBool("Walk", true);
             Vector2 target = new Vector2(player.GetPlayerPosition().x, _rigidbody.position.y);
-            // Update steps by the frame time, so the chase speed follows _speed at any frame rate.
-            Vector2 newPos = Vector2.MoveTowards(_rigidbody.position, target, _speed * Time.deltaTime);
+            // Update steps by the frame time, at least one physics step since MovePosition lands at
+            // the next one, so the chase speed follows _speed at any frame rate.
+            Vector2 newPos = Vector2.MoveTowards(_rigidbody.position, target, _speed * Mathf.Max(Time.deltaTime, Time.fixedDeltaTime));
             _rigidbody.MovePosition(newPos);
         }        
         else if (!_playerDetect || _attackDetection || _isWall || !_isGrounded || 

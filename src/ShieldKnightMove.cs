@@ -88,7 +88,7 @@ public class ShieldKnightMove : MonoBehaviour
         {
             // The target keeps the enemy's own y, so the chase is purely horizontal.
             Vector2 target = new Vector2(player.transform.position.x, _rigidbody.position.y);
-            Vector2 newPosition = Vector2.MoveTowards(_rigidbody.position, target, _speed * Time.deltaTime);
+            Vector2 newPosition = Vector2.MoveTowards(_rigidbody.position, target, _speed * Mathf.Max(Time.deltaTime, Time.fixedDeltaTime));
             _rigidbody.MovePosition(newPosition);
             LookAtPlayer(player.GetPlayerPosition());
         }

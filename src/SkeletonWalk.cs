@@ -49,7 +49,7 @@ public class SkeletonWalk : StateMachineBehaviour
 
             // Keeps the rigidbody's own y, so the chase is horizontal only.
             Vector2 target = new Vector2(_player.position.x, _rigidBody.position.y);
-            Vector2 newPos = Vector2.MoveTowards(_rigidBody.position, target, speed * Time.deltaTime);
+            Vector2 newPos = Vector2.MoveTowards(_rigidBody.position, target, speed * Mathf.Max(Time.deltaTime, Time.fixedDeltaTime));
 
             _rigidBody.MovePosition(newPos);
         }
@@ -63,7 +63,7 @@ public class SkeletonWalk : StateMachineBehaviour
 
             if (Vector2.Distance(returningTarget, _rigidBody.position) > 0.3f)
             {
-                Vector2 newPos = Vector2.MoveTowards(_rigidBody.position, returningTarget, speed * Time.deltaTime);
+                Vector2 newPos = Vector2.MoveTowards(_rigidBody.position, returningTarget, speed * Mathf.Max(Time.deltaTime, Time.fixedDeltaTime));
 
                 _rigidBody.MovePosition(newPos);
             }

@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// Shuttles the vampire horizontally around its spawn point (returningPoint) while the player is
-/// near, stepping at speed per second of frame time.
+/// near, stepping at speed per second at any frame rate (at least one physics step a frame,
+/// since MovePosition lands at the next one).
 /// </summary>
 public class VampireWalk : StateMachineBehaviour
 {
@@ -70,7 +71,7 @@ public class VampireWalk : StateMachineBehaviour
                 // The target keeps the current y, so only x changes. Speed 5 with a 0.02 s frame
                 // moves at most 0.1 units per call, and MoveTowards never overshoots.
                 Vector2 mouvePosition = new Vector2(returningPoint.x - animator.GetComponent<VampireMove>().teleportPoint, _rigidBody.position.y);
-                Vector2 newMouvePosition = Vector2.MoveTowards(_rigidBody.position, mouvePosition, speed * Time.deltaTime);
+                Vector2 newMouvePosition = Vector2.MoveTowards(_rigidBody.position, mouvePosition, speed * Mathf.Max(Time.deltaTime, Time.fixedDeltaTime));
                 _rigidBody.MovePosition(newMouvePosition);
                 _isTeleportLeft = true;
                 _isTeleportRight = false;
@@ -83,7 +84,7 @@ public class VampireWalk : StateMachineBehaviour
                 // The target is teleportPoint to the right of the spawn, mirroring the leftward
                 // target.
                 Vector2 mouvePosition = new Vector2(returningPoint.x + animator.GetComponent<VampireMove>().teleportPoint, _rigidBody.position.y);
-                Vector2 newMouvePosition = Vector2.MoveTowards(_rigidBody.position, mouvePosition, speed * Time.deltaTime);
+                Vector2 newMouvePosition = Vector2.MoveTowards(_rigidBody.position, mouvePosition, speed * Mathf.Max(Time.deltaTime, Time.fixedDeltaTime));
                 _rigidBody.MovePosition(newMouvePosition);
                 _isTeleportRight = true;
                 _isTeleportLeft = false;
