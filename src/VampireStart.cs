@@ -24,9 +24,11 @@ public class VampireStart : StateMachineBehaviour
 
     override public void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
     {
-        // The tag check repeats every frame, but the transform used is the one cached on enter.
+        // The tag check repeats every frame; with no player on enter, the first one to appear is
+        // cached here.
         if (GameObject.FindGameObjectsWithTag("Player").Length != 0)
         {
+            if (_player == null) OnStateEnter(animator, stateInfo, layerIndex);
             animator.GetComponent<VampireMove>().LookAtPlayer(_player.position);
             if (Vector2.Distance(_player.position, _rigidBody.position) <= attackRange)
             {

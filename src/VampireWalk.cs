@@ -46,6 +46,12 @@ public class VampireWalk : StateMachineBehaviour
 
     override public void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
     {
+        // With no player on entry, the first one to appear is cached; until then nothing moves.
+        if (_player == null)
+        {
+            if (GameObject.FindGameObjectsWithTag("Player").Length == 0) return;
+            _player = GameObject.FindGameObjectWithTag("Player").transform;
+        }
         if (!_vampireMove._isWall && !_isStop)
         {
             // Within 0.3 of a point counts as being there. leftPoint means it is at the spawn and

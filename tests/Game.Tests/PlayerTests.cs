@@ -452,6 +452,7 @@ public class PlayerTests : System.IDisposable
     public void P12_UnlockedButtonsAndTheMinimapComeBackWhenTheLevelReloads()
     {
         Host.Reset();
+        ItemsSelection._jumpSave = false; // static: another test may have unlocked it
         GameObject p = null;
         string level = "Level1";
         Host.RegisterScene("Level", () => { p = Kit.Stage(5f, 20f, 0f); p.GetComponent<Player>().level = level; });
