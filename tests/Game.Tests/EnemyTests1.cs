@@ -41,9 +41,7 @@ public class EnemyTests1
         GameObject skeleton = null;
         Arena(1f, () => skeleton = Level.Skeleton(3.5f, 0.5f));
         Assert.True(RunUntil(() => skeleton.InState("Walk"), 1f));
-        float x = skeleton.transform.position.x;
-        Host.Run(1f);
-        Assert.Equal(1f, x - skeleton.transform.position.x, 1);
+        Assert.Equal(1f, WalkedLeft(skeleton, 1f), 1);
     }
 
     [Fact]
@@ -221,9 +219,7 @@ public class EnemyTests1
                 GameObject enemy = null;
                 Arena(1f, () => { Level.Ground(5.45f, 1f, 0.1f, 2f); enemy = build(); });
                 Assert.True(RunUntil(() => enemy.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("Walk"), 1f));
-                float x = enemy.transform.position.x;
-                Host.Run(0.5f);
-                Assert.Equal(0.5f, x - enemy.transform.position.x, 1);
+                Assert.Equal(0.5f, WalkedLeft(enemy, 0.5f), 1);
             }
     }
 

@@ -56,9 +56,7 @@ public class EnemyTests2
         Host.FrameTime = 0.04f;
         var devil = Fight.Arena(() => Enemies2.Devil(3f));
         Assert.True(Kit.Until(() => devil.InState("Walk") && devil.transform.position.x < 2.5f, 1f));
-        float x = devil.transform.position.x;
-        Host.Run(1f);
-        Assert.Equal(1f, x - devil.transform.position.x, 1);
+        Assert.Equal(1f, Kit.WalkedLeft(devil, 1f), 1);
     }
 
     [Fact]

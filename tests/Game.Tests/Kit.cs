@@ -33,6 +33,14 @@ public static class Kit
 
     public static LayerMask Mask(int layer) => 1 << layer;
 
+    /// <summary>How far go moves left over the next seconds.</summary>
+    public static float WalkedLeft(GameObject go, float seconds)
+    {
+        float x = go.transform.position.x;
+        Host.Run(seconds);
+        return x - go.transform.position.x;
+    }
+
     public static GameObject Obj(string name, float x, float y, GameObject parent = null, string tag = "Untagged")
     {
         var go = new GameObject(name) { tag = tag };
