@@ -104,19 +104,19 @@ public class BearMove : MonoBehaviour
         transform.localScale = new Vector3(theScaleX,transform.localScale.y,transform.localScale.z);
     }
 
-    public void SoundDemon(int amount)
+    public void SoundDemon(int code)
     {
-        if(amount == 1)
+        if(code == 1)
         {
             _audio.clip = _audioDamage;
             _audio.Play();
         }
-        if(amount == 2)
+        if(code == 2)
         {
             _audio.clip = _audioAttack;
             _audio.Play();
         }
-        if (amount == 3)
+        if (code == 3)
         {
             _audio.clip = _audioDying;
             _audio.Play();

@@ -116,27 +116,27 @@ public class BigKnightMove : MonoBehaviour
     /// <summary>
     /// 1 damage, 2 failed attack, 3 dying, 4 attack; any other code plays nothing.
     /// </summary>
-    public void SoundDemon(int amount)
+    public void SoundDemon(int code)
     {
-        if (amount == 1)
+        if (code == 1)
         {
             _audio.clip = _audioDamage;
             _audio.Play();
         }
 
-        if (amount == 4)
+        if (code == 4)
         {
             _audio.clip = _audioAttack;
             _audio.Play();
         }
 
-        if(amount == 3)
+        if(code == 3)
         {
             _audio.clip = _audioDying;
             _audio.Play();
         }
 
-        if(amount == 2)
+        if(code == 2)
         {
             _audio.clip = _audioAttackFail;
             _audio.Play();

@@ -87,21 +87,21 @@ public class BirdMove : MonoBehaviour
     /// 1 crawl (only before the first crawl ends), 2 flying, 3 dying; 1 and 2 are silent after
     /// death.
     /// </summary>
-    public void SoundDemon(int amount)
+    public void SoundDemon(int code)
     {
-        if (amount == 1 && _isDeath == false && _firstCrawl == false)
+        if (code == 1 && _isDeath == false && _firstCrawl == false)
         {
             _audioSource.clip = _audioCrawling;
             _audioSource.Play();
         }
 
-        if (amount == 2 && _isDeath == false)
+        if (code == 2 && _isDeath == false)
         {
             _audioSource.clip = _audioFlying;
             _audioSource.Play();
         }
 
-        if (amount == 3)
+        if (code == 3)
         {
             _audioSource.clip = _audioDying;
             _audioSource.Play();

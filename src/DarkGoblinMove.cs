@@ -124,26 +124,26 @@ public class DarkGoblinMove : MonoBehaviour
 
 
     // Method to know which sound need to be played when activating an animation in the goblin
-    public void SoundDemon(int amount)
+    public void SoundDemon(int code)
     {
         // Clip indexes: 1 start, 2 damage, 3 attack, 4 death. Any other value, such as 5, plays
         // nothing.
-        if (amount == 1)
+        if (code == 1)
         {
             _audioSource.clip = audioStart;
             _audioSource.Play();
         }
-        if (amount == 2)
+        if (code == 2)
         {
             _audioSource.clip = audioDamage;
             _audioSource.Play();
         }
-        if (amount == 3)
+        if (code == 3)
         {
             _audioSource.clip = audioAttack;
             _audioSource.Play();
         }
-        if (amount == 4)
+        if (code == 4)
         {
             _audioSource.clip = audioDeath;
             _audioSource.Play();
