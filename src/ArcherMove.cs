@@ -31,8 +31,6 @@ public class ArcherMove : MonoBehaviour
         // wall.
         _returningPoint.x = _rigidBody.GetComponent<Transform>().position.x;
         _returningPoint.y = _rigidBody.GetComponent<Transform>().position.y;
-
-        _returningPoint = new Vector2(_returningPoint.x, _returningPoint.y);
         
     }
     private void Update()

@@ -49,8 +49,6 @@ public class BigKnightMove : MonoBehaviour
         // Spawn position; BigKnightWalk walks back here after meeting a wall.
         _returningPoint.x = _rigidBody.GetComponent<Transform>().position.x;
         _returningPoint.y = _rigidBody.GetComponent<Transform>().position.y;
-
-        _returningPoint = new Vector2(_returningPoint.x, _returningPoint.y);
     }
 
     // Update is called once per frame

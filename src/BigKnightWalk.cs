@@ -64,8 +64,6 @@ public class BigKnightWalk : StateMachineBehaviour
 
             Vector2 point = new Vector2(returningPoint.x, returningPoint.y);
 
-            point = returningPoint;
-
             _bigKnightMove.LookAtPlayer(returningPoint);
 
             if (Vector2.Distance(point, _rigidBody.position) > 0.3f)
