@@ -57,7 +57,7 @@ public class BigKnightMove : MonoBehaviour
         _isGrounded = Physics2D.OverlapCircle(groundCheck.position, groundCheckRadius, groundLayer);
 
         // The ray points from the boss toward the player and reaches only wallAware units.
-        if (((RaycastHit2D)Physics2D.Raycast(transform.position, player.transform.position - transform.position, wallAware, groundLayer)))
+        if (Physics2D.Raycast(transform.position, player.transform.position - transform.position, wallAware, groundLayer))
         {
             _isWall = true;
         }
