@@ -16,7 +16,7 @@ public class BatMove : MonoBehaviour
 
     private bool _dying;
     private bool _death;
-    private bool _groundPoint;
+    private bool _isGrounded;
 
     [SerializeField]
     private bool _straight;
@@ -69,9 +69,9 @@ public class BatMove : MonoBehaviour
 
     private void Update()
     {
-        _groundPoint = Physics2D.OverlapCircle(groundPoint.position, _groundRadius, _groundMask);
+        _isGrounded = Physics2D.OverlapCircle(groundPoint.position, _groundRadius, _groundMask);
 
-        if (_groundPoint && _dying)
+        if (_isGrounded && _dying)
         {
             _death = true;
         }

@@ -72,18 +72,18 @@ public class BearMove : MonoBehaviour
     }
     private void FixedUpdate()
     {
-        float localscaleX = speed;
+        float velocityX = speed;
         if (!_facingRight)
         {
-            localscaleX *= -1;
+            velocityX *= -1;
         }
         // Any of these states zeroes horizontal speed but keeps vertical velocity.
         if (_isAttacking || _animator.GetCurrentAnimatorStateInfo(0).IsTag("Death") || _animator.GetCurrentAnimatorStateInfo(0).IsTag("Hurt") || _isStop)
         {
-            localscaleX = 0;
+            velocityX = 0;
         }
         
-        _rigidbody.velocity = new Vector2(localscaleX, _rigidbody.velocity.y);
+        _rigidbody.velocity = new Vector2(velocityX, _rigidbody.velocity.y);
     }
     private void LateUpdate()
     {

@@ -89,9 +89,9 @@ public class BigKnightHealth : MonoBehaviour
 
     }
 
-    IEnumerator DeactiveHurt(GameObject off)
+    IEnumerator DeactiveHurt(GameObject hurtObject)
     {
-        off.SetActive(true);
+        hurtObject.SetActive(true);
 
         yield return new WaitForSeconds(0.35f);
         // A dead boss stays invulnerable and keeps its hurt box off.
@@ -106,7 +106,7 @@ public class BigKnightHealth : MonoBehaviour
             hurtBox.SetActive(true);
         }
         
-        off.SetActive(false);
+        hurtObject.SetActive(false);
         
     }
 
