@@ -26,7 +26,7 @@ public class BasicEnemy : MonoBehaviour
     private Vector2 _direction;
 
     private bool _facingRight;
-    private bool _isgrounded;
+    private bool _isGrounded;
     private bool _isAttacking;
 
     private void Awake()
@@ -53,15 +53,15 @@ public class BasicEnemy : MonoBehaviour
     private void Update()
     {
         // Raycast to watching ground and wall or forward
-        _isgrounded = Physics2D.OverlapCircle(groundCheck.position, groundCheckRadius, groundLayer);
+        _isGrounded = Physics2D.OverlapCircle(groundCheck.position, groundCheckRadius, groundLayer);
         
-        if (_isgrounded)
+        if (_isGrounded)
         {
             _direction = Vector2.right;
         } 
 
         // Off the ground the direction is always left, whichever way the enemy faces.
-        if(_facingRight == false || !_isgrounded)
+        if(_facingRight == false || !_isGrounded)
         {
             _direction = Vector2.left;
         }
@@ -70,7 +70,7 @@ public class BasicEnemy : MonoBehaviour
         if (_isAttacking == false)
         {
             // Only turns while not attacking, so a shot is never spun away from the player.
-            if (Physics2D.Raycast(transform.position, _direction, wallAware, groundLayer) || !_isgrounded)
+            if (Physics2D.Raycast(transform.position, _direction, wallAware, groundLayer) || !_isGrounded)
             {
                 Flip();
             }

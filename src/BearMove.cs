@@ -16,7 +16,7 @@ public class BearMove : MonoBehaviour
 
     private Player player;
     public bool _isAttacking;
-    private bool _isStop,_facingRight,_isgrounded;
+    private bool _isStop,_facingRight,_isGrounded;
     private Vector2 _movement,_direction;
     private Rigidbody2D _rigidbody;
     private Animator _animator;
@@ -54,15 +54,15 @@ public class BearMove : MonoBehaviour
     private void Update()
     {
         
-        _isgrounded = Physics2D.OverlapCircle(groundCheck.position, groundCheckRadius, groundLayer);
+        _isGrounded = Physics2D.OverlapCircle(groundCheck.position, groundCheckRadius, groundLayer);
         
-        if (_isgrounded){ _direction = Vector2.right;}
+        if (_isGrounded){ _direction = Vector2.right;}
         // Off ground, the direction is forced left regardless of facing.
-        if (!_facingRight || !_isgrounded) { _direction = Vector2.left; }
+        if (!_facingRight || !_isGrounded) { _direction = Vector2.left; }
         if (!_isAttacking)
         {
             // Turns at a wall ahead or when the ground check fails; attacks suppress turning.
-            if (Physics2D.Raycast(transform.position, _direction, wallAware, groundLayer) || !_isgrounded)
+            if (Physics2D.Raycast(transform.position, _direction, wallAware, groundLayer) || !_isGrounded)
             {
                 Flip();
             }
