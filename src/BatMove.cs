@@ -16,7 +16,7 @@ public class BatMove : MonoBehaviour
 
     private bool _dying;
     private bool _death;
-    private bool _groundPoint;
+    private bool _isGrounded;
 
     [SerializeField]
     private bool _straight;
@@ -69,9 +69,9 @@ public class BatMove : MonoBehaviour
 
     private void Update()
     {
-        _groundPoint = Physics2D.OverlapCircle(groundPoint.position, _groundRadius, _groundMask);
+        _isGrounded = Physics2D.OverlapCircle(groundPoint.position, _groundRadius, _groundMask);
 
-        if (_groundPoint && _dying)
+        if (_isGrounded && _dying)
         {
             _death = true;
         }
@@ -134,33 +134,33 @@ public class BatMove : MonoBehaviour
     /// Codes: 1 start, 2 damage, 3 attack, 4 death, 5 stun. Called by name through
     /// SendMessageUpwards, so keep the name.
     /// </summary>
-    public void SoundDemon(int amount)
+    public void SoundDemon(int code)
     {
-        if (amount == 1)
+        if (code == 1)
         {
             _audioSource.clip = audioStart;
             _audioSource.Play();
         }
 
-        if (amount == 2)
+        if (code == 2)
         {
             _audioSource.clip = audioDamage;
             _audioSource.Play();
         }
 
-        if (amount == 3)
+        if (code == 3)
         {
             _audioSource.clip = audioAttack;
             _audioSource.Play();
         }
 
-        if (amount == 4)
+        if (code == 4)
         {
             _audioSource.clip = audioDeath;
             _audioSource.Play();
         }
 
-        if (amount == 5)
+        if (code == 5)
         {
             _audioSource.clip = audioStun;
             _audioSource.Play();

@@ -16,7 +16,7 @@ public class BearMove : MonoBehaviour
 
     private Player player;
     public bool _isAttacking;
-    private bool _isStop,_facingRight,_isgrounded;
+    private bool _isStop,_facingRight,_isGrounded;
     private Vector2 _movement,_direction;
     private Rigidbody2D _rigidbody;
     private Animator _animator;
@@ -54,15 +54,15 @@ public class BearMove : MonoBehaviour
     private void Update()
     {
         
-        _isgrounded = Physics2D.OverlapCircle(groundCheck.position, groundCheckRadius, groundLayer);
+        _isGrounded = Physics2D.OverlapCircle(groundCheck.position, groundCheckRadius, groundLayer);
         
-        if (_isgrounded){ _direction = Vector2.right;}
+        if (_isGrounded){ _direction = Vector2.right;}
         // Off ground, the direction is forced left regardless of facing.
-        if (!_facingRight || !_isgrounded) { _direction = Vector2.left; }
+        if (!_facingRight || !_isGrounded) { _direction = Vector2.left; }
         if (!_isAttacking)
         {
             // Turns at a wall ahead or when the ground check fails; attacks suppress turning.
-            if (Physics2D.Raycast(transform.position, _direction, wallAware, groundLayer) || !_isgrounded)
+            if (Physics2D.Raycast(transform.position, _direction, wallAware, groundLayer) || !_isGrounded)
             {
                 Flip();
             }
@@ -72,18 +72,18 @@ public class BearMove : MonoBehaviour
     }
     private void FixedUpdate()
     {
-        float localscaleX = speed;
+        float velocityX = speed;
         if (!_facingRight)
         {
-            localscaleX *= -1;
+            velocityX *= -1;
         }
         // Any of these states zeroes horizontal speed but keeps vertical velocity.
         if (_isAttacking || _animator.GetCurrentAnimatorStateInfo(0).IsTag("Death") || _animator.GetCurrentAnimatorStateInfo(0).IsTag("Hurt") || _isStop)
         {
-            localscaleX = 0;
+            velocityX = 0;
         }
         
-        _rigidbody.velocity = new Vector2(localscaleX, _rigidbody.velocity.y);
+        _rigidbody.velocity = new Vector2(velocityX, _rigidbody.velocity.y);
     }
     private void LateUpdate()
     {
@@ -104,19 +104,19 @@ public class BearMove : MonoBehaviour
         transform.localScale = new Vector3(theScaleX,transform.localScale.y,transform.localScale.z);
     }
 
-    public void SoundDemon(int amount)
+    public void SoundDemon(int code)
     {
-        if(amount == 1)
+        if(code == 1)
         {
             _audio.clip = _audioDamage;
             _audio.Play();
         }
-        if(amount == 2)
+        if(code == 2)
         {
             _audio.clip = _audioAttack;
             _audio.Play();
         }
-        if (amount == 3)
+        if (code == 3)
         {
             _audio.clip = _audioDying;
             _audio.Play();

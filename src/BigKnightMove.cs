@@ -49,8 +49,6 @@ public class BigKnightMove : MonoBehaviour
         // Spawn position; BigKnightWalk walks back here after meeting a wall.
         _returningPoint.x = _rigidBody.GetComponent<Transform>().position.x;
         _returningPoint.y = _rigidBody.GetComponent<Transform>().position.y;
-
-        _returningPoint = new Vector2(_returningPoint.x, _returningPoint.y);
     }
 
     // Update is called once per frame
@@ -59,7 +57,7 @@ public class BigKnightMove : MonoBehaviour
         _isGrounded = Physics2D.OverlapCircle(groundCheck.position, groundCheckRadius, groundLayer);
 
         // The ray points from the boss toward the player and reaches only wallAware units.
-        if (((RaycastHit2D)Physics2D.Raycast(transform.position, player.transform.position - transform.position, wallAware, groundLayer)))
+        if (Physics2D.Raycast(transform.position, player.transform.position - transform.position, wallAware, groundLayer))
         {
             _isWall = true;
         }
@@ -116,27 +114,27 @@ public class BigKnightMove : MonoBehaviour
     /// <summary>
     /// 1 damage, 2 failed attack, 3 dying, 4 attack; any other code plays nothing.
     /// </summary>
-    public void SoundDemon(int amount)
+    public void SoundDemon(int code)
     {
-        if (amount == 1)
+        if (code == 1)
         {
             _audio.clip = _audioDamage;
             _audio.Play();
         }
 
-        if (amount == 4)
+        if (code == 4)
         {
             _audio.clip = _audioAttack;
             _audio.Play();
         }
 
-        if(amount == 3)
+        if(code == 3)
         {
             _audio.clip = _audioDying;
             _audio.Play();
         }
 
-        if(amount == 2)
+        if(code == 2)
         {
             _audio.clip = _audioAttackFail;
             _audio.Play();
