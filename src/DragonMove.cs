@@ -85,27 +85,27 @@ public class DragonMove : MonoBehaviour
     }
 
 
-    public void SoundDemon(int amount)
+    public void SoundDemon(int code)
     {
-        if (amount == 1)
+        if (code == 1)
         {
             _audioSource.clip = audioStart;
             _audioSource.Play();
         }
 
-        if (amount == 2)
+        if (code == 2)
         {
             _audioSource.clip = audioDamage;
             _audioSource.Play();
         }
 
-        if (amount == 3)
+        if (code == 3)
         {
             _audioSource.clip = audioAttack;
             _audioSource.Play();
         }
 
-        if (amount == 4)
+        if (code == 4)
         {
             _audioSource.clip = audioDeath;
             _audioSource.Play();

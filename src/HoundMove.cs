@@ -181,29 +181,29 @@ public class HoundMove : MonoBehaviour
     /// The number picks a clip: 1 start, 2 damage, 3 attack, 4 death, 5 stun. Any other value plays
     /// nothing.
     /// </summary>
-    public void SoundDemon(int amount)
+    public void SoundDemon(int code)
     {
-        if (amount == 1)
+        if (code == 1)
         {
             _audioSource.clip = audioStart;
             _audioSource.Play();
         }
-        if (amount == 2)
+        if (code == 2)
         {
             _audioSource.clip = audioDamage;
             _audioSource.Play();
         }
-        if (amount == 3)
+        if (code == 3)
         {
             _audioSource.clip = audioAttack;
             _audioSource.Play();
         }
-        if (amount == 4)
+        if (code == 4)
         {
             _audioSource.clip = audioDeath;
             _audioSource.Play();
         }
-        if (amount == 5)
+        if (code == 5)
         {
             _audioSource.clip = audioStun;
             _audioSource.Play();

@@ -226,21 +226,21 @@ public class ShadowMove : MonoBehaviour
     /// <summary>
     /// Sound codes: 1 plays damage, 2 plays attack, 3 plays dying; any other value plays nothing.
     /// </summary>
-    public void SoundDemon(int amount)
+    public void SoundDemon(int code)
     {
-        if (amount == 1)
+        if (code == 1)
         {
             _audioSource.clip = audioDamage;
             _audioSource.Play();
         }
 
-        if (amount == 2)
+        if (code == 2)
         {
             _audioSource.clip = audioAttack;
             _audioSource.Play();
         }
 
-        if (amount == 3)
+        if (code == 3)
         {
             _audioSource.clip = audioDying;
             _audioSource.Play();

@@ -129,21 +129,21 @@ public class SkeletonMove : MonoBehaviour
     /// <summary>
     /// Sound codes: 1 plays damage, 2 plays attack, 3 plays dying; any other value plays nothing.
     /// </summary>
-    public void SoundDemon(int amount)
+    public void SoundDemon(int code)
     {
-        if (amount == 1)
+        if (code == 1)
         {
             _audio.clip = _audioDamage;
             _audio.Play();
         }
 
-        if (amount == 2)
+        if (code == 2)
         {
             _audio.clip = _audioAttack;
             _audio.Play();
         }
 
-        if (amount == 3)
+        if (code == 3)
         {
             _audio.clip = _audioDying;
             _audio.Play();

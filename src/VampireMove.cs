@@ -97,19 +97,19 @@ public class VampireMove : MonoBehaviour
         }
     }
 
-    public void SoundDemon(int amount)
+    public void SoundDemon(int code)
     {
-        if (amount == 1)
+        if (code == 1)
         {
             _audio.clip = _audioDamage;
             _audio.Play();
         }
-        if (amount == 2)
+        if (code == 2)
         {
             _audio.clip = _audioAttack;
             _audio.Play();
         }
-        if (amount == 3)
+        if (code == 3)
         {
             _audio.clip = _audioDying;
             _audio.Play();
