@@ -24,10 +24,10 @@ public class CreateMagic : MonoBehaviour {
         _groundPoint = transform.Find("FloorPoint");
     }
 
-    public void MagicCreate(int count) {
+    public void MagicCreate(int spell) {
 
         // Unknown numbers fall through the switch and spawn nothing.
-        switch (count) {
+        switch (spell) {
 
             //Thunder
             case 1:
