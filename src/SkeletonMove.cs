@@ -37,7 +37,6 @@ public class SkeletonMove : MonoBehaviour
     {
         _returningPoint.x = _rigidBody.GetComponent<Transform>().position.x;
         _returningPoint.y = _rigidBody.GetComponent<Transform>().position.y;
-        _returningPoint=new Vector2(_returningPoint.x,_returningPoint.y);
     }
 
     

@@ -40,7 +40,6 @@ public class VampireMove : MonoBehaviour
         // returningPoint, which VampireWalk measures teleportPoint from.
         _returningPoint.x = _rigidBody.GetComponent<Transform>().position.x;
         _returningPoint.y = _rigidBody.GetComponent<Transform>().position.y;
-        _returningPoint = new Vector2(_returningPoint.x, _returningPoint.y);
     }
 
     void Update()
