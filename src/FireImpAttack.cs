@@ -36,7 +36,7 @@ public class FireImpAttack : MonoBehaviour
     public void Attack()
     {
         Collider2D hurtPlayer = Physics2D.OverlapCircle(hitCheck.position, _hitRadius, _hurtPlayerLayer);
-        Collider2D sheildPlayer = Physics2D.OverlapCircle(hitCheck.position, _hitRadius, _shieldPlayer);
+        Collider2D shieldPlayer = Physics2D.OverlapCircle(hitCheck.position, _hitRadius, _shieldPlayer);
         if (hurtPlayer != null)
         {
             _isHitCritical = false;
@@ -56,7 +56,7 @@ public class FireImpAttack : MonoBehaviour
         }
         // This check is independent of the one above, so overlapping both layers applies both
         // effects and two knockbacks.
-        if (sheildPlayer != null)
+        if (shieldPlayer != null)
         {
             energy.TakeEnergy(_takeEnergy);
             player.KnockBack(_knockBack, gameObject.transform.position);

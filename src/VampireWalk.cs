@@ -76,9 +76,9 @@ public class VampireWalk : StateMachineBehaviour
 
                 // The target keeps the current y, so only x changes. Speed 5 with a 0.02 s frame
                 // moves at most 0.1 units per call, and MoveTowards never overshoots.
-                Vector2 mouvePosition = new Vector2(returningPoint.x - animator.GetComponent<VampireMove>().teleportPoint, _rigidBody.position.y);
-                Vector2 newMouvePosition = Vector2.MoveTowards(_rigidBody.position, mouvePosition, speed * Mathf.Max(Time.deltaTime, Time.fixedDeltaTime));
-                _rigidBody.MovePosition(newMouvePosition);
+                Vector2 target = new Vector2(returningPoint.x - animator.GetComponent<VampireMove>().teleportPoint, _rigidBody.position.y);
+                Vector2 newPosition = Vector2.MoveTowards(_rigidBody.position, target, speed * Mathf.Max(Time.deltaTime, Time.fixedDeltaTime));
+                _rigidBody.MovePosition(newPosition);
                 _isTeleportLeft = true;
                 _isTeleportRight = false;
             }
@@ -89,9 +89,9 @@ public class VampireWalk : StateMachineBehaviour
 
                 // The target is teleportPoint to the right of the spawn, mirroring the leftward
                 // target.
-                Vector2 mouvePosition = new Vector2(returningPoint.x + animator.GetComponent<VampireMove>().teleportPoint, _rigidBody.position.y);
-                Vector2 newMouvePosition = Vector2.MoveTowards(_rigidBody.position, mouvePosition, speed * Mathf.Max(Time.deltaTime, Time.fixedDeltaTime));
-                _rigidBody.MovePosition(newMouvePosition);
+                Vector2 target = new Vector2(returningPoint.x + animator.GetComponent<VampireMove>().teleportPoint, _rigidBody.position.y);
+                Vector2 newPosition = Vector2.MoveTowards(_rigidBody.position, target, speed * Mathf.Max(Time.deltaTime, Time.fixedDeltaTime));
+                _rigidBody.MovePosition(newPosition);
                 _isTeleportRight = true;
                 _isTeleportLeft = false;
             }
