@@ -36,10 +36,10 @@ public class DragonAttack : MonoBehaviour
     {
         // Two independent checks on the same circle, so one swing can hit body and shield and run
         // both branches.
-        Collider2D _hitPlayerLayer = Physics2D.OverlapCircle(hitCheck.position, _hitRadius, _hurtPlayerLayer);
-        Collider2D _hitShieldLayer = Physics2D.OverlapCircle(hitCheck.position, _hitRadius, _shieldPlayer);
+        Collider2D hitPlayer = Physics2D.OverlapCircle(hitCheck.position, _hitRadius, _hurtPlayerLayer);
+        Collider2D hitShield = Physics2D.OverlapCircle(hitCheck.position, _hitRadius, _shieldPlayer);
        
-        if (_hitPlayerLayer != null)
+        if (hitPlayer != null)
         {
             _isHitCritical = false;
 
@@ -59,7 +59,7 @@ public class DragonAttack : MonoBehaviour
            
         }
 
-        if(_hitShieldLayer != null)
+        if(hitShield != null)
         {
             
             // Reaches this object and its ancestors, stunning the dragon when the shield takes the

@@ -172,20 +172,20 @@ public class FireImpMove : MonoBehaviour
     /// </summary>
     public void LookAtPlayer(Vector2 target)
     {
-        float positionx = transform.localScale.x;
-        _isFlipped = positionx < 0;
+        float localScaleX = transform.localScale.x;
+        _isFlipped = localScaleX < 0;
 
         if (transform.position.x < target.x && _isFlipped)
         {
             _isFlipped = false;
-            positionx = 1;
+            localScaleX = 1;
         }
         else if (transform.position.x > target.x && !_isFlipped)
         {
             _isFlipped = true;
-            positionx = -1;
+            localScaleX = -1;
         }
-        transform.localScale = new Vector3(positionx, transform.localScale.y, transform.localScale.z);
+        transform.localScale = new Vector3(localScaleX, transform.localScale.y, transform.localScale.z);
     }
     /// <summary>
     /// Sound codes: 1 start, 2 damage, 3 attack, 4 death. Other values play nothing.

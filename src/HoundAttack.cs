@@ -46,7 +46,7 @@ public class HoundAttack : MonoBehaviour
     public void Attack()
     {
         Collider2D hit = Physics2D.OverlapCircle(hitCheck.position, _hitRadius, _hurtPlayerLayer);
-        Collider2D hitB = Physics2D.OverlapCircle(hitCheck.position, _hitRadius, _shieldPlayer);
+        Collider2D hitShield = Physics2D.OverlapCircle(hitCheck.position, _hitRadius, _shieldPlayer);
 
         //Player
         if (hit != null)
@@ -70,7 +70,7 @@ public class HoundAttack : MonoBehaviour
         }
 
         //Guard
-        if (hitB != null)
+        if (hitShield != null)
         {
             // A blocked bite sends Stunning up to the hound, which starts the HoundMove stun
             // coroutine.
