@@ -40,7 +40,6 @@ public class VampireMove : MonoBehaviour
         // returningPoint, which VampireWalk measures teleportPoint from.
         _returningPoint.x = _rigidBody.GetComponent<Transform>().position.x;
         _returningPoint.y = _rigidBody.GetComponent<Transform>().position.y;
-        _returningPoint = new Vector2(_returningPoint.x, _returningPoint.y);
     }
 
     void Update()
@@ -97,19 +96,19 @@ public class VampireMove : MonoBehaviour
         }
     }
 
-    public void SoundDemon(int amount)
+    public void SoundDemon(int code)
     {
-        if (amount == 1)
+        if (code == 1)
         {
             _audio.clip = _audioDamage;
             _audio.Play();
         }
-        if (amount == 2)
+        if (code == 2)
         {
             _audio.clip = _audioAttack;
             _audio.Play();
         }
-        if (amount == 3)
+        if (code == 3)
         {
             _audio.clip = _audioDying;
             _audio.Play();
