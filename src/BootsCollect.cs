@@ -59,16 +59,16 @@ public class BootsCollect : MonoBehaviour
         }
     }
 
-    private void SoundMaster(int amount)
+    private void SoundMaster(int code)
     {
-        if(amount == 1)
+        if(code == 1)
         {
             _audio.clip = audioStart;
             _audio.Play();
             _audio.loop = true;
         }
 
-        if(amount == 2)
+        if(code == 2)
         {
             _audio.clip = audioPick;
             // PlayOneShot plays over the looping start clip; setting clip does not restart it.

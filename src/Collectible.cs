@@ -57,15 +57,15 @@ public class Collectible : MonoBehaviour {
     }
 
     // Metodo
-    private void SoundMaster(int amount) {
+    private void SoundMaster(int code) {
         // 1 is the looping spawn sound and 2 is the pickup sound. Other values do nothing.
-        if(amount == 1) {
+        if(code == 1) {
             _audio.clip = audioStart;
             _audio.Play();
             _audio.loop = true;
         }
 
-        if(amount == 2) {
+        if(code == 2) {
             _audio.clip = audioPick;
             _audio.Play();
             _audio.loop = false;

@@ -74,18 +74,18 @@ public class LeafProtector : MonoBehaviour
 
 
     /// <summary>
-    /// amount 1 loops the idle sound, 2 plays the pickup sound once; other values do nothing.
+    /// code 1 loops the idle sound, 2 plays the pickup sound once; other values do nothing.
     /// </summary>
-    private void SoundMaster(int amount)
+    private void SoundMaster(int code)
     {
-        if (amount == 1)
+        if (code == 1)
         {
             _audio.clip = audioStart;
             _audio.Play();
             _audio.loop = true;
         }
         
-        if (amount == 2)
+        if (code == 2)
         {
             _audio.clip = audioPick;
             _audio.Play();

@@ -76,18 +76,18 @@ public class Necklace : MonoBehaviour
     }
 
     /// <summary>
-    /// amount 1 starts the looping idle sound, 2 plays the pickup sound once.
+    /// code 1 starts the looping idle sound, 2 plays the pickup sound once.
     /// </summary>
-    private void SoundMaster(int amount)
+    private void SoundMaster(int code)
     {
-        if (amount == 1)
+        if (code == 1)
         {
             _audio.clip = audioStart;
             _audio.Play();
             _audio.loop = true;
         }
         
-        if (amount == 2)
+        if (code == 2)
         {
             _audio.clip = audioPick;
             _audio.Play();
