@@ -11,7 +11,7 @@ public class CheckInitial : MonoBehaviour {
 
     Vector2 checkPoint;
     float _verticalInput;
-    bool _activeFlame, _respawn, _menu, _isDeath, _firsStep; 
+    bool _activeFlame, _respawn, _menu, _isDeath, _firstStep; 
 
     GameMaster gm;
 
@@ -39,7 +39,7 @@ public class CheckInitial : MonoBehaviour {
         _activeFlame = false;
         _menu = true;
         _isDeath = false;
-        _firsStep = false;
+        _firstStep = false;
     }
 
     void Update() {
@@ -58,7 +58,7 @@ public class CheckInitial : MonoBehaviour {
 
         if (collision.CompareTag("Player") && _menu && virtualCamera != null) {
 
-            if (_firsStep) {
+            if (_firstStep) {
                 boneFire.SetActive(true);
             }
             
@@ -107,7 +107,7 @@ public class CheckInitial : MonoBehaviour {
             player.SetCanMiniMap(true);
             gm.lastCheckpointPos = new Vector2(checkPoint.x - 0.4f, checkPoint.y);
             // Marks that the player has left once, so later stays show the bonfire menu object.
-            _firsStep = true;
+            _firstStep = true;
         }
     }
 

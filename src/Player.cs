@@ -48,7 +48,7 @@ public class Player : MonoBehaviour
     private Vector3 _magicSelect;
 
     private bool _facingRight;
-    private bool _isgrounded;
+    private bool _isGrounded;
     private bool _isWall;
     private bool _isAttacking;
     private bool _tired;
@@ -57,7 +57,7 @@ public class Player : MonoBehaviour
     private bool _isRecoveringSouls;
     private bool _effectSouls;
     private bool _soulTrigger;
-    private bool _soulStoping;
+    private bool _soulStopping;
     private bool _isHurt;
     private bool _isMagic;
     private bool _canRun;
@@ -254,12 +254,12 @@ public class Player : MonoBehaviour
 
             // Both checks use groundLayer, so a wall only counts for climbing if it is on that
             // layer.
-            _isgrounded = Physics2D.OverlapCircle(groundCheck.position, groundCheckRadius, groundLayer);
+            _isGrounded = Physics2D.OverlapCircle(groundCheck.position, groundCheckRadius, groundLayer);
             _isWall = Physics2D.OverlapCircle(wallCheck.position, wallCheckRadius, groundLayer);
 
             // The tracked position updates only on ground. While airborne, the last grounded spot
             // is kept for soul release.
-            if (_isgrounded)//limpar as variaveis das interaÃ§Ãµes com o ambiente
+            if (_isGrounded)//limpar as variaveis das interaÃ§Ãµes com o ambiente
             {
                 _isFloating = false;
                 _playerTracking = transform.position;
@@ -268,7 +268,7 @@ public class Player : MonoBehaviour
 
             // Leaving the ground clears crouch and look-up, because those poses are only valid on
             // ground.
-            if (!_isgrounded)
+            if (!_isGrounded)
             {
                 //trigger jump
                 if (!_isAttacking)
@@ -287,7 +287,7 @@ public class Player : MonoBehaviour
             }
 
             //agachado
-            if (_movement.y < 0 && !_isAttacking && _isgrounded && !_isRecovering)
+            if (_movement.y < 0 && !_isAttacking && _isGrounded && !_isRecovering)
             {
                 _animator.SetBool("Crouch", true);
                 _animator.SetBool("LookingUp", false);
@@ -296,7 +296,7 @@ public class Player : MonoBehaviour
                 _canCrouch = false;
             }
             //olhando pra cima
-            if (_movement.y > 0 && !_isAttacking && _isgrounded && !_isRecovering && !_isTackle && _canLookUp)
+            if (_movement.y > 0 && !_isAttacking && _isGrounded && !_isRecovering && !_isTackle && _canLookUp)
             {
                 _animator.SetBool("LookingUp", true);
                 _animator.SetBool("Crouch", false);
@@ -353,13 +353,13 @@ public class Player : MonoBehaviour
 
         // Any action pose freezes the player on ground. In the air or on a platform, the current
         // velocity is kept so the player does not stop mid-jump.
-        if (_isAttacking || _crouch || _isRecovering || _isHurt || _onGuard || _soulStoping || _lookingUp || _creatingMagic || _isRecoveringSouls)//parado
+        if (_isAttacking || _crouch || _isRecovering || _isHurt || _onGuard || _soulStopping || _lookingUp || _creatingMagic || _isRecoveringSouls)//parado
         {
-            if (_isgrounded && !_onPlatform)
+            if (_isGrounded && !_onPlatform)
             {
                _rigidbody.velocity = new Vector2(0, 0);
             }
-            else if (!_isgrounded || _onPlatform)
+            else if (!_isGrounded || _onPlatform)
             {
                 _rigidbody.velocity = new Vector2(_rigidbody.velocity.x, _rigidbody.velocity.y);
             }
@@ -456,7 +456,7 @@ public class Player : MonoBehaviour
         // ExitIdle is true when there is no input, despite its name. The Animator graph relies on
         // this meaning.
         _animator.SetBool("ExitIdle", _movement == Vector2.zero);
-        _animator.SetBool("isGrounded", _isgrounded);
+        _animator.SetBool("isGrounded", _isGrounded);
 
         _animator.SetFloat("VerticalVelocity", _rigidbody.velocity.y);
 
@@ -767,7 +767,7 @@ public class Player : MonoBehaviour
         dustPosition = new Vector2(gameObject.transform.position.x, gameObject.transform.position.y);
         // The dust is parented to the player, so it moves with the player unless it detaches
         // itself. Only the prefab reference is activated, not the new clone.
-        if (dustParticle != null && _isgrounded)
+        if (dustParticle != null && _isGrounded)
         {
             Instantiate(dustParticle, new Vector2(groundCheck.position.x, groundCheck.position.y + 0f), Quaternion.identity, transform);
             dustParticle.SetActive(true);
@@ -778,7 +778,7 @@ public class Player : MonoBehaviour
     public void DustWalk()
     {
         dustPosition = new Vector2(gameObject.transform.position.x, gameObject.transform.position.y);
-        if (dustWalk != null && _isgrounded)
+        if (dustWalk != null && _isGrounded)
         {
             Instantiate(dustWalk, new Vector2(groundCheck.position.x, groundCheck.position.y + 0f), Quaternion.identity, transform);
             dustWalk.SetActive(true);
@@ -1087,7 +1087,7 @@ public class Player : MonoBehaviour
 
             _animator.SetTrigger("RecoveringSouls");
             gameObject.SendMessageUpwards("SoundDamage", 12);
-            _soulStoping = true;
+            _soulStopping = true;
 
             _renderer.color = Color.magenta;
             StartCoroutine("NormalizeColor");
@@ -1113,7 +1113,7 @@ public class Player : MonoBehaviour
         _isRecoveringSouls = false;
         _effectSouls = false;
         _soulTrigger = false;
-        _soulStoping = false;
+        _soulStopping = false;
     }
 
     IEnumerator Tackle()
@@ -1176,7 +1176,7 @@ public class Player : MonoBehaviour
     {
         // Grounded, double jump and climb are checked one after another against the same flags, so
         // one press can climb and double jump together.
-        if (_isgrounded && !_isRecovering && !_isHurt)
+        if (_isGrounded && !_isRecovering && !_isHurt)
         {
             _rigidbody.AddForce(Vector2.up * jumpForce, ForceMode2D.Impulse);
             // _isJumping is cleared on each ground jump, which restores the one allowed double
@@ -1187,7 +1187,7 @@ public class Player : MonoBehaviour
         }
 
         //dupla pulada
-        if (!_isgrounded && !_isRecovering && _canJump && !_isDoubleJump && !_isJumping && !_isHurt)
+        if (!_isGrounded && !_isRecovering && _canJump && !_isDoubleJump && !_isJumping && !_isHurt)
         {
             _isJumping = true;
             StartCoroutine("EffectJump");
@@ -1196,7 +1196,7 @@ public class Player : MonoBehaviour
         }
 
         //escalar
-        if (!_isgrounded && _isWall && !_isRecovering && _canClimb && !_isAttacking && !_isClimbing && !_isHurt)
+        if (!_isGrounded && _isWall && !_isRecovering && _canClimb && !_isAttacking && !_isClimbing && !_isHurt)
         {
             _isClimbing = true;
             _animator.SetBool("IsClimbing", true);
@@ -1213,7 +1213,7 @@ public class Player : MonoBehaviour
         {
             // A teleport started in the air sets _isFloating, so only one air teleport is possible
             // until the player lands.
-            if (!_isgrounded)
+            if (!_isGrounded)
             {
                 _isFloating = true;
             }
@@ -1272,7 +1272,7 @@ public class Player : MonoBehaviour
 
     private void RunAction()
     {
-        if (_isgrounded && _canRun)
+        if (_isGrounded && _canRun)
         {
             // The speed field is overwritten here, so the inspector value only lasts until the
             // first run press or release. After that, 2 and 1.5 replace it.
@@ -1312,7 +1312,7 @@ public class Player : MonoBehaviour
     private void TackleAction()
     {
         //investida
-        if (!_isAttacking && !_onGuard && !_tired && !_isRecovering && !_isTackle && _isgrounded && !_isTackling && !_noMagic && !_lookingUp && _canCrouch && !_isHurt && !_inShadow)
+        if (!_isAttacking && !_onGuard && !_tired && !_isRecovering && !_isTackle && _isGrounded && !_isTackling && !_noMagic && !_lookingUp && _canCrouch && !_isHurt && !_inShadow)
         {
             _animator.SetTrigger("Tackle");
             _isTackle = true;
@@ -1329,7 +1329,7 @@ public class Player : MonoBehaviour
     private void ShieldAction()
     {
         //defesa
-        if (!_isAttacking && _isgrounded && !_magicShield && !_tired && !_isRecovering && !_isParrying && !_inShadow)
+        if (!_isAttacking && _isGrounded && !_magicShield && !_tired && !_isRecovering && !_isParrying && !_inShadow)
         {
             _animator.SetBool("OnGuard", true);
             gameObject.SendMessageUpwards("EnergyQuite");
