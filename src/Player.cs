@@ -42,7 +42,7 @@ public class Player : MonoBehaviour
     private Vector2 _vertical;
     private Vector2 dustPosition;
     private Vector2 _playerTracking;
-    private Vector2 _platformPosition;
+    private Vector2 _platformVelocity;
     public Vector2 soulReleasePoint;
     private Vector3 _items;
     private Vector3 _magicSelect;
@@ -337,17 +337,17 @@ public class Player : MonoBehaviour
         else if (!_isDying && !_changingStage)
         {
             //movimento
-            float speed1 = _movement.normalized.x * speed;
+            float horizontalVelocity = _movement.normalized.x * speed;
             
             if (!_onPlatform)
             {
-                _rigidbody.velocity = new Vector2(speed1, _rigidbody.velocity.y);
+                _rigidbody.velocity = new Vector2(horizontalVelocity, _rigidbody.velocity.y);
             }
             else if (_onPlatform)
             {
                 // On a platform, horizontal velocity is taken from the platform value set by
                 // OnPlatforming, and stick input is ignored.
-                _rigidbody.velocity = new Vector2(_platformPosition.x, _rigidbody.velocity.y);
+                _rigidbody.velocity = new Vector2(_platformVelocity.x, _rigidbody.velocity.y);
             }
         }
 
@@ -877,7 +877,7 @@ public class Player : MonoBehaviour
         // walk off a moving platform.
         if (horizontalInput == 0)
         {
-            _platformPosition = new Vector2(amount.x, amount.y);
+            _platformVelocity = new Vector2(amount.x, amount.y);
             _onPlatform = true;
         }
     }

@@ -10,7 +10,7 @@ public class PlayerHealth : MonoBehaviour
     public float totalHealth, protection;
     public int leafSelector;
     bool canPause, playerDying;
-    float _heartSizeY, _heartSizeX, _timer, _fadeSpeed, _protection,_scalizableValue;
+    float _heartSizeY, _heartSizeX, _timer, _fadeSpeed, _protection,_scaledDamage;
     bool _isRecovering, _isInvincible, _magicShield, _isAttacking, _isHeart;
     [SerializeField]float _health;
     SpriteRenderer _renderer;
@@ -122,8 +122,8 @@ public class PlayerHealth : MonoBehaviour
             // frames are ignored until DeactiveInvincible ends.
             _isInvincible = true;
             hurtCollider.SetActive(false);            
-            _scalizableValue = amount / _protection;
-            DamagePopUp.Create(gameObject.transform.position, (int)_scalizableValue, 1,isCritical);
+            _scaledDamage = amount / _protection;
+            DamagePopUp.Create(gameObject.transform.position, (int)_scaledDamage, 1,isCritical);
             CineMachineScript.Instance.CameraShake(1f, 0.1f);
             _health -= amount / _protection;
             canPause = false;

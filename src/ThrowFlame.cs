@@ -23,9 +23,9 @@ public class ThrowFlame : MonoBehaviour {
         // Conditional
         if(flamePrefab != null && _firePoint != null && shooter != null) {
             // Instance of GameObject
-            var gameObject = Instantiate(flamePrefab, _firePoint.position, Quaternion.identity);
+            var flameObject = Instantiate(flamePrefab, _firePoint.position, Quaternion.identity);
             // Get component
-            Flame flame = gameObject.GetComponent<Flame>();
+            Flame flame = flameObject.GetComponent<Flame>();
 
             // Direction - right or left
             if(shooter.transform.localScale.x < 0) {
