@@ -18,7 +18,7 @@ public class DestroyDustParticle : MonoBehaviour {
         if(dust) {
             // Pins the particle at its spawn point in world space, even when it is parented to a
             // moving object such as a tornado.
-            gameObject.transform.position = new Vector2(_startPosition.x, _startPosition.y);
+            gameObject.transform.position = _startPosition;
         }
     }
 }

@@ -877,7 +877,7 @@ public class Player : MonoBehaviour
         // walk off a moving platform.
         if (horizontalInput == 0)
         {
-            _platformVelocity = new Vector2(amount.x, amount.y);
+            _platformVelocity = amount;
             _onPlatform = true;
         }
     }

@@ -82,7 +82,7 @@ public class PlayerAttack : MonoBehaviour
                 if (hitEffect != null)
                 {
                     _effectPosition = collision.ClosestPoint(collision.transform.position);
-                    Instantiate(hitEffect, new Vector2(_effectPosition.x, _effectPosition.y), Quaternion.identity, transform);
+                    Instantiate(hitEffect, _effectPosition, Quaternion.identity, transform);
                 }
             }
             if (collision.CompareTag("Ground"))
@@ -90,7 +90,7 @@ public class PlayerAttack : MonoBehaviour
                 _effectPosition = collision.ClosestPoint(effectPoint.position);
                 if (hitGround != null)
                 {
-                    Instantiate(hitGround, new Vector2(_effectPosition.x, _effectPosition.y), Quaternion.identity, transform);
+                    Instantiate(hitGround, _effectPosition, Quaternion.identity, transform);
                     gameObject.SendMessageUpwards("SoundDamage",4);
                 }
             }
@@ -102,7 +102,7 @@ public class PlayerAttack : MonoBehaviour
             if (hitBox != null)
             {
                 _effectPosition = collision.ClosestPoint(collision.transform.position);
-                Instantiate(hitBox, new Vector2(_effectPosition.x, _effectPosition.y), Quaternion.identity, transform);
+                Instantiate(hitBox, _effectPosition, Quaternion.identity, transform);
             }
         }
     }

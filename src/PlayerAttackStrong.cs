@@ -76,7 +76,7 @@ public class PlayerAttackStrong : MonoBehaviour
                 if (hitEffect != null)
                 {
                     _effectPosition = collision.ClosestPoint(collision.transform.position);
-                    Instantiate(hitEffect, new Vector2(_effectPosition.x, _effectPosition.y), Quaternion.identity, transform);
+                    Instantiate(hitEffect, _effectPosition, Quaternion.identity, transform);
                 }
             }
             if (collision.CompareTag("Ground"))
@@ -84,7 +84,7 @@ public class PlayerAttackStrong : MonoBehaviour
                 _effectPosition = collision.ClosestPoint(effectPoint.position);
                 if (hitGround != null)
                 {
-                    Instantiate(hitGround, new Vector2(_effectPosition.x, _effectPosition.y), Quaternion.identity, transform);
+                    Instantiate(hitGround, _effectPosition, Quaternion.identity, transform);
                     gameObject.SendMessageUpwards("SoundDamage", 4);
                 }
             }
@@ -96,7 +96,7 @@ public class PlayerAttackStrong : MonoBehaviour
             if (hitBox != null)
             {
                 _effectPosition = collision.ClosestPoint(collision.transform.position);
-                Instantiate(hitBox, new Vector2(_effectPosition.x, _effectPosition.y), Quaternion.identity, transform);
+                Instantiate(hitBox, _effectPosition, Quaternion.identity, transform);
             }
         }
     }

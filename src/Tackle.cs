@@ -122,7 +122,7 @@ public class Tackle : MonoBehaviour {
                     // The point is taken on the enemy's own collider, and the effect is parented
                     // here so it moves with the player.
                     _effectPosition = collision.ClosestPoint(collision.transform.position);
-                    Instantiate(hitEffect, new Vector2(_effectPosition.x, _effectPosition.y), Quaternion.identity, transform);
+                    Instantiate(hitEffect, _effectPosition, Quaternion.identity, transform);
                 }
             }
 
@@ -131,7 +131,7 @@ public class Tackle : MonoBehaviour {
                 _effectPosition = collision.ClosestPoint(effectPoint.position);
                 if(hitGround != null) {
                     // Instance of magic particle
-                    Instantiate(hitGround, new Vector2 (_effectPosition.x, _effectPosition.y), Quaternion.identity, transform);
+                    Instantiate(hitGround, _effectPosition, Quaternion.identity, transform);
                     // Manage SoundManager
                     gameObject.SendMessageUpwards("SoundDamage", 4);
                 }
@@ -146,7 +146,7 @@ public class Tackle : MonoBehaviour {
             // is active gets DamageBox.
             if(hitBox != null) {
                 _effectPosition = collision.ClosestPoint(collision.transform.position);
-                Instantiate(hitBox, new Vector2(_effectPosition.x, _effectPosition.y), Quaternion.identity, transform);
+                Instantiate(hitBox, _effectPosition, Quaternion.identity, transform);
             }
         }
     }
