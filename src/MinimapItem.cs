@@ -63,15 +63,15 @@ public class MinimapItem : MonoBehaviour
     /// <summary>
     /// 1 loops the start clip, 2 plays the pick clip once, and any other value does nothing.
     /// </summary>
-    void SoundMaster(int amount)
+    void SoundMaster(int code)
     {
-        if(amount == 1)
+        if(code == 1)
         {
             _audio.clip = audioStart;
             _audio.Play();
             _audio.loop = true;
         }
-        if(amount == 2)
+        if(code == 2)
         {
             _audio.clip = audioPick;
             _audio.Play();

@@ -173,50 +173,50 @@ public class PauseGame : MonoBehaviour
     /// Music index: 1 = audio1, 2 = audio2, 3 = audio3, 4 = menu start, 5 = boss, 6 = finish, 7 =
     /// level 2, 8 = level 3; any other value leaves the music unchanged.
     /// </summary>
-    public void SoundMaster(int amount)
+    public void SoundMaster(int code)
     {
-        if (amount == 1 && _isBossFight == false)
+        if (code == 1 && _isBossFight == false)
         {
             _audioSource.clip = audio1;
             _audioSource.Play();
         }
-        else if (amount == 1 && _isBossFight == true)
+        else if (code == 1 && _isBossFight == true)
         {
             _audioSource.clip = audio1;
             _audioSource.Play();
             _isBossFight = false;
         }
-        if (amount == 2)
+        if (code == 2)
         {
             _audioSource.clip = audio2;
             _audioSource.Play();
         }
-        if (amount == 3)
+        if (code == 3)
         {
             _audioSource.clip = audio3;
             _audioSource.Play();
         }
-        if (amount == 4)
+        if (code == 4)
         {
             _audioSource.clip = audioMenuStart;
             _audioSource.Play();
         }
-        if (amount == 5)
+        if (code == 5)
         {
             _audioSource.clip = audioBoss;
             _audioSource.Play();
         }
-        if (amount == 6)
+        if (code == 6)
         {
             _audioSource.clip = audioFinish;
             _audioSource.Play();
         }
-        if (amount == 7)
+        if (code == 7)
         {
             _audioSource.clip = audioLevel2;
             _audioSource.Play();
         }
-        if (amount == 8)
+        if (code == 8)
         {
             _audioSource.clip = audioLevel3;
             _audioSource.Play();

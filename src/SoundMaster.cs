@@ -18,11 +18,11 @@ public class SoundMaster : MonoBehaviour
     {
         _audioSource = GetComponent<AudioSource>();
     }
-    public void SoundDemon(int amount)
+    public void SoundDemon(int code)
     {
         // Unknown codes fall to default and play nothing. Each valid code replaces whatever clip
         // is playing.
-        switch (amount)
+        switch (code)
         {
             default:
                 break;

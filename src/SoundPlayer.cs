@@ -22,9 +22,9 @@ public class SoundPlayer : MonoBehaviour
     /// Codes 5, 6 and 13 start coroutines and do not use the AudioSource. Unknown codes are
     /// ignored.
     /// </summary>
-    public void SoundDamage(int amount)
+    public void SoundDamage(int code)
     {
-        switch (amount)
+        switch (code)
         {
             case 1:
                 _audio.clip = audioJump;
