@@ -95,17 +95,17 @@ public class DialogueManager : MonoBehaviour
     /// Only 1, 2 and 3 change the speed (0.01, 0.02 or 0.03 seconds per letter); any other value
     /// keeps the current speed but still stores it.
     /// </summary>
-    public void TextSpeed(int amount)  //metodo que ingresa valor a la variable _timeLettering segun la velocidad de texto seleccionada, va situado en la opcion del menu
+    public void TextSpeed(int selection)  //metodo que ingresa valor a la variable _timeLettering segun la velocidad de texto seleccionada, va situado en la opcion del menu
     {
-        if(amount == 1)
+        if(selection == 1)
         {
             _timeLettering = 0.01f;
         }
-        if(amount == 2)
+        if(selection == 2)
         {
             _timeLettering = 0.02f;
         }
-        if(amount == 3)
+        if(selection == 3)
         {
             _timeLettering = 0.03f;
         }

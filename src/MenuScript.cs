@@ -265,9 +265,9 @@ public class MenuScript : MonoBehaviour
     /// Writes both the instance field and the static one so the choice carries over to the next
     /// scene.
     /// </summary>
-    public void LanguageSelection(int amount)
+    public void LanguageSelection(int selection)
     {
-        language = amount;
+        language = selection;
         _language = language;
     }
     public void SaveGameMenu()
