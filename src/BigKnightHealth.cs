@@ -89,9 +89,9 @@ public class BigKnightHealth : MonoBehaviour
 
     }
 
-    IEnumerator DeactiveHurt(GameObject hurtObject)
+    IEnumerator DeactiveHurt(GameObject off)
     {
-        hurtObject.SetActive(true);
+        off.SetActive(true);
 
         yield return new WaitForSeconds(0.35f);
         // A dead boss stays invulnerable and keeps its hurt box off.
@@ -106,7 +106,7 @@ public class BigKnightHealth : MonoBehaviour
             hurtBox.SetActive(true);
         }
         
-        hurtObject.SetActive(false);
+        off.SetActive(false);
         
     }
 
