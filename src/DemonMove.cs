@@ -122,24 +122,24 @@ public class DemonMove : MonoBehaviour
     /// <summary>
     /// Code map: 1 damage, 2 attack, 3 spawn, 4 dying; other values play nothing.
     /// </summary>
-    public void SoundDemon(int amount)
+    public void SoundDemon(int code)
     {
-        if (amount == 1)
+        if (code == 1)
         {
             _audio.clip = _audioDamage;
             _audio.Play();
         }
-        if (amount == 2)
+        if (code == 2)
         {
             _audio.clip = _audioAttack;
             _audio.Play();
         }
-        if (amount == 3)
+        if (code == 3)
         {
             _audio.clip = _audioSpawn;
             _audio.Play();
         }
-        if (amount == 4)
+        if (code == 4)
         {
             _audio.clip = _audioDying;
             _audio.Play();

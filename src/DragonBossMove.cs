@@ -635,45 +635,45 @@ public class DragonBossMove : MonoBehaviour
     /// Audio codes: 1 flying, 2 damage, 3 attack, 4 death, 5 walk, 6 landing, 7 stun. Any other
     /// value is ignored, and each call replaces whatever clip is playing.
     /// </summary>
-    public void SoundDemon(int amount)
+    public void SoundDemon(int code)
     {
-        if (amount == 1)
+        if (code == 1)
         {
             _audioSource.clip = audioFlying;
             _audioSource.Play();
         }
 
-        if (amount == 2)
+        if (code == 2)
         {
             _audioSource.clip = audioDamage;
             _audioSource.Play();
         }
 
-        if (amount == 3)
+        if (code == 3)
         {
             _audioSource.clip = audioAttack;
             _audioSource.Play();
         }
 
-        if (amount == 4)
+        if (code == 4)
         {
             _audioSource.clip = audioDeath;
             _audioSource.Play();
         }
 
-        if (amount == 5)
+        if (code == 5)
         {
             _audioSource.clip = audioWalk;
             _audioSource.Play();
         }
 
-        if (amount == 6)
+        if (code == 6)
         {
             _audioSource.clip = audioLanding;
             _audioSource.Play();
         }
 
-        if(amount == 7)
+        if(code == 7)
         {
             _audioSource.clip = audioStun;
             _audioSource.Play();

@@ -360,29 +360,29 @@ public class DryBoss : MonoBehaviour
     /// <summary>
     /// Sound codes: 1 attack, 3 power, 4 hurt, 5 death, 6 walk; any other value plays nothing.
     /// </summary>
-    public void SoundDemon(int amount)
+    public void SoundDemon(int code)
     {
-        if (amount == 1)
+        if (code == 1)
         {
             _audioSource.clip = audioAttack;
             _audioSource.Play();
         }
-        if (amount == 3)
+        if (code == 3)
         {
             _audioSource.clip = audioPower;
             _audioSource.Play();
         }
-        if (amount == 4)
+        if (code == 4)
         {
             _audioSource.clip = audioHurt;
             _audioSource.Play();
         }
-        if (amount == 5)
+        if (code == 5)
         {
             _audioSource.clip = audioDeath;
             _audioSource.Play();
         }
-        if (amount == 6)
+        if (code == 6)
         {
             _audioSource.clip = audioWalk;
             _audioSource.Play();

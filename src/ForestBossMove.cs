@@ -332,24 +332,24 @@ public class ForestBossMove : MonoBehaviour
     /// The number picks a clip: 1 damage, 2 attack, 3 teleport, 4 dying. Any other value plays
     /// nothing.
     /// </summary>
-    public void SoundDemon(int amount)
+    public void SoundDemon(int code)
     {
-        if (amount == 1)
+        if (code == 1)
         {
             _audioSource.clip = _audioDamage;
             _audioSource.Play();
         }
-        if (amount == 2)
+        if (code == 2)
         {
             _audioSource.clip = _audioAttack;
             _audioSource.Play();
         }
-        if (amount == 3)
+        if (code == 3)
         {
             _audioSource.clip = _audioTeleport;
             _audioSource.Play();
         }
-        if (amount == 4)
+        if (code == 4)
         {
             _audioSource.clip = _audioDying;
             _audioSource.Play();

@@ -86,14 +86,14 @@ public class Guillotine : MonoBehaviour
         _animator.SetBool("Impact", true);
         StartCoroutine("OpenAgain");
     }
-    private void SoundDemon(int amount)
+    private void SoundDemon(int code)
     {
-        if (amount == 1)
+        if (code == 1)
         {
             _audioSource.clip = audioFall;
             _audioSource.Play();
         }
-        if (amount == 2)
+        if (code == 2)
         {
             _audioSource.clip = audioImpact;
             _audioSource.Play();

@@ -250,24 +250,24 @@ public class MBossMove : MonoBehaviour
     /// Codes: 1 damage, 2 attack, 3 teleport, 4 dying; others play nothing. Each call replaces the
     /// current clip.
     /// </summary>
-    public void SoundDemon(int amount)
+    public void SoundDemon(int code)
     {
-        if(amount == 1) //Taking damage
+        if(code == 1) //Taking damage
         {
             _audioSource.clip = _audioDamage;
             _audioSource.Play();
         }
-        if(amount == 2) //Attacking
+        if(code == 2) //Attacking
         {
             _audioSource.clip = _audioAttack;
             _audioSource.Play();
         }
-        if(amount == 3) //Teleport
+        if(code == 3) //Teleport
         {
             _audioSource.clip = _audioTeleport;
             _audioSource.Play();
         }
-        if(amount == 4) //Dying
+        if(code == 4) //Dying
         {
             _audioSource.clip = _audioDying;
             _audioSource.Play();

@@ -141,13 +141,13 @@ public class SafePortalSystem : MonoBehaviour
     /// <summary>
     /// 1 plays the open clip, 2 the fail clip; other values play nothing.
     /// </summary>
-    public void SoundMaster(int amount)
+    public void SoundMaster(int code)
     {
-        if (amount == 1)
+        if (code == 1)
         {
             _audioSource.PlayOneShot(audioOpen);
         }
-        if (amount == 2)
+        if (code == 2)
         {
             _audioSource.PlayOneShot(audioFail);
         }

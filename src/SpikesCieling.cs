@@ -54,15 +54,15 @@ public class SpikesCieling : MonoBehaviour
     /// <summary>
     /// 1 plays the fall clip and 2 the impact clip; other values do nothing.
     /// </summary>
-    public void SoundDemon(int amount)
+    public void SoundDemon(int code)
     {
-        if (amount == 1)
+        if (code == 1)
         {
             _audioSource.clip = audioFall;
             _audioSource.Play();
         }
 
-        if (amount == 2)
+        if (code == 2)
         {
             _audioSource.clip = audioImpact;
             _audioSource.Play();
