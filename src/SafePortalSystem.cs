@@ -67,7 +67,7 @@ public class SafePortalSystem : MonoBehaviour
         }
     }
 
-    public void SafeSystem(int amount)
+    public void SafeSystem(int key)
     {
         // Blocks run fourth to first so one call advances one step. Each block sets _reading,
         // which every later block requires false. For example, the first-key block clears
@@ -81,11 +81,11 @@ public class SafePortalSystem : MonoBehaviour
             // Reading keeps _reading true for 0.5 s; calls inside that window match no block and
             // are ignored.
             StartCoroutine("Reading");
-            if (_key4 == amount)
+            if (_key4 == key)
             {
                 _fourth = true;
             }
-            else if (_key4 != amount)
+            else if (_key4 != key)
             {
                 _fourth = false;
             }
@@ -96,11 +96,11 @@ public class SafePortalSystem : MonoBehaviour
             _question4 = false;
             _reading = true;
             StartCoroutine("Reading");
-            if (_key3 == amount)
+            if (_key3 == key)
             {
                 _third = true;
             }
-            else if (_key3 != amount)
+            else if (_key3 != key)
             {
                 _third = false;
             }
@@ -111,11 +111,11 @@ public class SafePortalSystem : MonoBehaviour
             _question3 = false;
             _reading = true;
             StartCoroutine("Reading");
-            if (_key2 == amount)
+            if (_key2 == key)
             {
                 _second = true;
             }
-            else if (_key2 != amount)
+            else if (_key2 != key)
             {
                 _second = false;
             }
@@ -126,11 +126,11 @@ public class SafePortalSystem : MonoBehaviour
             _question2 = false;
             _reading = true;
             StartCoroutine("Reading");
-            if (_key1 == amount)
+            if (_key1 == key)
             {
                 _first = true;
             }
-            else if(_key1 != amount)
+            else if(_key1 != key)
             {
                 _first = false;
             }
