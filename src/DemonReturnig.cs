@@ -37,8 +37,8 @@ public class DemonReturnig : StateMachineBehaviour
 
         // Keeps the current y so the return is horizontal only.
         Vector2 target = new Vector2(_returningPoint.x, _rigidBody.position.y);
-        Vector2 newPosision = Vector2.MoveTowards(_rigidBody.position, target, speed * Mathf.Max(Time.deltaTime, Time.fixedDeltaTime));
-        _rigidBody.MovePosition(newPosision);
+        Vector2 newPosition = Vector2.MoveTowards(_rigidBody.position, target, speed * Mathf.Max(Time.deltaTime, Time.fixedDeltaTime));
+        _rigidBody.MovePosition(newPosition);
         Debug.Log("Posición inicial " + _returningPoint);
 
         if (Vector2.Distance(_player.position, _rigidBody.position) <= attackRange)

@@ -44,8 +44,8 @@ public class DemonWalk : StateMachineBehaviour
             _demonMove.LookAtPlayer(_player.position);
 
             Vector2 target = new Vector2(_player.position.x,  _rigidBody.position.y); // Esto hace que el enemigo solo persigue al player en el plano X. La Y sería cuando el target.y=_rigidBody.position.y;
-            Vector2 newPosision = Vector2.MoveTowards(_rigidBody.position, target, speed * Time.fixedDeltaTime);
-            _rigidBody.MovePosition(newPosision);
+            Vector2 newPosition = Vector2.MoveTowards(_rigidBody.position, target, speed * Time.fixedDeltaTime);
+            _rigidBody.MovePosition(newPosition);
         }
         else if (_demonMove._isWall==true || _isStop==true)
         {
@@ -56,8 +56,8 @@ public class DemonWalk : StateMachineBehaviour
 
             if (Vector2.Distance(target, _rigidBody.position) >0.3f ){
 
-            Vector2 newPosision = Vector2.MoveTowards(_rigidBody.position, target, speed * Time.fixedDeltaTime);
-            _rigidBody.MovePosition(newPosision);
+            Vector2 newPosition = Vector2.MoveTowards(_rigidBody.position, target, speed * Time.fixedDeltaTime);
+            _rigidBody.MovePosition(newPosition);
             }
            // Within 0.3 units the return ends and walking stops.
            if (Vector2.Distance(target, _rigidBody.position) <=0.3f)

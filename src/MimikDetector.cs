@@ -10,7 +10,7 @@ public class MimikDetector : MonoBehaviour
 {
     private Collider2D _collider;
     private bool _activeObject;
-    private float _verticaInput;
+    private float _verticalInput;
     private Player player;
     
     public float timeDetector;
@@ -32,7 +32,7 @@ public class MimikDetector : MonoBehaviour
         // Input is frozen at its last value while the player is dying.
         if(!player.GetIsDying())
         {
-            _verticaInput = player.GetVerticalInput();
+            _verticalInput = player.GetVerticalInput();
         }
     }
     private void OnTriggerStay2D(Collider2D collision)
@@ -46,7 +46,7 @@ public class MimikDetector : MonoBehaviour
 
             // Up input while inside sends Falling upward and turns the collider off until
             // DetectorRenew restores it.
-            if (collision.CompareTag("Player") && _verticaInput > 0)
+            if (collision.CompareTag("Player") && _verticalInput > 0)
             {
                 openMenu.SetActive(false);
                 StartCoroutine("DetectorRenew");

@@ -9,7 +9,7 @@ using UnityEngine;
 public class MovingPlatform : MonoBehaviour
 {
     public Transform point1, point2;
-    private Rigidbody2D _rigibody;
+    private Rigidbody2D _rigidbody;
     [SerializeField] float _speed;
     [SerializeField] float _waitingTime;
     [SerializeField] bool _vertical;
@@ -17,22 +17,22 @@ public class MovingPlatform : MonoBehaviour
 
     private void Awake()
     {
-        _rigibody = GetComponent<Rigidbody2D>();
+        _rigidbody = GetComponent<Rigidbody2D>();
     }
     private void Start()
     {
         _towardsPoint1 = true;
         _towardsPoint2 = false;
         _isPlayer = false;
-        if (_vertical) { _rigibody.velocity = new Vector2(0, 1 * _speed); }
-        else { _rigibody.velocity = new Vector2(1 * _speed, 0); }
+        if (_vertical) { _rigidbody.velocity = new Vector2(0, 1 * _speed); }
+        else { _rigidbody.velocity = new Vector2(1 * _speed, 0); }
     }
     private void Update()
     {
         if (_vertical)
         {
-            if (_towardsPoint1) { _rigibody.velocity = new Vector2(0, 1 * _speed); }
-            if (_towardsPoint2) { _rigibody.velocity = new Vector2(0, -1 * _speed); }
+            if (_towardsPoint1) { _rigidbody.velocity = new Vector2(0, 1 * _speed); }
+            if (_towardsPoint2) { _rigidbody.velocity = new Vector2(0, -1 * _speed); }
 
             // Arrival means within 0.05 units on the moving axis only. Clearing the flag stops the
             // platform until the wait coroutine sets the other direction.
@@ -49,8 +49,8 @@ public class MovingPlatform : MonoBehaviour
         }
         else if (!_vertical)
         {
-            if (_towardsPoint1) { _rigibody.velocity = new Vector2(1 * _speed, 0); }
-            if (_towardsPoint2) { _rigibody.velocity = new Vector2(-1 * _speed, 0); }
+            if (_towardsPoint1) { _rigidbody.velocity = new Vector2(1 * _speed, 0); }
+            if (_towardsPoint2) { _rigidbody.velocity = new Vector2(-1 * _speed, 0); }
 
             if (_towardsPoint1 & !_towardsPoint2 && Mathf.Abs(gameObject.transform.position.x - point1.position.x) < 0.05f)
             {
@@ -66,7 +66,7 @@ public class MovingPlatform : MonoBehaviour
 
         // Both flags false means pausing at an end, so velocity is held at zero each frame until
         // the coroutine finishes.
-        if (!_towardsPoint1 && !_towardsPoint2) { _rigibody.velocity = Vector2.zero; }
+        if (!_towardsPoint1 && !_towardsPoint2) { _rigidbody.velocity = Vector2.zero; }
     }
 
     IEnumerator WaitingPoint1()
@@ -88,7 +88,7 @@ public class MovingPlatform : MonoBehaviour
     {
         if (collision.gameObject.CompareTag("Player") && !_vertical)
         {
-            collision.gameObject.SendMessageUpwards("OnPlatforming", new Vector2(_rigibody.velocity.x, 0));
+            collision.gameObject.SendMessageUpwards("OnPlatforming", new Vector2(_rigidbody.velocity.x, 0));
         }
     }
     /// <summary>
