@@ -84,7 +84,7 @@ public class DemonHealth : MonoBehaviour
         DamagePopUp.Create(gameObject.transform.position, (int)_scaleHealth, 5, false);
         hurtBox.SetActive(false);
         // Value 1 selects the damage clip in DemonMove.SoundDemon.
-        gameObject.SendMessageUpwards("SoundDemon", (int)1);
+        gameObject.SendMessageUpwards("SoundDemon", 1);
 
         // Started by name so it can be stopped by name.
         StartCoroutine("DeactiveHurt", hurt);
@@ -105,7 +105,7 @@ public class DemonHealth : MonoBehaviour
         {
             _animator.SetTrigger("Death");
             // Value 4 selects the dying clip.
-            gameObject.SendMessageUpwards("SoundDemon", (int)4);
+            gameObject.SendMessageUpwards("SoundDemon", 4);
             Instantiate(prefab, new Vector2(soul.transform.position.x, soul.transform.position.y), Quaternion.identity);
             StartCoroutine("Die");
         }

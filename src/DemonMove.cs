@@ -76,18 +76,18 @@ public class DemonMove : MonoBehaviour
         // Far magic only in the band between rangeOfView and rangeOfMagic.
         if (Vector2.Distance(player.GetPlayerPosition(), transform.position) < rangeOfMagic && Vector2.Distance(player.GetPlayerPosition(), transform.position) > rangeOfView)
         {
-            gameObject.SendMessageUpwards("MagicCreate", (int)6);//Chispas rango lejos
+            gameObject.SendMessageUpwards("MagicCreate", 6);//Chispas rango lejos
 
         }
         if (Vector2.Distance(player.GetPlayerPosition(), gameObject.transform.position) < 3.5f)
         {
-            gameObject.SendMessageUpwards("MagicCreate", (int)1);//Chishas cuando se acerca a 3,5f
+            gameObject.SendMessageUpwards("MagicCreate", 1);//Chishas cuando se acerca a 3,5f
         }
         // In rage, magic 2 is also requested each frame the player is within rangeOfMagic, on top
         // of the range-based ones.
         if ((gameObject.GetComponent<DemonHealth>()._health <= gameObject.GetComponent<DemonHealth>().healthEnRage) && (Vector2.Distance(player.GetPlayerPosition(), transform.position) < rangeOfMagic))
         {
-            gameObject.SendMessageUpwards("MagicCreate", (int)2);//Chishas cuando se pone rojo
+            gameObject.SendMessageUpwards("MagicCreate", 2);//Chishas cuando se pone rojo
         }
     }
     /// <summary>
