@@ -48,7 +48,7 @@ public class CirclePlatform : MonoBehaviour
         {
             // Passes the platform velocity each contact frame so the player can move along with
             // it; the receiver needs an OnPlatforming(Vector2) method.
-            collision.gameObject.SendMessageUpwards("OnPlatforming", new Vector2(_rigidbody.velocity.x, _rigidbody.velocity.y));
+            collision.gameObject.SendMessageUpwards("OnPlatforming", _rigidbody.velocity);
         }
     }
 

@@ -46,7 +46,6 @@ public class DemonMove : MonoBehaviour
         // The spawn position is the point the walk and return states go back to.
         _returningPoint.x = _rigidBody.GetComponent<Transform>().position.x;
         _returningPoint.y = _rigidBody.GetComponent<Transform>().position.y;
-        _returningPoint = new Vector2(_returningPoint.x, _returningPoint.y);
         // Value 3 selects the spawn clip.
         SoundDemon(3);
         _magicCount = 0;

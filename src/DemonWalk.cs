@@ -51,7 +51,7 @@ public class DemonWalk : StateMachineBehaviour
         {
            _isStop=true;
             // Unlike the chase, the return also moves on y toward the spawn point.
-            Vector2 target = new Vector2(returningPoint.x, returningPoint.y);
+            Vector2 target = returningPoint;
             _demonMove.LookAtPlayer(returningPoint);
 
             if (Vector2.Distance(target, _rigidBody.position) >0.3f ){

@@ -173,7 +173,7 @@ public class ForestBossMove : MonoBehaviour
                 }
                 if (enemy2 == null)
                 {
-                    enemy2 = Instantiate(snake, new Vector2(point1.x, point1.y), Quaternion.identity);
+                    enemy2 = Instantiate(snake, point1, Quaternion.identity);
                     enemy2.SetActive(true);
                 }
                 if (enemy3 == null)
