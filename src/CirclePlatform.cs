@@ -15,8 +15,8 @@ public class CirclePlatform : MonoBehaviour
     [SerializeField]
     private float _angularSpeed;
 
-    private float _positionX;
-    private float _positionY;
+    private float _velocityX;
+    private float _velocityY;
     private float _angle;
     private Vector2 _startPosition;
     private Rigidbody2D _rigidbody;
@@ -33,9 +33,9 @@ public class CirclePlatform : MonoBehaviour
 
     private void Update()
     {
-        _positionX = Mathf.Cos(_angle) * _rotationRadiusX;
-        _positionY = Mathf.Sin(_angle) * _rotationRadiusY;
-        _rigidbody.velocity = new Vector2(_positionX, _positionY);
+        _velocityX = Mathf.Cos(_angle) * _rotationRadiusX;
+        _velocityY = Mathf.Sin(_angle) * _rotationRadiusY;
+        _rigidbody.velocity = new Vector2(_velocityX, _velocityY);
         _angle += Time.deltaTime * _angularSpeed;
 
     }
