@@ -46,7 +46,6 @@ public class DemonMove : MonoBehaviour
         // The spawn position is the point the walk and return states go back to.
         _returningPoint.x = _rigidBody.GetComponent<Transform>().position.x;
         _returningPoint.y = _rigidBody.GetComponent<Transform>().position.y;
-        _returningPoint = new Vector2(_returningPoint.x, _returningPoint.y);
         // Value 3 selects the spawn clip.
         SoundDemon(3);
         _magicCount = 0;
@@ -76,18 +75,18 @@ public class DemonMove : MonoBehaviour
         // Far magic only in the band between rangeOfView and rangeOfMagic.
         if (Vector2.Distance(player.GetPlayerPosition(), transform.position) < rangeOfMagic && Vector2.Distance(player.GetPlayerPosition(), transform.position) > rangeOfView)
         {
-            gameObject.SendMessageUpwards("MagicCreate", (int)6);//Chispas rango lejos
+            gameObject.SendMessageUpwards("MagicCreate", 6);//Chispas rango lejos
 
         }
         if (Vector2.Distance(player.GetPlayerPosition(), gameObject.transform.position) < 3.5f)
         {
-            gameObject.SendMessageUpwards("MagicCreate", (int)1);//Chishas cuando se acerca a 3,5f
+            gameObject.SendMessageUpwards("MagicCreate", 1);//Chishas cuando se acerca a 3,5f
         }
         // In rage, magic 2 is also requested each frame the player is within rangeOfMagic, on top
         // of the range-based ones.
         if ((gameObject.GetComponent<DemonHealth>()._health <= gameObject.GetComponent<DemonHealth>().healthEnRage) && (Vector2.Distance(player.GetPlayerPosition(), transform.position) < rangeOfMagic))
         {
-            gameObject.SendMessageUpwards("MagicCreate", (int)2);//Chishas cuando se pone rojo
+            gameObject.SendMessageUpwards("MagicCreate", 2);//Chishas cuando se pone rojo
         }
     }
     /// <summary>
@@ -122,24 +121,24 @@ public class DemonMove : MonoBehaviour
     /// <summary>
     /// Code map: 1 damage, 2 attack, 3 spawn, 4 dying; other values play nothing.
     /// </summary>
-    public void SoundDemon(int amount)
+    public void SoundDemon(int code)
     {
-        if (amount == 1)
+        if (code == 1)
         {
             _audio.clip = _audioDamage;
             _audio.Play();
         }
-        if (amount == 2)
+        if (code == 2)
         {
             _audio.clip = _audioAttack;
             _audio.Play();
         }
-        if (amount == 3)
+        if (code == 3)
         {
             _audio.clip = _audioSpawn;
             _audio.Play();
         }
-        if (amount == 4)
+        if (code == 4)
         {
             _audio.clip = _audioDying;
             _audio.Play();
