@@ -11,8 +11,8 @@ public class BatMove : MonoBehaviour
     private AudioSource _audioSource;
 
     private float _angle;
-    private float _positionX;
-    private float _positionY;
+    private float _velocityX;
+    private float _velocityY;
 
     private bool _dying;
     private bool _death;
@@ -78,19 +78,19 @@ public class BatMove : MonoBehaviour
 
         if (_straight && !_dying)
         {
-            _positionX = _direction.x;
-            _positionY = _direction.y;
+            _velocityX = _direction.x;
+            _velocityY = _direction.y;
             // In straight mode _angularSpeed is used as the linear speed.
-            _rigidbody.velocity = new Vector2(_positionX * _angularSpeed, _positionY * _angularSpeed);
+            _rigidbody.velocity = new Vector2(_velocityX * _angularSpeed, _velocityY * _angularSpeed);
         }
 
         if (!_straight && !_dying)
         {
-            _positionX = _direction.x;
+            _velocityX = _direction.x;
             // Sine mode: x velocity is _direction.x unscaled; y oscillates with amplitude
             // _rotationRadiusY at _angularSpeed rad/s. _rotationRadiusX is unused here.
-            _positionY = Mathf.Sin(_angle) * _rotationRadiusY;
-            _rigidbody.velocity = new Vector2(_positionX, _positionY);
+            _velocityY = Mathf.Sin(_angle) * _rotationRadiusY;
+            _rigidbody.velocity = new Vector2(_velocityX, _velocityY);
             _angle += Time.deltaTime * _angularSpeed;
         }
 
