@@ -311,8 +311,8 @@ public class DragonBossMove : MonoBehaviour
         }
         // Ground and wall probes share one layer mask, so any ground-layer collider in front of
         // wallPoint counts as a wall.
-        _isGrounded = (bool)Physics2D.OverlapCircle(groundPoint.position, _groundRadius, _groundLayer);
-        _isWall = (bool)Physics2D.OverlapCircle(wallPoint.position, _wallRadius, _groundLayer);
+        _isGrounded = Physics2D.OverlapCircle(groundPoint.position, _groundRadius, _groundLayer);
+        _isWall = Physics2D.OverlapCircle(wallPoint.position, _wallRadius, _groundLayer);
 
         // Overshooting either arena edge snaps x back to the edge, turns the boss and forces the
         // return path; _isGettingBack stops this firing again until landing clears it.
