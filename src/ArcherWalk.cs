@@ -53,7 +53,7 @@ public class ArcherWalk : StateMachineBehaviour
         else if (_archerMove._isWall || _isStop)
         {
             _isStop = true;
-            Vector2 target = new Vector2(returningPoint.x, returningPoint.y);
+            Vector2 target = returningPoint;
             _archerMove.LookAtPlayer(returningPoint);
 
             // Within 0.3 units the return counts as done, the latch is released and walking stops.

@@ -62,7 +62,7 @@ public class BigKnightWalk : StateMachineBehaviour
             // point is reached.
             _isStop = true;
 
-            Vector2 point = new Vector2(returningPoint.x, returningPoint.y);
+            Vector2 point = returningPoint;
 
             _bigKnightMove.LookAtPlayer(returningPoint);
 

@@ -57,7 +57,7 @@ public class SkeletonWalk : StateMachineBehaviour
         {
             _isStop = true;
 
-            Vector2 returningTarget = new Vector2(returningPoint.x, returningPoint.y);
+            Vector2 returningTarget = returningPoint;
 
             _skeletonMove.LookAtPlayer(returningPoint);
 
